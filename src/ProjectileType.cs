@@ -1,0 +1,12 @@
+public enum ProjectileType
+{
+    /// <summary>
+    /// None is 0, the default for an unassigned field.
+    /// </summary>
+    None,
+    Bubble,
+    Grenade,
+    Rocket,
+    Invisible,
+    Special,
+}

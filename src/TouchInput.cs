@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class TouchInput : MonoBehaviour {
+    
+    
+	
+	private Ray ray;
+	private RaycastHit2D hit2D;
+	private Vector3 rayhitpos;
+	private int fingerCount;
+	
+   
+    
+	void Start () {
+		
+	}
+
+  
+	
+	/// <summary>
+	/// fingerCount adds up every touch on every frame since start. It is never reset.
+	/// </summary>
+	void Update () {
+		 Touch[] touch = Input.touches;
+        foreach (Touch finger in touch) {
+                fingerCount++;
+                print ( fingerCount);
+		}
+		
+	}
+}

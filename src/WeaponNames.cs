@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Maps WeaponTypes to display names by enum value.
+/// </summary>
+public static class WeaponNames
+{
+    static string[] names;
+
+    static WeaponNames()
+    {
+        // Order must follow the WeaponTypes values; an enum value of 11 or more throws here.
+        names = new string[] {
+            "Shotgun",
+            "Pistol",
+            "Pistol x 2",
+            "Uzi",
+            " Special Weapon",
+            "Death Ray",
+            "Spray",
+            "M16",
+            "Rifle",
+            "Rocket Launcher",
+            "Grenade"
+        };
+    }
+
+    public static string GetName(WeaponTypes type)
+    {
+        return names[(int)type];
+    }
+}
