@@ -1,0 +1,108 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>The commands the example reads: tap, send, key, wait, show, quit.</summary>
+public static class Host
+{
+    /// <summary>Runs one command line; false for quit.</summary>
+    public static bool Run(string line, TextWriter output)
+    {
+        string[] words = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0) return true;
+        switch (words[0])
+        {
+            case "tap" when words.Length == 2:
+                Tap(words[1], output);
+                Engine.Step();
+                return true;
+            case "send" when words.Length >= 3:
+                Send(words[1], words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null, output);
+                Engine.Step();
+                return true;
+            case "key" when words.Length == 2 && Enum.TryParse(words[1], out KeyCode key):
+                Engine.PressKey(key);
+                Engine.Step();
+                return true;
+            case "wait" when words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds):
+                Engine.Run(seconds);
+                return true;
+            case "show":
+                Show(output);
+                return true;
+            case "quit":
+                return false;
+            default:
+                output.WriteLine("? " + line.Trim() + "  (tap NAME | send NAME METHOD [ARG] | key KEY | wait SECONDS | show | quit)");
+                return true;
+        }
+    }
+
+    /// <summary>What a finger on the active object's button does.</summary>
+    public static bool Tap(string name, TextWriter output)
+    {
+        Button button = Engine.SceneObjects().Where(go => go.name == name && go.activeInHierarchy)
+            .Select(go => go.GetComponent<Button>()).FirstOrDefault(b => b != null);
+        if (button == null || !button.enabled || !button.interactable)
+        {
+            output.WriteLine("no active button " + name);
+            return false;
+        }
+        try
+        {
+            button.onClick.Invoke();
+        }
+        catch (Exception e)
+        {
+            Engine.ReportException(e);
+        }
+        return true;
+    }
+
+    /// <summary>Calls a method of the active object's scripts, as the scene's event wiring or an animation event would.</summary>
+    public static bool Send(string name, string method, string arg, TextWriter output)
+    {
+        GameObject go = Engine.SceneObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+        foreach (MonoBehaviour script in go == null ? new MonoBehaviour[0] : go.GetComponentsInChildren<MonoBehaviour>(true).Where(s => s.gameObject == go).ToArray())
+        {
+            MethodInfo m = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+            if (m == null) continue;
+            object[] args = arg == null ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
+            try
+            {
+                m.Invoke(script, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                Engine.ReportException(e.InnerException);
+            }
+            return true;
+        }
+        output.WriteLine("no active object " + name + " with " + method);
+        return false;
+    }
+
+    static object Convert(string value, Type type)
+    {
+        if (type.IsEnum) return Enum.Parse(type, value);
+        if (type == typeof(string)) return value;
+        return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>The scene's name, each active button as [NAME], each active text as NAME: text.</summary>
+    public static void Show(TextWriter output)
+    {
+        output.WriteLine("scene " + Application.loadedLevelName);
+        foreach (GameObject go in Engine.SceneObjects().Where(o => o.activeInHierarchy))
+        {
+            if (go.GetComponent<Button>() != null) output.WriteLine("[" + go.name + "]");
+            Text text = go.GetComponent<Text>();
+            if (text != null && text.enabled) output.WriteLine(go.name + ": " + text.text);
+        }
+    }
+}

@@ -1,0 +1,1 @@
+namespace Spine { class Placeholder {} }

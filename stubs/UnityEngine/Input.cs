@@ -1,0 +1,42 @@
+// Stand-in for the Unity engine's Input: keys the host presses (Escape is the phone's Back key) and touches.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        static readonly HashSet<KeyCode> pressed = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
+
+        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
+        public static bool GetKeyUp(KeyCode key) => up.Contains(key);
+
+        internal static void Press(KeyCode key) => pressed.Add(key);
+
+        internal static void BeginFrame()
+        {
+            up.Clear();
+            up.UnionWith(down);
+            down.Clear();
+            down.UnionWith(pressed);
+            pressed.Clear();
+        }
+
+        internal static void Reset()
+        {
+            pressed.Clear();
+            down.Clear();
+            up.Clear();
+        }
+    }
+
+    public enum KeyCode
+    {
+        None,
+        Escape,
+        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6,
+        A, C, D, H, I, K, N, R, S, W, X, Z,
+        UpArrow, LeftArrow, RightArrow
+    }
+}
