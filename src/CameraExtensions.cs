@@ -7,7 +7,7 @@ public static class CameraExtensions {
     /// times the screen aspect. For example, a size of 5 on a 1920x1080 screen gives about 17.8 by
     /// 10.
     /// </summary>
-    public static Bounds OrthographicBounds(Camera camera) {
+    public static Bounds OrthographicBounds(this Camera camera) {
         float screenAspect = (float)Screen.width / (float)Screen.height;
         float cameraHeight = camera.orthographicSize * 2;
         Bounds bounds = new Bounds(

@@ -2,7 +2,6 @@ using UnityEngine;
 using Spine.Unity;
 using Spine;
 using GameScripts.Utilities;
-using SimpleJSON;
 using System;
 
 public class EnemyAI : MonoBehaviour, IEntity, IHealthEvents

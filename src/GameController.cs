@@ -241,7 +241,7 @@ public class GameController : MonoBehaviour, IGameEvents, IPickupEvents, IUIEven
         SkinManager.Instance.SetSkeleton(Player.skeleton);
         SkinManager.Instance.SetSkin(SaveData.Instance.Data.skin);
 
-        if (SessionData.Instance.gameType == PlayModes.Story)
+        if (SessionData.Instance.gameType == SessionData.GameTypes.Story)
         {
             BackgroundController.SetBackground(SaveData.Instance.Data.skin);
         }

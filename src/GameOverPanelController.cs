@@ -17,7 +17,7 @@ public class GameOverPanelController : SimplePopup
         
         // Chooses the results prefab in Awake, so the game type must be set before the panel is
         // created.
-        if(SessionData.Instance.gameType == GameType.Endless)
+        if(SessionData.Instance.gameType == SessionData.GameTypes.Endless)
         {
             _resultContainer = Instantiate(PrefabResultsEndless, this.transform).GetComponent<ResultContainerController>();
         }

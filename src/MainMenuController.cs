@@ -2,7 +2,6 @@ using Spine.Unity;
 using System;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
-using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Random = UnityEngine.Random;
 

@@ -740,7 +740,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
         GameController.Get().OnBoxPickup();
         SkinManager.Instance.ChangeSkin(coll.GetComponent<CharacterCase>().characterInside);
         GameController.Get().SoundController.PlayRandomClip(skeleton.state.TimeScale, GrabPickupSound);
-        if (coll.GetComponent<CharacterCase>().characterInside != CharacterType.SEASON1_SLP)
+        if (coll.GetComponent<CharacterCase>().characterInside != (int)CharacterType.SEASON1_SLP)
         {
             UIController.Get().SuperAttacksButton.SetActive(true);
         }
@@ -748,7 +748,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
         {
             UIController.Get().SuperAttacksButton.SetActive(false);
         }
-        if (coll.GetComponent<CharacterCase>().characterInside == CharacterType.SEASON1_SLP && Weapon.WeaponStats.type == WeaponTypes.SpecialWeapon)
+        if (coll.GetComponent<CharacterCase>().characterInside == (int)CharacterType.SEASON1_SLP && Weapon.WeaponStats.type == WeaponTypes.SpecialWeapon)
             SwitchToDefaultWeapon();
         PoolOfPickups.Get().Free(coll.gameObject, PickupTypes.Character);
         // The transformation animation is started through the child Animator's trigger.

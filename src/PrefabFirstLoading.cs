@@ -1,6 +1,4 @@
-using Unity.Labs.SuperScience;
 using UnityEngine;
-using UnityEngine.Advertisements;
 
 public class PrefabFirstLoading : MonoBehaviour {
 	

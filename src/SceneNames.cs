@@ -7,7 +7,8 @@ public enum SceneNames
     TestingScene,
     Settings,
     Loading,
-    Intro
+    Intro,
+    ShopIAP
 }
 
 /// <summary>

@@ -29,7 +29,7 @@ public class SessionData : MonoBehaviour {
     #endregion
 
 
-    public enum GameTypes { Endless, Story}
+    public enum GameTypes { Endless, Story, Arena}
     public GameTypes gameType;
 
     /// <summary>

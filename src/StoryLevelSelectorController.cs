@@ -1,4 +1,3 @@
-using SuperScrollView;
 using System;
 using System.Linq;
 using UnityEngine;

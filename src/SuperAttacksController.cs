@@ -291,7 +291,7 @@ public class SuperAttacksController : MonoBehaviour {
     /// </summary>
     public void CheckAirstrike (int combo) {
 
-        if (SessionData.Instance.gameType == GameType.Arena) {
+        if (SessionData.Instance.gameType == SessionData.GameTypes.Arena) {
             return;
         }
 
@@ -459,7 +459,7 @@ public class SuperAttacksController : MonoBehaviour {
 
         SpecialAttackButton.SetActive(false);
 
-        if (SessionData.Instance.gameType != GameType.Arena) {
+        if (SessionData.Instance.gameType != SessionData.GameTypes.Arena) {
             // Outside Arena, the buy button comes back 40 seconds later through Invoke by method
             // name.
             Invoke("ActivateBuySpecialAttack", 40f);

@@ -24,5 +24,6 @@ public enum WeaponTypes
     ZombiffMob,
     AcidRain,
     SpaceShip,
-    GameGod
+    GameGod,
+    LightMachineGun
 }

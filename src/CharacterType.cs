@@ -1,0 +1,10 @@
+public enum CharacterType
+{
+    SEASON1_SLP,
+    Zombie,
+    Mummy,
+    Vampire,
+    Werewolve,
+    Skeleton,
+    Frankenstein
+}

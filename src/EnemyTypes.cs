@@ -1,0 +1,8 @@
+public enum EnemyTypes
+{
+    Basic,
+    Fast,
+    Big,
+    Ultra,
+    Special
+}
