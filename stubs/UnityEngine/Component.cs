@@ -66,6 +66,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Engine.StartCoroutine(this, routine);
         public void StopAllCoroutines() => Engine.StopCoroutines(this);
+        public static void print(object message) => Debug.Log(message);
     }
 
     public sealed class Coroutine

@@ -21,6 +21,12 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, typeof(Transform)) { }
 
+        /// <summary>With RectTransform among the components, the object's transform is a RectTransform (as for UI objects).</summary>
+        public GameObject(string name, params Type[] components) : this(name, Array.IndexOf(components, typeof(RectTransform)) >= 0 ? typeof(RectTransform) : typeof(Transform))
+        {
+            foreach (Type type in components) if (!typeof(Transform).IsAssignableFrom(type)) AddComponent(type);
+        }
+
         internal GameObject(string name, Type transformType)
         {
             this.name = name;

@@ -12,9 +12,13 @@ namespace UnityEngine
         public static float timeSinceLevelLoad { get; private set; }
         public static float deltaTime => inFixedStep ? fixedDeltaTime : s_DeltaTime;
 
+        /// <summary>Seconds of frames run, whatever the timeScale (the clock audio plays by).</summary>
+        internal static float realtime { get; private set; }
+
         internal static void BeginFrame(float frameTime)
         {
             s_DeltaTime = frameTime * timeScale;
+            realtime += frameTime;
             time += s_DeltaTime;
             timeSinceLevelLoad += s_DeltaTime;
         }
@@ -26,6 +30,7 @@ namespace UnityEngine
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
             time = 0;
+            realtime = 0;
             timeSinceLevelLoad = 0;
             s_DeltaTime = 0;
             inFixedStep = false;

@@ -17,6 +17,11 @@ namespace UnityEngine.UI
         public bool interactable = true;
     }
 
+    /// <summary>The sprites a selectable shows in its states; the scripts only declare one.</summary>
+    public struct SpriteState
+    {
+    }
+
     public class UIBehaviour : MonoBehaviour
     {
     }

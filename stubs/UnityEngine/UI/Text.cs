@@ -4,10 +4,19 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
+        public int fontSize = 14;
     }
 
     public class Graphic : UIBehaviour
     {
         public Color color = Color.white;
+        Material m_Material;
+
+        /// <summary>The material it is drawn with; a plain one, made on first use, when none was given.</summary>
+        public Material material
+        {
+            get => m_Material ??= new Material();
+            set => m_Material = value;
+        }
     }
 }
