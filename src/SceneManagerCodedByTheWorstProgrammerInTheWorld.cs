@@ -6,6 +6,11 @@ public class SceneManagerCodedByTheWorstProgrammerInTheWorld : MonoBehaviour {
 	private const string LastSceneKey = "LastScene";
 	private const string LoadTargetScene = "LoadTargetScene";
 
+	void Start()
+	{
+		Application.LoadLevel(ObtainNextScene());
+	}
+
 	/// <summary>
 	/// Stores the current scene as the return point and the target index; the loading scene reads
 	/// both back.

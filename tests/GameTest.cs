@@ -35,6 +35,22 @@ public abstract class GameTest : IDisposable
         Engine.Step();
     }
 
+    /// <summary>Consent given and the services started, as after the first scenes of a start.</summary>
+    protected void StartServices()
+    {
+        PlayerPrefs.SetInt("Gdpr_Accepted", 1);
+        Start("FirstLoadingServices");
+    }
+
+    /// <summary>The services started, then the named scene, as the game would load it.</summary>
+    protected void StartAt(string scene)
+    {
+        StartServices();
+        Application.LoadLevel(scene);
+        Engine.Step();
+        Engine.Step();
+    }
+
     protected bool Tap(string name)
     {
         bool done = Host.Tap(name, Output);
