@@ -24,7 +24,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) => values[key] = value;
 
         public static bool HasKey(string key) => values.ContainsKey(key);
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
 
         /// <summary>One line a key: its type (i, f or s), a tab, the key, a tab, the value.</summary>
