@@ -31,7 +31,7 @@ public class Weapon : MonoBehaviour
     [HideInInspector]
     public WeaponTypes WeaponType
     {
-        get { return weaponStats.Type; }
+        get { return WeaponStats.Type; }
     }
 
     [Range(0.0f, 1.0f)]
