@@ -79,7 +79,7 @@ public class SceneController : MonoBehaviour
 
            
             soundController.GetComponent<SoundController>().PlayOneShot(sound, false);
-            soundController.GetComponent<SoundController>().AdjustSound(M.value);
+            soundController.GetComponent<SoundController>().AdjustMusic(M.value);
        
            
             musicVolume.volume = soundController.GetComponent<SoundController>().MusicVolume;
