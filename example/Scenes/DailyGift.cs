@@ -65,10 +65,10 @@ public static partial class Scenes
         GameObject go = Ui("CurrencyBar", parent);
         return Add<CurrencyBar>(go, bar =>
         {
-            bar.txtCoins = Txt("TextCoins", go);
-            bar.txtDiamonds = Txt("TextDiamonds", go);
+            bar.txtCoins = Txt("TxtBrains", go);
+            bar.txtDiamonds = Txt("TxtDiamonds", go);
             bar.sndCoins = Clip("Coins");
-            bar.ParticleCoins = Add<ParticleSystem>(Obj("ParticleCoins", go));
+            bar.ParticleCoins = Add<ParticleSystem>(Obj("ParticleBrains", go));
             bar.ParticleDiamonds = Add<ParticleSystem>(Obj("ParticleDiamonds", go));
             bar.animatorCoins = Add<Animator>(bar.txtCoins.gameObject);
             bar.btnShop = Btn("ButtonShopIAP", go, bar.BtnShop_Click);
