@@ -12,10 +12,10 @@ public class CharacterShopTests : GameTest
     BuyCharacter[] OpenCharacterTab(Action setup = null)
     {
         StartServices();
-        SaveData.Instance.Data.shopOption = 1;
         setup?.Invoke();
-        Application.LoadLevel("Shop");
+        Application.LoadLevel("MainMenu");
         Engine.Step();
+        Tap("ButtonShopCharacters");
         Wait(1.1f);
         return Find("CharacterContent").GetComponentsInChildren<BuyCharacter>();
     }

@@ -12,8 +12,9 @@ public class WeaponShopTests : GameTest
         StartServices();
         SaveData.Instance.Data.brains = brains;
         SaveData.Instance.Data.diamonds = diamonds;
-        Application.LoadLevel("Shop");
+        Application.LoadLevel("MainMenu");
         Engine.Step();
+        Tap("ButtonShopWeapons");
         Wait(1.1f);
     }
 
