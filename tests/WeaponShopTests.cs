@@ -56,7 +56,6 @@ public class WeaponShopTests : GameTest
     [InlineData(false)]
     public void UnlockingTakesTheDiamondsOrOpensTheStore(bool enough)
     {
-        Engine.RegisterScene("ShopIAP", () => { });
         OpenShop(diamonds: enough ? 100 : 29);
         BuyUpgradeButton shotgun = Card(WeaponTypes.Shotgun);
         Assert.Equal(("Unlock at LVL 3", "Unlock NOW!", "30", Color.black), (shotgun.title.text, shotgun.ButtonText.text, shotgun.brainCost.text, shotgun.img.color));
