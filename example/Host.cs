@@ -45,7 +45,7 @@ public static class Host
     /// <summary>What a finger on the active object's button does.</summary>
     public static bool Tap(string name, TextWriter output)
     {
-        Button button = Engine.SceneObjects().Where(go => go.name == name && go.activeInHierarchy)
+        Button button = Engine.SceneObjects().Where(go => Named(go, name) && go.activeInHierarchy)
             .Select(go => go.GetComponent<Button>()).FirstOrDefault(b => b != null);
         if (button == null || !button.enabled || !button.interactable)
         {
@@ -66,7 +66,7 @@ public static class Host
     /// <summary>Calls a method of the active object's scripts, as the scene's event wiring or an animation event would.</summary>
     public static bool Send(string name, string method, string arg, TextWriter output)
     {
-        GameObject go = Engine.SceneObjects().FirstOrDefault(o => o.name == name && o.activeInHierarchy);
+        GameObject go = Engine.SceneObjects().FirstOrDefault(o => Named(o, name) && o.activeInHierarchy);
         foreach (MonoBehaviour script in go == null ? new MonoBehaviour[0] : go.GetComponentsInChildren<MonoBehaviour>(true).Where(s => s.gameObject == go).ToArray())
         {
             MethodInfo m = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
@@ -85,6 +85,18 @@ public static class Host
         }
         output.WriteLine("no active object " + name + " with " + method);
         return false;
+    }
+
+    /// <summary>NAME, or a path PARENT/NAME (as many levels as given) for objects that share a name.</summary>
+    static bool Named(GameObject go, string path)
+    {
+        Transform t = go.transform;
+        foreach (string part in path.Split('/').Reverse())
+        {
+            if (t == null || t.name != part) return false;
+            t = t.parent;
+        }
+        return true;
     }
 
     static object Convert(string value, Type type)
