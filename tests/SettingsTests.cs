@@ -8,22 +8,44 @@ public class SettingsTests : GameTest
     static SoundController Sounds => Find<SoundController>("SoundController");
 
     [Fact]
-    public void LevelsChangedInSettingsAreSavedAndUsedByTheNextStart()
+    public void LevelsChangedInSettingsAreSavedAndUsedByTheNextScenes()
     {
-        StartAt("Settings");
+        StartAt("MainMenu");
+        Tap("ButtonSettings");
         Wait(1);
+        Assert.Equal("Settings", Scene);
         Find<Slider>("MusicSlider").value = 0.3f;
         Find<Slider>("SoundSlider").value = 0.6f;
         Tap("ButtonBack");
-        Assert.Equal("Loading", Scene);
+        Wait(1);
+        Assert.Equal("MainMenu", Scene);
+        Assert.Equal((0.3f, 0.6f), (Find<AudioSource>("MainTheme").volume, Find<AudioSource>("ButtonsSound").volume));
 
         Restart();
-        StartAt("Settings");
+        StartAt("MainMenu");
+        Assert.Equal(0.3f, Find<AudioSource>("MainTheme").volume);
+        Tap("ButtonSettings");
+        Wait(1);
         Assert.Equal((0.3f, 0.6f), (Sounds.MusicVolume, Sounds.SfxVolume));
         Assert.Equal((0.3f, 0.6f), (Find<Slider>("MusicSlider").value, Find<Slider>("SoundSlider").value));
         AudioSource music = Find<AudioSource>("Music");
         Assert.Equal(0.3f, music.volume);
         Assert.True(music.isPlaying);
+    }
+
+    [Fact]
+    public void BackKeyWorksAfterTheFirstMoment()
+    {
+        StartAt("MainMenu");
+        Tap("ButtonSettings");
+        Wait(0.1f);
+        Key(KeyCode.Escape);
+        Wait(0.1f);
+        Assert.Equal("Settings", Scene);
+        Wait(1);
+        Key(KeyCode.Escape);
+        Wait(0.1f);
+        Assert.Equal("MainMenu", Scene);
     }
 
     [Fact]

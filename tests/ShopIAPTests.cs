@@ -13,8 +13,10 @@ public class ShopIAPTests : GameTest
     public void ADiamondPackIsGrantedAndSavedOnlyOncePaid()
     {
         JavaActivityHandler.Prices[Sku.Diamonds_200] = "1,99 €";
-        StartAt("ShopIAP");
-        Assert.False(JavaActivityHandler.BannerShown);
+        StartAt("MainMenu");
+        Tap("ButtonShopIAP");
+        Assert.Equal("ShopIAP", Scene);
+        Assert.Contains("hideBanner", JavaActivityHandler.Calls);
         Assert.Equal("1,99 €", Find<Text>("Price_" + Sku.Diamonds_200).text);
         int diamonds = Data.diamonds;
 
@@ -25,6 +27,8 @@ public class ShopIAPTests : GameTest
         Wait(0.1f);
         Assert.Equal(diamonds + 240, Data.diamonds);
         Assert.Equal((diamonds + 240).ToString(), Find<Text>("TxtDiamonds").text);
+        Tap("ButtonBack");
+        Assert.Equal("MainMenu", Scene);
 
         Restart();
         StartServices();
