@@ -11,7 +11,7 @@ public static partial class Scenes
     public static void GameScene() => GameSceneContent();
 
     // The project's layers beyond the engine's and the two the scripts name (Enemies 8, DeadBody 9); the player is on Default.
-    const int GsGround = 10, GsWalls = 11, GsPickups = 12, GsSolids = 13, GsShots = 14, GsZones = 15, GsAllies = 16;
+    const int GsGround = 10, GsWalls = 11, GsPickups = 12, GsSolids = 13, GsShots = 14, GsZones = 15, GsAllies = 16, GsBounds = 17;
     const float GsY = -2.37f; // where bodies two units high stand: the floor's top is a unit below
 
     /// <summary>The game scene's objects, wired as the scene wires them; TestingScene builds them too and adds its tools. Returns the game controller.</summary>
@@ -78,11 +78,11 @@ public static partial class Scenes
         PoolOfPickups pickups = Add<PoolOfPickups>(pickupsObject);
         pickups.LeftLimit = left.transform;
         pickups.RightLimit = right.transform;
-        pickups.prefabWeaponCase = GsCase<WeaponCase>("WeaponCase", 1, 1, true, "WeaponPickup", c => c.pickUpImgs = GsSprites("WeaponCrate", 12));
-        pickups.prefabCharacterCase = GsCase<CharacterCase>("CharacterCase", 1, 1, true, "CharacterPickup", c => c.pickUpImgs = GsSprites("CharacterCrate", 7));
-        pickups.prefabHealthCase = GsCase<HealthCase>("HealthCase", 1, 1, true, "HealthPickup", null);
-        pickups.prefabBrainCase = GsCase<BrainCase>("BrainCase", 2, 0, false, "Brain", null);
-        pickups.prefabDiamondCase = GsCase<DiamondCase>("DiamondCase", 2, 0, false, "DiamondPickUp", null);
+        pickups.prefabWeaponCase = GsCase<WeaponCase>("WeaponCase", 1, 1, "WeaponPickup", c => c.pickUpImgs = GsSprites("WeaponCrate", 12));
+        pickups.prefabCharacterCase = GsCase<CharacterCase>("CharacterCase", 1, 1, "CharacterPickup", c => c.pickUpImgs = GsSprites("CharacterCrate", 7));
+        pickups.prefabHealthCase = GsCase<HealthCase>("HealthCase", 1, 1, "HealthPickup", null);
+        pickups.prefabBrainCase = GsCase<BrainCase>("BrainCase", 2, 0, "Brain", null);
+        pickups.prefabDiamondCase = GsCase<DiamondCase>("DiamondCase", 2, 0, "DiamondPickUp", null);
 
         SkeletonDataAsset zombie = GsZombieData();
         EnemySpawn spawn = Add<EnemySpawn>(Obj("EnemySpawn"));
@@ -156,9 +156,9 @@ public static partial class Scenes
     static void GsLayerMatrix()
     {
         const int player = 0, enemies = 8, dead = 9;
-        int[] layers = { player, enemies, dead, GsGround, GsWalls, GsPickups, GsSolids, GsShots, GsZones, GsAllies };
-        var meet = new[] { (player, GsWalls), (player, enemies), (player, GsPickups), (enemies, GsShots), (enemies, GsZones), (enemies, GsAllies),
-            (dead, GsGround), (GsGround, GsSolids), (GsGround, GsShots), (GsWalls, GsAllies) };
+        int[] layers = { player, enemies, dead, GsGround, GsWalls, GsPickups, GsSolids, GsShots, GsZones, GsAllies, GsBounds };
+        var meet = new[] { (player, enemies), (player, GsPickups), (enemies, GsGround), (enemies, GsShots), (enemies, GsZones), (enemies, GsAllies),
+            (dead, GsGround), (GsGround, GsPickups), (GsGround, GsSolids), (GsGround, GsShots), (GsWalls, GsAllies), (GsWalls, GsBounds) };
         foreach (int a in layers)
         {
             foreach (int b in layers)

@@ -49,7 +49,7 @@ public static partial class Scenes
         GameObject go = GsObj("Player", null, 0, GsY, 0);
         go.tag = "Player";
         Add<Rigidbody2D>(go, b => { b.gravityScale = 0; b.fixedAngle = true; });
-        Add<BoxCollider2D>(go).size = new Vector2(1, 2);
+        Add<BoxCollider2D>(go, c => { c.size = new Vector2(1, 2); c.isTrigger = true; });
         PlayerBehaviour p = Add<PlayerBehaviour>(go);
         p.skeleton = Add<SkeletonAnimation>(go, s => s.skeletonDataAsset = data);
         p.eyeBlink = GsEyes(go);
@@ -64,8 +64,8 @@ public static partial class Scenes
         GameObject spray = GsObj("SprayArea", go, 1.7f, 0, GsZones);
         Add<BoxCollider2D>(spray, c => { c.size = new Vector2(2.4f, 2); c.isTrigger = true; });
         Add<SprayCOl>(spray).sprayBone = p.RightShootBones.Get((int)WeaponTypes.Spray);
-        GameObject bounds = GsObj("PlayerBounds", go, 0, 0, GsZones);
-        Add<BoxCollider2D>(bounds, c => { c.size = new Vector2(1.5f, 2); c.isTrigger = true; });
+        GameObject bounds = GsObj("PlayerBounds", go, 0, 0, GsBounds);
+        Add<BoxCollider2D>(bounds).size = new Vector2(0.5f, 2);
         Add<BoundsRelocator>(bounds);
         Add<Animator>(Obj("TransformationEffect", go));
         return p;
@@ -175,16 +175,14 @@ public static partial class Scenes
         return go;
     }
 
-    /// <summary>A pickup: a trigger the player walks into and, for crates that fall, solid feet that land on the floor.</summary>
-    static GameObject GsCase<T>(string name, float size, float gravity, bool feet, string tag, Action<T> init) where T : Pickup
+    static GameObject GsCase<T>(string name, float size, float gravity, string tag, Action<T> init) where T : Pickup
     {
         GameObject go = Engine.Prefab(name);
         go.tag = tag;
         go.layer = GsPickups;
         Add<SpriteRenderer>(go).sprite = Blank(name);
         Add<Rigidbody2D>(go, b => { b.gravityScale = gravity; b.fixedAngle = true; });
-        Add<BoxCollider2D>(go, c => { c.size = new Vector2(size, size); c.isTrigger = true; });
-        if (feet) Add<BoxCollider2D>(GsObj("Feet", go, 0, -size * 0.4f, GsSolids)).size = new Vector2(size, size * 0.2f);
+        Add<BoxCollider2D>(go).size = new Vector2(size, size);
         Audio(go, name + "Landing", 0.5f);
         Add(go, init);
         return go;
@@ -205,7 +203,7 @@ public static partial class Scenes
         return go;
     }
 
-    /// <summary>An enemy on the Enemies layer: a trigger body the player and shots meet, solid feet on the floor, its skeleton, health bar and transformation effect.</summary>
+    /// <summary>An enemy on the Enemies layer standing on the floor, with its skeleton, health bar and transformation effect.</summary>
     static GameObject GsEnemy(string name, EnemyTypes type, SkeletonDataAsset data, float health, float speed, float damage, int experience, bool boss)
     {
         GameObject go = Engine.Prefab(name);
@@ -213,8 +211,7 @@ public static partial class Scenes
         go.layer = LayerMask.NameToLayer("Enemies");
         go.transform.localScale = new Vector3(0.4f, 0.4f, 1);
         Add<Rigidbody2D>(go);
-        Add<BoxCollider2D>(go, c => { c.size = new Vector2(2, 5); c.isTrigger = true; });
-        Add<BoxCollider2D>(GsObj("Feet", go, 0, -2.25f, GsSolids)).size = new Vector2(1.5f, 0.5f);
+        Add<BoxCollider2D>(go).size = new Vector2(2, 5);
         GameObject body = Obj("Body", go);
         EnemyAI ai = Add<EnemyAI>(go);
         ai.skeleton = Add<SkeletonAnimation>(body, s => s.skeletonDataAsset = data);

@@ -206,10 +206,14 @@ namespace GameScripts.Utilities
 		}
 
 		/// <summary>
-		/// Clears progress so a pooled instance can run again; the target and alpha are kept.
+		/// Clears progress and the object faded, so a pooled instance can fade another one; the
+		/// target value and alpha are kept.
 		/// </summary>
 		public override void Reset(){
 			fadeStarted = false;
+			renderer = null;
+			image = null;
+			skeleton = null;
 
 			timeSinceStart = 0;
 			finished = false;
