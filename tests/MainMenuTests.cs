@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Android;
@@ -8,9 +7,6 @@ using Xunit;
 public class MainMenuTests : GameTest
 {
     static PlayerData Data => SaveData.Instance.Data;
-
-    /// <summary>The scene was loaded, or asked for and (its builder not there yet) refused.</summary>
-    static bool Requested(string scene) => Scene == scene || Engine.Log.Any(l => l.Contains("'" + scene + "'"));
 
     static bool Active(string name) => Find(name).activeInHierarchy;
 
@@ -48,8 +44,7 @@ public class MainMenuTests : GameTest
         Data.diamonds = 49;
         Tap("ButtonRight");
         Tap("ButtonBuyCharacter");
-        Engine.Step();
-        Assert.True(Requested("ShopIAP"));
+        Assert.Equal("ShopIAP", Scene);
         Assert.False(Data.unlockedCharacters[1]);
         Assert.Equal(49, Data.diamonds);
     }
@@ -65,8 +60,7 @@ public class MainMenuTests : GameTest
         Tap("ButtonTryCharacter");
         Wait(0.1f);
         Assert.Contains("YOUR_MAIN_MENU_REWARDED_AD_UNIT_ID", JavaActivityHandler.ShownAds);
-        Assert.Equal(!declined, Requested("GameScene"));
-        if (declined) Assert.Equal("MainMenu", Scene);
+        Assert.Equal(declined ? "MainMenu" : "GameScene", Scene);
     }
 
     [Fact]
@@ -101,6 +95,6 @@ public class MainMenuTests : GameTest
             Assert.Equal(new[] { "Inactive" }, Find<Animator>("ButtonRoulette").Triggers);
         }
         Tap(giftTaken ? "ButtonRoulette" : "ButtonDailyGift");
-        Assert.True(Requested(giftTaken ? "Roulette" : "DailyGift"));
+        Assert.Equal(giftTaken ? "Roulette" : "DailyGift", Scene);
     }
 }
