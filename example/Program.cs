@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.Android;
 
 /// <summary>
 /// The host's part: sets the data folder, registers the scene builders, loads the first scene and
@@ -10,9 +12,15 @@ public static class Program
 {
     public static int Main(string[] args)
     {
-        string dataPath = args.Length > 0 ? args[0] : Path.Combine(Path.GetTempPath(), "zombie-shooter-data");
+        string dataPath = args.Length > 0 && !args[0].Contains('=') ? args[0] : Path.Combine(Path.GetTempPath(), "zombie-shooter-data");
         Directory.CreateDirectory(dataPath);
         Engine.Reset(dataPath);
+        foreach (string setting in args.Where(a => a.Contains('=')))
+        {
+            // KEY=VALUE: what the remote configuration answers for KEY, e.g. GameModesAvaliable=2.
+            string[] pair = setting.Split('=', 2);
+            JavaActivityHandler.RemoteOverrides[pair[0]] = pair[1];
+        }
         Scenes.RegisterAll();
         Engine.LoadFirstScene(Scenes.First);
         Engine.Step();
