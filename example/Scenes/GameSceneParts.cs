@@ -84,54 +84,13 @@ public static partial class Scenes
         }).ToArray());
     }
 
-    /// <summary>The twelve weapons in WeaponTypes order.</summary>
-    static GameObject[] GsWeapons()
+    /// <summary>The twelve weapons (as in the shop), each with the flash its shoot bone plays.</summary>
+    static GameObject[] GsWeapons() => Weapons.Prefabs().Select(go =>
     {
-        const ProjectileType none = ProjectileType.None;
-        // automatic; damage, range, rate of fire and ammo (base and max); penetration; level to unlock; projectile
-        var table = new (bool auto, float d, float dm, float r, float rm, float f, float fm, float a, float am, int pen, int level, ProjectileType shot)[]
-        {
-            (false, 40, 120, 5, 8, 0.8f, 0.5f, 8, 20, 3, 3, none),
-            (false, 20, 60, 10, 14, 0.4f, 0.2f, 15, 40, 1, 1, none),
-            (false, 20, 60, 10, 14, 0.4f, 0.2f, 30, 80, 1, 4, none),
-            (true, 10, 30, 10, 14, 0.1f, 0.05f, 60, 150, 1, 5, none),
-            (false, 15, 40, 8, 12, 0.5f, 0.25f, 20, 50, 1, 1, ProjectileType.Bubble),
-            (false, 100, 300, 20, 25, 1, 0.6f, 5, 15, 10, 9, none),
-            (false, 20, 50, 2, 3, 0.3f, 0.2f, 1, 1, 1, 1, none),
-            (true, 25, 70, 14, 20, 0.15f, 0.08f, 30, 90, 1, 6, none),
-            (false, 150, 400, 30, 40, 1.2f, 0.8f, 5, 15, 5, 8, none),
-            (false, 150, 400, 10, 10, 1.5f, 1, 3, 10, 1, 10, ProjectileType.Rocket),
-            (false, 120, 300, 6, 6, 1, 0.7f, 5, 12, 1, 7, ProjectileType.Grenade),
-            (false, 60, 150, 10, 14, 0.5f, 0.3f, 20, 40, 1, 1, ProjectileType.Special),
-        };
-        return table.Select((w, i) =>
-        {
-            var type = (WeaponTypes)i;
-            GameObject go = Engine.Prefab(type.ToString());
-            WeaponStats s = Add<WeaponStats>(go);
-            s.type = type;
-            s.automatic = w.auto;
-            s.damage = s.damageBase = w.d;
-            s.damageMax = w.dm;
-            s.range = s.rangeBase = w.r;
-            s.rangeMax = w.rm;
-            s.rateOfFire = s.rateOfFireBase = w.f;
-            s.rateOfFireMax = w.fm;
-            s.ammo = s.ammoBase = w.a;
-            s.ammoMax = w.am;
-            s.maxPenetration = w.pen;
-            s.levelToUnlock = w.level;
-            s.spawnsCasings = w.shot == none && type != WeaponTypes.Spray && type != WeaponTypes.Desintegrator;
-            Weapon weapon = Add<Weapon>(go);
-            weapon.EnemyLayerMask = 1 << 8;
-            weapon.RaycastBased = w.shot == none;
-            weapon.ProjectileType = w.shot;
-            weapon.FireSound1 = Clip(type + "Shot1", 0.3f);
-            weapon.FireSound2 = Clip(type + "Shot2", 0.3f);
-            weapon.shootAnimation = GsAnimationSet(go, type + "Flash", type == WeaponTypes.Spray ? 4 : 3, 0);
-            return go;
-        }).ToArray();
-    }
+        var type = go.GetComponent<WeaponStats>().type;
+        go.GetComponent<Weapon>().shootAnimation = GsAnimationSet(go, type + "Flash", type == WeaponTypes.Spray ? 4 : 3, 0);
+        return go;
+    }).ToArray();
 
     /// <summary>The projectile pool's prefabs: none for ProjectileType.None, one per type, then the special shot once per character.</summary>
     static GameObject[] GsShotPrefabs()
