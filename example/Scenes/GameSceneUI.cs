@@ -85,6 +85,7 @@ public static partial class Scenes
         ui.PausePanel = Add<PausePanel>(pause);
         Btn("ButtonResume", pause, gc.TooglePause);
         Btn("ButtonExitRun", pause, gc.ExitGame);
+        GsPauseSliders(pause);
         GameObject share = Ui("SharePanel", canvas);
         ui.SharePanel = Add<SharePanel>(share, p =>
         {
