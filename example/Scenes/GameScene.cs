@@ -115,8 +115,8 @@ public static partial class Scenes
         GameObject blood = Obj("BloodRenderer");
         BloodRenderer bloodRenderer = Add<BloodRenderer>(blood);
         bloodRenderer.enabled = true;
-        bloodRenderer.spotBlood = GsAnimationSet(Obj("SpotBlood", blood), "SpotBlood", 3, 1);
-        bloodRenderer.sideBlood = new[] { GsAnimationSet(Obj("SideBlood1", blood), "SideBlood1", 3, 1), GsAnimationSet(Obj("SideBlood2", blood), "SideBlood2", 3, 1) };
+        bloodRenderer.spotBlood = GsAnimationSet(Obj("SpotBlood", blood), "SpotBlood", 3, 0.05f, 1);
+        bloodRenderer.sideBlood = new[] { GsAnimationSet(Obj("SideBlood1", blood), "SideBlood1", 3, 0.05f, 1), GsAnimationSet(Obj("SideBlood2", blood), "SideBlood2", 3, 0.05f, 1) };
         bloodRenderer.usableAnimator = Engine.Prefab("BloodSplat");
         Add<SpriteRenderer>(bloodRenderer.usableAnimator);
         Add<UsableAnimation>(bloodRenderer.usableAnimator);
@@ -202,11 +202,11 @@ public static partial class Scenes
         return go;
     }
 
-    static AnimationSet GsAnimationSet(GameObject go, string name, int frames, float scale)
+    static AnimationSet GsAnimationSet(GameObject go, string name, int frames, float seconds, float scale)
     {
         AnimationSet set = Add<AnimationSet>(go);
         set.frames = GsSprites(name, frames);
-        set.frameDuration = Enumerable.Repeat(0.05f, frames).ToArray();
+        set.frameDuration = Enumerable.Repeat(seconds, frames).ToArray();
         set.scale = scale;
         return set;
     }

@@ -84,11 +84,11 @@ public static partial class Scenes
         }).ToArray());
     }
 
-    /// <summary>The twelve weapons (as in the shop), each with the flash its shoot bone plays.</summary>
+    /// <summary>The twelve weapons (as in the shop), each with the flash its shoot bone plays: a quick one, over before the next shot.</summary>
     static GameObject[] GsWeapons() => Weapons.Prefabs().Select(go =>
     {
         var type = go.GetComponent<WeaponStats>().type;
-        go.GetComponent<Weapon>().shootAnimation = GsAnimationSet(go, type + "Flash", type == WeaponTypes.Spray ? 4 : 3, 0);
+        go.GetComponent<Weapon>().shootAnimation = GsAnimationSet(go, type + "Flash", type == WeaponTypes.Spray ? 4 : 3, 0.01f, 0);
         return go;
     }).ToArray();
 
