@@ -1,7 +1,6 @@
 using System.Linq;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.UI;
 using UnityStandardAssets._2D;
 using static Kit;
 
@@ -104,7 +103,6 @@ public static partial class Scenes
         spawn.percentSpawnIncreased = 10;
         spawn.hordeMessage = "Huge wave incoming!";
         spawn.quietMessage = "Wave cleared!";
-        spawn.startNextRoundMessage = "Next round";
         spawn.DifficultyInStory = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
         spawn.StorySpawnMin = 3;
         spawn.StorySpawnMax = 1.5f;
@@ -148,7 +146,6 @@ public static partial class Scenes
         gc.SoundController = sound;
         gc.uiController = canvas.GetComponentInChildren<UIController>();
         gc.BackgroundController = backgrounds.GetComponent<BackgroundManager>();
-        gc.ProjectilePool = projectiles;
         return gc;
     }
 

@@ -212,7 +212,6 @@ public static partial class Scenes
         s.AirstrikeStormSound = Clip("Storm", 2);
         s.AirstrikeRainSound = Clip("Rain", 8);
         s.RainDuration = 6;
-        s.EnemyLayerMask = 1 << 8;
         s.rain = Engine.Prefab("Rain");
         RainScript rain = Add<RainScript>(s.rain);
         rain.AttackFrequency = 1;
@@ -230,7 +229,7 @@ public static partial class Scenes
         GameObject bat = Engine.Prefab("Bat");
         bat.layer = GsZones;
         Add<CircleCollider2D>(bat, c => { c.radius = 0.3f; c.isTrigger = true; });
-        Add<DraculaSpecialProjectile>(bat, d => { d.body = GsSprite("BatBody", bat); d.ShriekSounds = GsClips("Shriek", 2); });
+        Add<DraculaSpecialProjectile>(bat).body = GsSprite("BatBody", bat);
         s.VampireHelper = new[] { bat, bat, bat, bat };
         s.rotationSpeed = new[] { 180f, 200, 220, 240 };
         s.rotationRange = new[] { 1.5f, 1.8f, 2.1f, 2.4f };
@@ -238,21 +237,18 @@ public static partial class Scenes
         s.transformedDraculaDamage = 40;
         s.transformedWereWolveDamage = 50;
         s.transformedSkeletonDamage = 666;
-        s.oclusionWerewolve = new Color(0, 0, 0.2f, 0.5f);
 
         s.cloud = GsObj("Cloud", null, 0, 0.5f, GsZones);
         Add<BoxCollider2D>(s.cloud, c => { c.size = new Vector2(8, 12); c.isTrigger = true; });
         SpaceShip ship = Add<SpaceShip>(s.cloud);
         ship.speed = 3;
         ship.thunderSprites = GsSprites("Thunder", 3);
-        ship.ThunderSprite = ship.thunderSprites[0];
         ship.Thunder = GsSprite("Thunder", s.cloud);
         Add<Animator>(ship.Thunder);
         ship.cloundL = GsSprite("CloudLeft", s.cloud);
         ship.cloudR = GsSprite("CloudRight", s.cloud);
         ship.cloundL.transform.localPosition = new Vector3(-1, 0, 0);
         ship.cloudR.transform.localPosition = new Vector3(1, 0, 0);
-        ship.deadZombieColor = new Color(0, 0.3f, 1);
         ship.ThunderSounds = GsClips("Thunder", 2, 1);
         GameObject flash = GsSprite("CloudFlash", s.cloud);
         ship.colorSwaper = Add<ColorSwaper>(flash, c =>

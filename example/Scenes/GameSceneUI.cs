@@ -62,7 +62,6 @@ public static partial class Scenes
         {
             c.txtCoins = Txt("Brains", currency);
             c.txtDiamonds = Txt("Diamonds", currency);
-            c.sndCoins = Clip("Coins", 0.5f);
             c.ParticleCoins = Add<ParticleSystem>(Obj("BrainsParticles", currency));
             c.ParticleDiamonds = Add<ParticleSystem>(Obj("DiamondsParticles", currency));
             c.animatorCoins = Add<Animator>(currency);
