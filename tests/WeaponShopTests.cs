@@ -12,8 +12,9 @@ public class WeaponShopTests : GameTest
         StartServices();
         SaveData.Instance.Data.brains = brains;
         SaveData.Instance.Data.diamonds = diamonds;
-        Application.LoadLevel("Shop");
+        Application.LoadLevel("MainMenu");
         Engine.Step();
+        Tap("ButtonShopWeapons");
         Wait(1.1f);
     }
 
@@ -55,7 +56,6 @@ public class WeaponShopTests : GameTest
     [InlineData(false)]
     public void UnlockingTakesTheDiamondsOrOpensTheStore(bool enough)
     {
-        Engine.RegisterScene("ShopIAP", () => { });
         OpenShop(diamonds: enough ? 100 : 29);
         BuyUpgradeButton shotgun = Card(WeaponTypes.Shotgun);
         Assert.Equal(("Unlock at LVL 3", "Unlock NOW!", "30", Color.black), (shotgun.title.text, shotgun.ButtonText.text, shotgun.brainCost.text, shotgun.img.color));
