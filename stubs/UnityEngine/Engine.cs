@@ -308,6 +308,9 @@ namespace UnityEngine
                 if (go.transform.parent == null && !go.persistent && !go.destroyed && IsLive(go)) DestroyNow(go);
             }
             destroyQueue.RemoveAll(d => d.obj.destroyed);
+            // The last scene's prefabs never run; Instantiate copies them without the lists.
+            objects.RemoveAll(go => !IsLive(go));
+            behaviours.RemoveAll(b => !IsLive(b.gameObject));
             if (previous != null) SceneManager.RaiseUnloaded(previous);
             SceneManager.activeName = name;
             Time.LevelLoaded();

@@ -36,8 +36,8 @@ namespace UnityEngine
 
         static void Step(float dt)
         {
-            bodies.RemoveAll(b => b.destroyed);
-            colliders.RemoveAll(c => c.destroyed);
+            bodies.RemoveAll(b => !Engine.IsLive(b.gameObject));
+            colliders.RemoveAll(c => !Engine.IsLive(c.gameObject));
             foreach (Rigidbody2D body in bodies.Where(Live).ToArray()) body.Move(dt);
 
             Collider2D[] live = LiveColliders();
