@@ -76,7 +76,7 @@ namespace UnityEngine
             Engine.Reparented(gameObject, wasActive);
         }
 
-        public void Rotate(Vector3 eulers) => m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
+        public void Rotate(Vector3 eulers) => m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z);
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
         public void RotateAround(Vector3 point, Vector3 axis, float angle)
