@@ -1,7 +1,6 @@
 using System.Linq;
 using Spine.Unity;
 using UnityEngine;
-using UnityEngine.UI;
 using UnityStandardAssets._2D;
 using static Kit;
 
@@ -104,7 +103,6 @@ public static partial class Scenes
         spawn.percentSpawnIncreased = 10;
         spawn.hordeMessage = "Huge wave incoming!";
         spawn.quietMessage = "Wave cleared!";
-        spawn.startNextRoundMessage = "Next round";
         spawn.DifficultyInStory = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
         spawn.StorySpawnMin = 3;
         spawn.StorySpawnMax = 1.5f;
@@ -115,8 +113,8 @@ public static partial class Scenes
         GameObject blood = Obj("BloodRenderer");
         BloodRenderer bloodRenderer = Add<BloodRenderer>(blood);
         bloodRenderer.enabled = true;
-        bloodRenderer.spotBlood = GsAnimationSet(Obj("SpotBlood", blood), "SpotBlood", 3, 1);
-        bloodRenderer.sideBlood = new[] { GsAnimationSet(Obj("SideBlood1", blood), "SideBlood1", 3, 1), GsAnimationSet(Obj("SideBlood2", blood), "SideBlood2", 3, 1) };
+        bloodRenderer.spotBlood = GsAnimationSet(Obj("SpotBlood", blood), "SpotBlood", 3, 0.05f, 1);
+        bloodRenderer.sideBlood = new[] { GsAnimationSet(Obj("SideBlood1", blood), "SideBlood1", 3, 0.05f, 1), GsAnimationSet(Obj("SideBlood2", blood), "SideBlood2", 3, 0.05f, 1) };
         bloodRenderer.usableAnimator = Engine.Prefab("BloodSplat");
         Add<SpriteRenderer>(bloodRenderer.usableAnimator);
         Add<UsableAnimation>(bloodRenderer.usableAnimator);
@@ -148,7 +146,6 @@ public static partial class Scenes
         gc.SoundController = sound;
         gc.uiController = canvas.GetComponentInChildren<UIController>();
         gc.BackgroundController = backgrounds.GetComponent<BackgroundManager>();
-        gc.ProjectilePool = projectiles;
         return gc;
     }
 
@@ -202,11 +199,11 @@ public static partial class Scenes
         return go;
     }
 
-    static AnimationSet GsAnimationSet(GameObject go, string name, int frames, float scale)
+    static AnimationSet GsAnimationSet(GameObject go, string name, int frames, float seconds, float scale)
     {
         AnimationSet set = Add<AnimationSet>(go);
         set.frames = GsSprites(name, frames);
-        set.frameDuration = Enumerable.Repeat(0.05f, frames).ToArray();
+        set.frameDuration = Enumerable.Repeat(seconds, frames).ToArray();
         set.scale = scale;
         return set;
     }
