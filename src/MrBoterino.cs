@@ -40,7 +40,7 @@ public class MrBoterino : MonoBehaviour
 	{
 		float range = player.Weapon.WeaponStats.range;
 		
-		if (Mathf.Abs(player.gameObject.transform.position.x - ActualTarget.transform.position.x) > range) {
+		if (Mathf.Abs(player.gameObject.transform.position.x - ActualTarget.transform.position.x) < range) {
 			
 			if (ActualTarget.transform.position.x < player.gameObject.transform.position.x && player.lookingLeft) {
 				player.Fire(this, new ButtonEventArgs(true));

@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class TestingSceneTests : GameTest
+{
+    static EnemyAI[] Walking() => EnemySpawn.Get().GetComponentsInChildren<EnemyAI>().Where(e => e.gameObject.activeSelf).ToArray();
+
+    /// <summary>The debug panel opened and its panels shown.</summary>
+    void OpenPanels()
+    {
+        Tap("ButtonDebug");
+        Tap("ButtonPanels");
+    }
+
+    [Fact]
+    public void FromTheMainMenuATestEnemyWalksInAndAWeaponSetByNameArmsThePlayer()
+    {
+        StartAt("MainMenu");
+        Tap("ButtonTestingScene");
+        Wait(0.5f);
+        Assert.Equal("TestingScene", Scene);
+        Assert.DoesNotContain("[ButtonPanels]", Show()); // the debug panel starts hidden
+        OpenPanels();
+        Tap("ButtonWeapons");
+        Tap("WeaponShotgun");
+        PlayerBehaviour player = GameController.Get().Player;
+        Assert.Equal(WeaponTypes.Shotgun, player.Weapon.WeaponType);
+        Assert.Contains("Ammo: 8", Show());
+
+        Tap("ButtonSpawnEnemy");
+        EnemyAI enemy = Walking().Single();
+        Assert.Equal(Find("TestSpawnLocation").transform.position.x, enemy.transform.position.x);
+        Wait(1);
+        Assert.True(enemy.transform.position.x > Find("TestSpawnLocation").transform.position.x + 0.5f); // towards the player
+    }
+
+    [Fact]
+    public void GodModeGivesEndlessAmmoAndHealth()
+    {
+        StartAt("TestingScene");
+        OpenPanels();
+        Tap("ButtonGodMode");
+        PlayerBehaviour player = GameController.Get().Player;
+        float ammo = player.Weapon.ammo;
+        Assert.Contains("Ammo: " + ammo, Show());
+        for (int i = 0; i < 12; i++) // more shots than the water gun holds
+        {
+            Send("UIButtonEvents", "FireButtonPressed");
+            Send("UIButtonEvents", "FireButtonUnPressed");
+            Wait(player.Weapon.WeaponStats.rateOfFire);
+        }
+        Assert.Equal(ammo, player.Weapon.ammo);
+        player.TakeDamage(Vector2.zero, 10 * player.MaxHealth, WeaponTypes.ZombieAttack);
+        Wait(0.1f);
+        Assert.False(player.dead);
+        Assert.Equal(1, Time.timeScale); // no continue offer
+    }
+
+    [Fact]
+    public void AutoSpawnSpawnsAtGrowingIntervalsUntilItsCheckBoxIsClearedAgain()
+    {
+        StartAt("TestingScene");
+        Tap("ButtonAutoSpawn");
+        Assert.Contains("AutoSpawnCheck: ✓", Show());
+        List<GameObject> pool = EnemySpawn.Get().EnemyPool[0];
+        var times = new List<float>();
+        for (int left = pool.Count; Time.time < 8.5f; Engine.Step())
+        {
+            if (pool.Count < left) times.Add(Time.time);
+            left = pool.Count;
+        }
+        Assert.Equal(new[] { 1f, 2, 4, 8 }, times.Select(t => MathF.Round(t))); // each next time is the last one doubled
+
+        Tap("ButtonAutoSpawn");
+        Assert.DoesNotContain("AutoSpawnCheck", Show());
+        int free = pool.Count;
+        Wait(9);
+        Assert.Equal(free, pool.Count);
+    }
+
+    [Fact]
+    public void TheBotShootsItsTargetFromWhereItStandsAndTakesTheListedEnemyNearestToIt()
+    {
+        StartAt("TestingScene");
+        OpenPanels();
+        Tap("ButtonWeapons");
+        Tap("WeaponSniper");
+        Tap("ButtonBotOn"); // the bot lists the spawner's free enemies and targets the first: the next test enemy
+        Tap("ButtonSpawnEnemy");
+        EnemyAI enemy = Walking().Single();
+        PlayerBehaviour player = GameController.Get().Player;
+        for (int i = 0; i < 40 && !enemy.dead; i++) Wait(0.25f); // a basic zombie may first come back as a special one
+        Assert.True(enemy.dead);
+        Assert.Equal(0, player.transform.position.x); // within range it fires, facing the enemy, and does not walk
+
+        MrBoterino bot = Find<MrBoterino>("MrBoterino");
+        GameObject[] listed = EnemySpawn.Get().EnemyPool.SelectMany(p => p).ToArray();
+        foreach (GameObject e in listed) e.transform.position = new Vector3(10, 0, 0);
+        listed[3].transform.position = new Vector3(3, 0, 0);
+        listed[7].transform.position = new Vector3(-1, 50, 0); // height does not count
+        Assert.Same(listed[7], bot.SerchTheNearestFromPlayer());
+        Assert.Same(listed[3], bot.SerchTheNearestFromPlayer()); // the one taken left the list
+    }
+}
