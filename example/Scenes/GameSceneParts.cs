@@ -214,6 +214,7 @@ public static partial class Scenes
         s.RainDuration = 6;
         s.rain = Engine.Prefab("Rain");
         RainScript rain = Add<RainScript>(s.rain);
+        Add<Rigidbody2D>(s.rain).gravityScale = 0; // its area's contacts reach the script on the root
         rain.AttackFrequency = 1;
         rain.collider = Add<BoxCollider2D>(GsObj("RainArea", s.rain, 0, GsY, GsZones), c => { c.size = new Vector2(6, 4); c.isTrigger = true; });
         rain.rainEmitters = new[] { Add<ParticleSystem>(Obj("RainDrops", s.rain)), Add<ParticleSystem>(Obj("RainSplashes", s.rain)) };
