@@ -1,13 +1,18 @@
-// Stand-in for the phone's Java share and permission helpers: a folder to write in, write permission held, shares recorded.
+// Stand-in for the phone's Java share and permission helpers: a folder to write in, write permission held (a setting refuses it), shares recorded.
 using System.Collections.Generic;
 
 namespace UnityEngine.Android
 {
     public class Utils
     {
+        /// <summary>Setting, for tests: write permission is not held, and the player refuses it when asked.</summary>
+        public static bool RefuseWritePermission;
+
+        static Utils() => Engine.OnReset += () => RefuseWritePermission = false;
+
         public static string GetFolderToWrite(UnityPlayerActivity activity) => Application.persistentDataPath;
 
-        public static bool HasWriteExternalPermission(UnityPlayerActivity activity) => true;
+        public static bool HasWriteExternalPermission(UnityPlayerActivity activity) => !RefuseWritePermission;
     }
 
     public class SimpleShare
@@ -22,7 +27,7 @@ namespace UnityEngine.Android
 
     public class PermissionRequester
     {
-        // Write permission is always held here, so there is nothing to ask for.
-        public PermissionRequester(UnityPlayerActivity activity) { }
+        /// <summary>Asked only when the permission is not held (the setting): the player refuses, and the Java side tells the game.</summary>
+        public PermissionRequester(UnityPlayerActivity activity) => Engine.SendMessage("InterstitialGameLoad", "PermissionResult", "false");
     }
 }
