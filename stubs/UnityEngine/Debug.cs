@@ -5,7 +5,8 @@ namespace UnityEngine
 {
     public static class Debug
     {
-        public static bool isDebugBuild => false;
+        /// <summary>The host runs the game as a development build, so the scripts' debug logging shows.</summary>
+        public static bool isDebugBuild => true;
 
         public static void Log(object message) => Write(message?.ToString() ?? "Null");
         public static void LogError(object message) => Write("Error: " + message);
