@@ -26,7 +26,7 @@ public class PauseTests : GameTest
         Engine.Step();
         Assert.Equal(new[] { "YOUR_REWARDED_AD_UNIT_ID" }, JavaActivityHandler.ShownAds);
         Assert.Equal((Player.MaxHealth, 1f, false), (Player.health, Time.timeScale, Player.dead));
-        Assert.Contains("Kills: 0", Show()); // the game UI is back
+        Assert.True(GameController.Get().GameUI.activeSelf);
         Assert.True(SuperAttacksController.Get().rain.GetComponent<RainScript>().IsActive);
         Wait(2.5f);
         Kill();
