@@ -106,15 +106,21 @@ public static class Host
         return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
     }
 
-    /// <summary>The scene's name, each active button as [NAME], each active text as NAME: text.</summary>
+    /// <summary>
+    /// The scene's name, each active button as [NAME] (marked when it can't be tapped), each active
+    /// text as NAME: text; what is fully transparent is not on the screen.
+    /// </summary>
     public static void Show(TextWriter output)
     {
         output.WriteLine("scene " + Application.loadedLevelName);
         foreach (GameObject go in Engine.SceneObjects().Where(o => o.activeInHierarchy))
         {
-            if (go.GetComponent<Button>() != null) output.WriteLine("[" + go.name + "]");
+            Button button = go.GetComponent<Button>();
+            Image image = go.GetComponent<Image>();
+            if (button != null && (image == null || image.color.a > 0))
+                output.WriteLine("[" + go.name + "]" + (button.interactable ? "" : " (disabled)"));
             Text text = go.GetComponent<Text>();
-            if (text != null && text.enabled) output.WriteLine(go.name + ": " + text.text);
+            if (text != null && text.enabled && text.color.a > 0) output.WriteLine(go.name + ": " + text.text);
         }
     }
 }
