@@ -55,6 +55,8 @@ namespace UnityEngine
             Log.Clear();
             Exceptions.Clear();
             Time.Reset();
+            // A fixed seed, so a start of the host or a test plays the same game each time.
+            Random.generator = new System.Random(0);
             Input.Reset();
             Application.Reset(persistentDataPath);
             PlayerPrefs.Reload();
