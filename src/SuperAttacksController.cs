@@ -430,7 +430,7 @@ public class SuperAttacksController : MonoBehaviour {
     public void btnBuySpecialAttack_clicked() {
         if (AdsImplementation.Instance != null) {
 
-            AdsImplementation.Instance.ShowRewarded("REWARDED_AD_UNIT_ID",
+            AdsImplementation.Instance.ShowRewarded("YOUR_REWARDED_AD_UNIT_ID",
                 () => {
                     activateSpecialAttack();
                     GameController.Get().OnCharacterSpecialAbilityActivated();

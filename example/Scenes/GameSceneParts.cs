@@ -224,7 +224,7 @@ public static partial class Scenes
         s.SandStorm.SetActive(false);
 
         s.BatManager = GsObj("BatManager", null, 0, GsY, GsZones);
-        Add<BoxCollider2D>(s.BatManager, c => { c.size = new Vector2(28, 4); c.isTrigger = true; });
+        Add<BoxCollider2D>(s.BatManager, c => { c.size = new Vector2(16, 4); c.isTrigger = true; }); // a screen around the player: enemies come in between the limits
         Add<BatManager>(s.BatManager).Bats.AddRange(new GameObject[4]);
         GameObject bat = Engine.Prefab("Bat");
         bat.layer = GsZones;
