@@ -42,6 +42,7 @@ public class PowersTests : GameTest
     public void TheZombiesPowerBringsFourMinionsThatKillAnEnemyTheyTouchAndAreGoneAfterItsDurationAndItsVideoBringsThemBack()
     {
         PlayerBehaviour player = Power(1);
+        player.health = 10000; // standing idle for forty seconds
         float x = player.transform.position.x;
         MobAi[] minions = Engine.SceneObjects().Select(o => o.GetComponent<MobAi>()).Where(m => m != null && m.gameObject.activeSelf).ToArray();
         Assert.Equal(4, minions.Length);
@@ -96,15 +97,15 @@ public class PowersTests : GameTest
         Engine.Step();
         Assert.True(pair.SetEquals(bats.Select(b => b.enemyTarget).Where(pair.Contains)));
         DraculaSpecialProjectile bat = bats.First(b => b.enemyTarget == near);
-        float distance = Vector3.Distance(bat.transform.position, near.transform.position);
+        float distance = (bat.transform.position - near.transform.position).magnitude;
         Wait(0.2f);
-        Assert.True(Vector3.Distance(bat.transform.position, near.transform.position) < distance);
+        Assert.True((bat.transform.position - near.transform.position).magnitude < distance);
         Wait(1);
         Assert.DoesNotContain(bats, b => b.enemyTarget == beyond);
         near.Kill();
         Until(() => bat.orbitPlayer, 3);
         Engine.Step();
-        Assert.Equal(bat.rotatingRadius, Vector3.Distance(bat.transform.position, player.transform.position), 3); // circling the player again
+        Assert.Equal(bat.rotatingRadius, (bat.transform.position - player.transform.position).magnitude, 3); // circling the player again
     }
 
     [Fact]
