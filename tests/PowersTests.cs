@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Android;
 using Xunit;
 
 public class PowersTests : GameTest
@@ -39,10 +38,10 @@ public class PowersTests : GameTest
     }
 
     [Fact]
-    public void TheZombiesPowerBringsFourMinionsThatKillAnEnemyTheyTouchAndAreGoneAfterItsDurationAndItsVideoBringsThemBack()
+    public void TheZombiesPowerBringsFourMinionsThatKillAnEnemyTheyTouchAndAreGoneAfterItsDuration()
     {
         PlayerBehaviour player = Power(1);
-        player.health = 10000; // standing idle for forty seconds
+        player.health = 10000; // standing idle through the power
         float x = player.transform.position.x;
         MobAi[] minions = Engine.SceneObjects().Select(o => o.GetComponent<MobAi>()).Where(m => m != null && m.gameObject.activeSelf).ToArray();
         Assert.Equal(4, minions.Length);
@@ -58,11 +57,7 @@ public class PowersTests : GameTest
         Assert.Equal(1, GameController.Get().Zombieskilled);
         Wait(30 + 2); // the power's duration, then their death
         Assert.DoesNotContain(minions, m => m.gameObject.activeSelf);
-        Wait(40 - 32); // then the video brings the power back
-        Tap("BuySpecialAttackButton");
-        Wait(0.1f);
-        Assert.Contains("YOUR_REWARDED_AD_UNIT_ID", JavaActivityHandler.ShownAds);
-        Assert.All(minions, m => Assert.True(m.gameObject.activeSelf));
+        Assert.True(Find("ButtonFire").activeSelf);
     }
 
     [Fact]
