@@ -80,8 +80,8 @@ public static partial class Scenes
         pickups.prefabWeaponCase = GsCase<WeaponCase>("WeaponCase", 1, 1, "WeaponPickup", c => c.pickUpImgs = GsSprites("WeaponCrate", 12));
         pickups.prefabCharacterCase = GsCase<CharacterCase>("CharacterCase", 1, 1, "CharacterPickup", c => c.pickUpImgs = GsSprites("CharacterCrate", 7));
         pickups.prefabHealthCase = GsCase<HealthCase>("HealthCase", 1, 1, "HealthPickup", null);
-        pickups.prefabBrainCase = GsCase<BrainCase>("BrainCase", 2, 0, "Brain", null);
-        pickups.prefabDiamondCase = GsCase<DiamondCase>("DiamondCase", 2, 0, "DiamondPickUp", null);
+        pickups.prefabBrainCase = GsCase<BrainCase>("BrainCase", 2, 1, "Brain", null);
+        pickups.prefabDiamondCase = GsCase<DiamondCase>("DiamondCase", 2, 1, "DiamondPickUp", null);
 
         SkeletonDataAsset zombie = GsZombieData();
         EnemySpawn spawn = Add<EnemySpawn>(Obj("EnemySpawn"));
