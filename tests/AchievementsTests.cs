@@ -100,11 +100,7 @@ public class AchievementsTests : GameTest
     [InlineData(11, true)]
     public void TheOneRunRecordIsSentAsAScoreOnlyWhenARunBeatsIt(int kills, bool sent)
     {
-        StartServices();
-        SaveData.Instance.Data.oneRunKillRecord = 10;
-        Application.LoadLevel("GameScene");
-        Engine.Step();
-        Engine.Step();
+        StartRun(d => d.oneRunKillRecord = 10);
         GameController.Get().Zombieskilled = kills;
         GameController.Get().InitGameOver(false);
         Wait(3.5f);

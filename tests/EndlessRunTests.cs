@@ -8,19 +8,6 @@ using Xunit;
 
 public class EndlessRunTests : GameTest
 {
-    /// <summary>The services started, the save as given, then the game scene with its objects set as given before they start.</summary>
-    GameController Run(Action<PlayerData> save = null, Action<GameController> setup = null)
-    {
-        StartServices();
-        save?.Invoke(SaveData.Instance.Data);
-        Application.LoadLevel("GameScene");
-        Engine.Step();
-        setup?.Invoke(GameController.Get());
-        Engine.Step();
-        Engine.Step();
-        return GameController.Get();
-    }
-
     static string Text(string name) => Find<Text>(name).text;
 
     /// <summary>Enemies of a type taken from the spawner's pool and spawned, started.</summary>
@@ -118,13 +105,13 @@ public class EndlessRunTests : GameTest
     [InlineData(601, 3)] // above it, one level up
     public void TheSavedExperienceGivesTheLevel(long experience, int level)
     {
-        Assert.Equal(level, Run(d => d.experience = experience).ActualLevel);
+        Assert.Equal(level, StartRun(d => d.experience = experience).ActualLevel);
     }
 
     [Fact]
     public void AWeaponFiresAtItsRateOneRoundAShotAndEmptyIsDroppedForTheSpray()
     {
-        PlayerBehaviour player = Run().Player;
+        PlayerBehaviour player = StartRun().Player;
         Weapon pistol = WeaponController.Get().GetWeapon(WeaponTypes.Pistol).GetComponent<Weapon>();
         player.SetWeapon(pistol);
         Wait(1);
@@ -150,7 +137,7 @@ public class EndlessRunTests : GameTest
     [Fact]
     public void ARaycastShotDamagesTheEnemiesInFrontUpToItsPenetration()
     {
-        PlayerBehaviour player = Run().Player;
+        PlayerBehaviour player = StartRun().Player;
         Weapon shotgun = WeaponController.Get().GetWeapon(WeaponTypes.Shotgun).GetComponent<Weapon>();
         player.SetWeapon(shotgun);
         EnemyAI[] enemies = Spawn(0, shotgun.WeaponStats.maxPenetration + 1);
@@ -164,7 +151,7 @@ public class EndlessRunTests : GameTest
     [Fact]
     public void PhasesGoNormalHordeBossQuietEachWaitingForAClearField()
     {
-        Run(setup: gc =>
+        StartRun(setup: gc =>
         {
             EnemySpawn s = EnemySpawn.Get();
             s.normalTimeDuration = 1.5f;
@@ -196,7 +183,7 @@ public class EndlessRunTests : GameTest
     [Fact]
     public void EnemiesTakeTheCharacterAttackBonusFromWeaponsAndTheUltraKeepsHalfItsHealthAgainstAcidRain()
     {
-        Run();
+        StartRun();
         float bonus = 1 + CharacterController.Instance.GetStatsOfSelectedCharacter().attack / 10f;
         EnemyAI basic = Spawn(0, 1)[0], ultra = Spawn(3, 1)[0];
         float health = basic.health;
@@ -214,7 +201,7 @@ public class EndlessRunTests : GameTest
     [Fact]
     public void ThePlayerTakesLessDamageByItsResistanceAndHealsAPercentageOfItsStartingHealth()
     {
-        GameController gc = Run(setup: g => { g.Player.health = 200; g.Player.MaxHealth = 250; });
+        GameController gc = StartRun(setup: g => { g.Player.health = 200; g.Player.MaxHealth = 250; });
         PlayerBehaviour player = gc.Player;
         float resistance = CharacterController.Instance.GetStatsOfSelectedCharacter().resistance / 10f;
         player.TakeDamage(Vector2.zero, 50, WeaponTypes.ZombieAttack);
@@ -233,7 +220,7 @@ public class EndlessRunTests : GameTest
     [InlineData(8, "My Score!", false)]
     public void TheSharePanelRatesTheRunAgainstTheRecord(int kills, string rating, bool shown)
     {
-        GameController gc = Run(d => d.oneRunKillRecord = 10);
+        GameController gc = StartRun(d => d.oneRunKillRecord = 10);
         gc.Zombieskilled = kills;
         UIController.Get().SharePanel.EvaluateAndShow();
         Wait(1.1f);

@@ -51,6 +51,19 @@ public abstract class GameTest : IDisposable
         Engine.Step();
     }
 
+    /// <summary>The services started, the save as given, then the game scene with its objects set as given before they start.</summary>
+    protected GameController StartRun(Action<PlayerData> save = null, Action<GameController> setup = null)
+    {
+        StartServices();
+        save?.Invoke(SaveData.Instance.Data);
+        Application.LoadLevel("GameScene");
+        Engine.Step();
+        setup?.Invoke(GameController.Get());
+        Engine.Step();
+        Engine.Step();
+        return GameController.Get();
+    }
+
     protected bool Tap(string name)
     {
         bool done = Host.Tap(name, Output);

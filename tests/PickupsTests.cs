@@ -6,19 +6,6 @@ using Xunit;
 
 public class PickupsTests : GameTest
 {
-    /// <summary>The services started, the save as given, then the game scene with its objects set as given before they start.</summary>
-    GameController Run(Action<PlayerData> save = null, Action<GameController> setup = null)
-    {
-        StartServices();
-        save?.Invoke(SaveData.Instance.Data);
-        Application.LoadLevel("GameScene");
-        Engine.Step();
-        setup?.Invoke(GameController.Get());
-        Engine.Step();
-        Engine.Step();
-        return GameController.Get();
-    }
-
     static T[] Lying<T>() where T : Pickup =>
         Engine.SceneObjects().Where(o => o.activeInHierarchy).Select(o => o.GetComponent<T>()).Where(p => p != null).ToArray();
 
@@ -73,7 +60,7 @@ public class PickupsTests : GameTest
     [Fact]
     public void AHealthCrateHealsItsAmountAsAPercentageOfTheStartingHealthButIsLeftAtFullHealth()
     {
-        PlayerBehaviour player = Run(setup: gc => { gc.Player.health = 200; gc.Player.MaxHealth = 250; }).Player;
+        PlayerBehaviour player = StartRun(setup: gc => { gc.Player.health = 200; gc.Player.MaxHealth = 250; }).Player;
         float floor = player.transform.position.y;
         HealthCase StandOnANewCrate(float health)
         {
@@ -93,7 +80,7 @@ public class PickupsTests : GameTest
     [Fact]
     public void ACrateLeftLyingFadesAfter12SecondsAndIsBackInItsPoolAfter13AndAHalf()
     {
-        Run(setup: gc => PoolOfPickups.Get().timeToStartSpawnWeapons = 60); // its clock drops none meanwhile
+        StartRun(setup: gc => PoolOfPickups.Get().timeToStartSpawnWeapons = 60); // its clock drops none meanwhile
         WeaponCase crate = Drop<WeaponCase>("SpawnWeapon");
         SpriteRenderer sprite = crate.GetComponent<SpriteRenderer>();
         Wait(12.75f);
@@ -110,7 +97,7 @@ public class PickupsTests : GameTest
     [Fact]
     public void EveryUnlockedWeaponButTheSpecialAndWaterGunHasACrateAndCratesFallApartBetweenTheLimits()
     {
-        Run(d => d.unLockedWeapons = Enumerable.Repeat(true, 12).ToArray());
+        StartRun(d => d.unLockedWeapons = Enumerable.Repeat(true, 12).ToArray());
         for (int i = 0; i < 10; i++) Send("PoolOfPickups", "SpawnWeapon");
         Send("PoolOfPickups", "SpawnHealth");
         Send("PoolOfPickups", "SpawnHealth");
@@ -127,7 +114,7 @@ public class PickupsTests : GameTest
     [Fact]
     public void ABrainAddsOneToTheRunsAndTheSavedBrainsAndADiamondItsAmountToTheSavedDiamonds()
     {
-        GameController gc = Run();
+        GameController gc = StartRun();
         PlayerData save = SaveData.Instance.Data;
         int brains = save.brains, diamonds = save.diamonds;
         Vector3 at = gc.Player.transform.position;

@@ -53,25 +53,9 @@ public static partial class Scenes
         ui.PanelNextDayCollect = Ui("PanelNextDayCollect", claim);
         Btn("ButtonCollectNextDay", ui.PanelNextDayCollect, ui.btnCollectNext_clicked);
 
-        GiftCurrencyBar(canvas);
+        CurrencyBarObject(canvas);
         SceneLoad back = Add<SceneLoad>(Ui("ButtonBack", canvas), s => s.WhatSceneDoYouWantToGo = SceneNames.MainMenu);
         Add<Image>(back.gameObject);
         Add<Button>(back.gameObject).onClick.AddListener(back.ChangeScene);
-    }
-
-    /// <summary>The currency bar of the gift and roulette scenes: coin and diamond counts, their effects, the in-app shop button.</summary>
-    static CurrencyBar GiftCurrencyBar(GameObject parent)
-    {
-        GameObject go = Ui("CurrencyBar", parent);
-        return Add<CurrencyBar>(go, bar =>
-        {
-            bar.txtCoins = Txt("TxtBrains", go);
-            bar.txtDiamonds = Txt("TxtDiamonds", go);
-            bar.sndCoins = Clip("Coins");
-            bar.ParticleCoins = Add<ParticleSystem>(Obj("ParticleBrains", go));
-            bar.ParticleDiamonds = Add<ParticleSystem>(Obj("ParticleDiamonds", go));
-            bar.animatorCoins = Add<Animator>(bar.txtCoins.gameObject);
-            bar.btnShop = Btn("ButtonShopIAP", go, bar.BtnShop_Click);
-        });
     }
 }

@@ -57,16 +57,7 @@ public static partial class Scenes
         Add<Animator>(wave.gameObject);
         spawn.HugeWaveText = wave.gameObject;
 
-        GameObject currency = Ui("CurrencyBar", canvas);
-        ui.currencyBar = Add<CurrencyBar>(currency, c =>
-        {
-            c.txtCoins = Txt("Brains", currency);
-            c.txtDiamonds = Txt("Diamonds", currency);
-            c.ParticleCoins = Add<ParticleSystem>(Obj("BrainsParticles", currency));
-            c.ParticleDiamonds = Add<ParticleSystem>(Obj("DiamondsParticles", currency));
-            c.animatorCoins = Add<Animator>(currency);
-            c.btnShop = Btn("ButtonShopIAP", currency, c.BtnShop_Click);
-        });
+        ui.currencyBar = CurrencyBarObject(canvas);
 
         // The end of a run: results, brains collected (doubled by a video), pause, share and the continue offer.
         GameObject over = Ui("GameOverPanel", canvas);

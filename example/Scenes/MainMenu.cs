@@ -69,17 +69,7 @@ public static partial class Scenes
         gifts.btnRouletteController = Add<ButtonRoulettetController>(roulette.gameObject);
         roulette.onClick.AddListener(gifts.btnRouletteController.button_click);
 
-        GameObject bar = Ui("CurrencyBar", canvas);
-        Add<CurrencyBar>(bar, c =>
-        {
-            c.txtCoins = Txt("TxtBrains", bar);
-            c.txtDiamonds = Txt("TxtDiamonds", bar);
-            c.sndCoins = Clip("Coins");
-            c.ParticleCoins = Add<ParticleSystem>(Obj("ParticleBrains", bar));
-            c.ParticleDiamonds = Add<ParticleSystem>(Obj("ParticleDiamonds", bar));
-            c.animatorCoins = Add<Animator>(c.txtCoins.gameObject);
-            c.btnShop = Btn("ButtonShopIAP", bar, c.BtnShop_Click);
-        });
+        CurrencyBarObject(canvas);
 
         // The story popup is opened and closed by the canvases' animations.
         GameObject popup = Ui("StoryPopup", canvas);

@@ -32,7 +32,7 @@ public static partial class Scenes
         Img("Pointer", frame);
         roulette.btnClaim = Btn("ButtonClaim", canvas, roulette.btnClaim_clicked);
         roulette.btnClaimX2 = Btn("ButtonClaimX2", canvas, roulette.btnClaimVideo_clicked);
-        GiftCurrencyBar(canvas);
+        CurrencyBarObject(canvas);
     }
 
     /// <summary>A card prefab: its kind and amount, the amount's label and the animator that selects or fades it.</summary>

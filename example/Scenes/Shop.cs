@@ -72,14 +72,7 @@ public static partial class Scenes
         Add<EyeBlink>(code.Character);
         Add<ShopCharacterAnimation>(code.Character);
 
-        GameObject barObject = Ui("CurrencyBar", canvas);
-        CurrencyBar bar = Add<CurrencyBar>(barObject);
-        bar.txtCoins = Txt("Brains", barObject);
-        bar.txtDiamonds = Txt("Diamonds", barObject);
-        bar.ParticleCoins = Add<ParticleSystem>(Obj("ParticleBrains", barObject));
-        bar.ParticleDiamonds = Add<ParticleSystem>(Obj("ParticleDiamonds", barObject));
-        bar.animatorCoins = Add<Animator>(barObject);
-        bar.btnShop = Btn("ButtonShopIAP", barObject, bar.BtnShop_Click);
+        CurrencyBarObject(canvas);
 
         Add<AdsInShop>(Obj("AdsInShop"));
     }

@@ -18,15 +18,7 @@ public static partial class Scenes
         ShopIAPItem(packs, IAPImplementation.SkuCodes.Diamonds_500, 500, 100, false, false);
         ShopIAPItem(packs, IAPImplementation.SkuCodes.Diamonds_1000, 1000, 200, false, true);
 
-        GameObject bar = Ui("CurrencyBar");
-        CurrencyBar currency = Add<CurrencyBar>(bar);
-        currency.txtCoins = Txt("TxtCoins", bar);
-        currency.txtDiamonds = Txt("TxtDiamonds", bar);
-        currency.sndCoins = Clip("Coins");
-        currency.ParticleCoins = Add<ParticleSystem>(Obj("ParticleCoins", bar));
-        currency.ParticleDiamonds = Add<ParticleSystem>(Obj("ParticleDiamonds", bar));
-        currency.animatorCoins = Add<Animator>(Img("ImgCoins", bar).gameObject);
-        currency.btnShop = Btn("ButtonShopIAP", bar, currency.BtnShop_Click);
+        CurrencyBarObject(null);
 
         Button backButton = Btn("ButtonBack", null, null);
         SceneLoad back = Add<SceneLoad>(backButton.gameObject, l => l.WhatSceneDoYouWantToGo = SceneNames.MainMenu);
