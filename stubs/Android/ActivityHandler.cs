@@ -7,10 +7,9 @@ namespace UnityEngine.Android
     {
         /// <summary>Every call that asks the phone to do something, as "method arg…" (price and remote value queries are not listed).</summary>
         public static readonly List<string> Calls = new List<string>();
-        /// <summary>Ad placements loaded and not shown yet; the placements shown, in order; whether the banner is showing.</summary>
+        /// <summary>Ad placements loaded and not shown yet; the placements shown, in order.</summary>
         public static readonly HashSet<string> LoadedAds = new HashSet<string>();
         public static readonly List<string> ShownAds = new List<string>();
-        public static bool BannerShown;
         /// <summary>Setting: a rewarded video is declined instead of watched to the end.</summary>
         public static bool DeclineRewarded;
         /// <summary>Setting: the store's price for each SKU (none by default).</summary>
@@ -26,7 +25,7 @@ namespace UnityEngine.Android
             Calls.Clear();
             LoadedAds.Clear();
             ShownAds.Clear();
-            BannerShown = DeclineRewarded = false;
+            DeclineRewarded = false;
             Prices.Clear();
             Purchases.Clear();
             RemoteDefaults.Clear();
@@ -43,17 +42,9 @@ namespace UnityEngine.Android
 
         public void createBanner(string placement, bool flag) => Record("createBanner", placement, flag);
 
-        public void showBanner(string placement)
-        {
-            Record("showBanner", placement);
-            BannerShown = true;
-        }
+        public void showBanner(string placement) => Record("showBanner", placement);
 
-        public void hideBanner()
-        {
-            Record("hideBanner");
-            BannerShown = false;
-        }
+        public void hideBanner() => Record("hideBanner");
 
         public void loadInsterstitial(string placement) => Load("loadInsterstitial", placement);
 
