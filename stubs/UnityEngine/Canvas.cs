@@ -1,6 +1,4 @@
-// Stand-in for the Unity engine's Canvas and CanvasRenderer: no layout or drawing; a canvas renderer keeps the colour set on it.
-using System;
-
+// Stand-in for the Unity engine's Canvas and CanvasRenderer: no layout or drawing, so the colour set on a canvas renderer goes nowhere.
 namespace UnityEngine
 {
     public class Canvas : Behaviour
@@ -11,9 +9,6 @@ namespace UnityEngine
 
     public class CanvasRenderer : Component
     {
-        [NonSerialized] Color m_Color = Color.white;
-
-        public void SetColor(Color color) => m_Color = color;
-        public Color GetColor() => m_Color;
+        public void SetColor(Color color) { }
     }
 }

@@ -83,12 +83,6 @@ namespace UnityEngine
         /// <summary>The key is down for the next frame and up the frame after.</summary>
         public static void PressKey(KeyCode key) => Input.Press(key);
 
-        /// <summary>The fingers on the screen until set again (none lifts them all).</summary>
-        public static void SetTouches(params Vector2[] positions) => Input.SetTouches(positions);
-
-        /// <summary>What Resources.LoadAll finds at this path (a folder of a Resources folder).</summary>
-        public static void SetResources(string path, params Object[] assets) => Resources.Set(path, assets);
-
         /// <summary>Runs frames until the game time (unscaled) has advanced by the given seconds.</summary>
         public static void Run(float seconds)
         {
@@ -108,8 +102,6 @@ namespace UnityEngine
         /// <summary>The live objects of the loaded scenes, parents before children.</summary>
         public static IEnumerable<GameObject> SceneObjects() =>
             objects.Where(go => go.transform.parent == null && IsLive(go)).ToArray().SelectMany(go => Descendants(go, true));
-
-        public static bool IsLoading => pendingScene != null;
 
         /// <summary>One frame: fixed steps with physics, Start, Update, Invoke, coroutines, LateUpdate, end of frame, destruction, scene loading.</summary>
         public static void Step()

@@ -17,8 +17,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, typeof(Transform)) { }
 
         /// <summary>With RectTransform among the components, the object's transform is a RectTransform (as for UI objects).</summary>

@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's Input: keys the host presses (Escape is the phone's Back key) and touches.
-using System;
+// Stand-in for the Unity engine's Input: keys the host presses (Escape is the phone's Back key); no finger touches the screen.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -15,8 +14,6 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static Touch[] touches => (Touch[])s_Touches.Clone();
         public static int touchCount => s_Touches.Length;
-
-        internal static void SetTouches(Vector2[] positions) => s_Touches = Array.ConvertAll(positions, p => new Touch { position = p });
 
         internal static void Press(KeyCode key) => pressed.Add(key);
 
@@ -34,7 +31,6 @@ namespace UnityEngine
             pressed.Clear();
             down.Clear();
             up.Clear();
-            s_Touches = new Touch[0];
         }
     }
 
@@ -45,7 +41,6 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None,
         Escape,
         Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6,
         A, C, D, H, I, K, N, R, S, W, X, Z,

@@ -24,8 +24,6 @@ namespace UnityEngine
 
         public static bool operator !=(Object a, Object b) => !(a == b);
 
-        public static implicit operator bool(Object o) => !IsNull(o);
-
         internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
 
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);

@@ -39,7 +39,7 @@ namespace UnityEngine
         {
             Camera cam = Camera.main;
             Color c = cam != null ? cam.backgroundColor : Color.black;
-            var clear = new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), 255);
+            var clear = new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b));
             for (int y = 0; y < (int)source.height && destY + y < height; y++)
             {
                 for (int x = 0; x < (int)source.width && destX + x < width; x++) Pixels[(destY + y) * width + destX + x] = clear;

@@ -12,11 +12,7 @@ namespace UnityEngine.UI
         public Color color = Color.white;
         Material m_Material;
 
-        /// <summary>The material it is drawn with; a plain one, made on first use, when none was given.</summary>
-        public Material material
-        {
-            get => m_Material ??= new Material();
-            set => m_Material = value;
-        }
+        /// <summary>The material it is drawn with; a plain one, made on first use.</summary>
+        public Material material => m_Material ??= new Material();
     }
 }
