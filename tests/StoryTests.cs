@@ -142,4 +142,21 @@ public class StoryTests : GameTest
         Tap("ButtonCloseStory");
         Assert.Equal(new[] { "PlayStory", "CloseStory" }, world.Triggers);
     }
+
+    [Fact]
+    public void ASwipeMovesTheMapCameraWhichCoastsAfterTheFingerLifts()
+    {
+        StartAt("MainMenu");
+        Transform cam = Camera.main.transform;
+        float start = cam.position.z;
+        Engine.SetTouches(new Vector2(600, 400));
+        Engine.Step();
+        Engine.SetTouches(new Vector2(600, 300));
+        Engine.Step();
+        float dragged = cam.position.z;
+        Assert.True(dragged > start);
+        Engine.SetTouches();
+        Wait(0.2f);
+        Assert.True(cam.position.z > dragged);
+    }
 }

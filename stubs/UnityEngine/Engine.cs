@@ -83,6 +83,9 @@ namespace UnityEngine
         /// <summary>The key is down for the next frame and up the frame after.</summary>
         public static void PressKey(KeyCode key) => Input.Press(key);
 
+        /// <summary>The fingers on the screen until set again (none lifts them all).</summary>
+        public static void SetTouches(params Vector2[] positions) => Input.SetTouches(positions);
+
         /// <summary>Runs frames until the game time (unscaled) has advanced by the given seconds.</summary>
         public static void Run(float seconds)
         {

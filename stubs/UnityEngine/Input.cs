@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's Input: keys the host presses (Escape is the phone's Back key); no finger touches the screen.
+// Stand-in for the Unity engine's Input: keys the host presses (Escape is the phone's Back key) and touches.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,6 +15,8 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static Touch[] touches => (Touch[])s_Touches.Clone();
         public static int touchCount => s_Touches.Length;
+
+        internal static void SetTouches(Vector2[] positions) => s_Touches = Array.ConvertAll(positions, p => new Touch { position = p });
 
         internal static void Press(KeyCode key) => pressed.Add(key);
 
@@ -31,6 +34,7 @@ namespace UnityEngine
             pressed.Clear();
             down.Clear();
             up.Clear();
+            s_Touches = new Touch[0];
         }
     }
 
