@@ -29,7 +29,11 @@ namespace UnityEngine
                 rootCopy.name = source.name + "(Clone)";
                 foreach (var pair in map.ToArray())
                 {
-                    if (pair.Key is Component from && !(from is Transform)) CopyFields(from, pair.Value, map);
+                    if (pair.Key is Component from && !(from is Transform))
+                    {
+                        CopyFields(from, pair.Value, map);
+                        Engine.ComponentAdded((Component)pair.Value);
+                    }
                 }
             }
             finally
@@ -77,20 +81,21 @@ namespace UnityEngine
             return copy;
         }
 
-        /// <summary>Adds the copied components to the engine once their fields are set.</summary>
+        /// <summary>A stand-in's fields are all copied but the [NonSerialized]; a script's as the engine serializes them.</summary>
         static void CopyFields(object from, object to, Dictionary<object, object> map, Type stopAt = null)
         {
             for (Type type = from.GetType(); type != null && type != typeof(object) && type != stopAt; type = type.BaseType)
             {
-                bool engineType = type.Assembly == typeof(Object).Assembly || type.Assembly.GetName().Name == "Spine";
+                bool engineType = FromEngine(type);
                 foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsNotSerialized || f.IsInitOnly || !(engineType || IsSerializedField(f))) continue;
-                    f.SetValue(to, CopyValue(f.GetValue(from), map, engineType));
+                    f.SetValue(to, CopyValue(f.GetValue(from), map));
                 }
             }
-            if (to is Component c && !(to is Transform)) Engine.ComponentAdded(c);
         }
+
+        static bool FromEngine(Type t) => t.Assembly == typeof(Object).Assembly || t.Assembly.GetName().Name == "Spine";
 
         static bool IsSerializedField(FieldInfo f) =>
             (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && IsSerializableType(f.FieldType);
@@ -103,7 +108,7 @@ namespace UnityEngine
                 || t.Assembly == typeof(Object).Assembly || t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t);
         }
 
-        static object CopyValue(object value, Dictionary<object, object> map, bool engineType)
+        static object CopyValue(object value, Dictionary<object, object> map)
         {
             switch (value)
             {
@@ -120,32 +125,20 @@ namespace UnityEngine
                             ? Delegate.CreateDelegate(one.GetType(), target, one.Method) : one).ToArray());
                 case Array array:
                     var newArray = (Array)array.Clone();
-                    for (int i = 0; i < array.Length; i++) newArray.SetValue(CopyValue(array.GetValue(i), map, engineType), i);
+                    for (int i = 0; i < array.Length; i++) newArray.SetValue(CopyValue(array.GetValue(i), map), i);
                     return newArray;
                 case IList list when value.GetType().IsGenericType && value.GetType().GetGenericTypeDefinition() == typeof(List<>):
                     var newList = (IList)Activator.CreateInstance(value.GetType());
-                    foreach (object item in list) newList.Add(CopyValue(item, map, engineType));
+                    foreach (object item in list) newList.Add(CopyValue(item, map));
                     return newList;
             }
             Type t = value.GetType();
-            bool fromEngine = t.Assembly == typeof(Object).Assembly || t.Assembly.GetName().Name == "Spine";
+            bool fromEngine = FromEngine(t);
             if (t.IsPrimitive || t.IsEnum || t.IsValueType && fromEngine) return value;
             if (!fromEngine && !t.IsSerializable) return value;
             object copy = t.IsValueType ? value : Activator.CreateInstance(t, true);
-            CopyPlainFields(value, copy, map, fromEngine);
+            CopyFields(value, copy, map);
             return copy;
-        }
-
-        static void CopyPlainFields(object from, object to, Dictionary<object, object> map, bool engineType)
-        {
-            for (Type type = from.GetType(); type != null && type != typeof(object) && type != typeof(ValueType); type = type.BaseType)
-            {
-                foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                {
-                    if (f.IsNotSerialized || f.IsInitOnly || !(engineType || IsSerializedField(f))) continue;
-                    f.SetValue(to, CopyValue(f.GetValue(from), map, engineType));
-                }
-            }
         }
     }
 }
