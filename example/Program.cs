@@ -30,7 +30,8 @@ public static class Program
         {
             if (!Host.Run(line, Console.Out)) break;
         }
-        PlayerPrefs.Save();
+        // The user closes the program: quit, the end of the input, or the game's own quit.
+        Engine.Quit();
         return 0;
     }
 }

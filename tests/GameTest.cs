@@ -22,10 +22,10 @@ public abstract class GameTest : IDisposable
         Scenes.RegisterAll();
     }
 
-    /// <summary>A new start of the program on the same data folder.</summary>
+    /// <summary>The program closed, as the example ends, and started again on the same data folder.</summary>
     protected void Restart()
     {
-        PlayerPrefs.Save();
+        Engine.Quit();
         Engine.Reset(DataPath);
     }
 

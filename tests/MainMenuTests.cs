@@ -1,4 +1,6 @@
 using System;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Android;
@@ -35,6 +37,27 @@ public class MainMenuTests : GameTest
         Wait(0.1f);
         Assert.Equal(Data.brains.ToString(), Find<UnityEngine.UI.Text>("TxtBrains").text);
         Assert.Contains("Animate", Find<Animator>("TxtBrains").Triggers);
+    }
+
+    [Fact]
+    public void ACharacterBoughtIsKeptWhenThePlayerQuits()
+    {
+        StartAt("MainMenu");
+        Tap("ButtonRight");
+        Tap("ButtonBuyCharacter");
+        int diamonds = Data.diamonds;
+        Tap("ButtonQuit");
+        Assert.True(Application.QuitRequested);
+        Engine.Quit();
+        using (FileStream file = File.OpenRead(Path.Combine(DataPath, SaveData.PlayerSaveFilePath)))
+        {
+            Assert.True(((PlayerData)new BinaryFormatter().Deserialize(file)).unlockedCharacters[1]);
+        }
+
+        Restart();
+        StartAt("MainMenu");
+        Assert.True(Data.unlockedCharacters[1]);
+        Assert.Equal(diamonds, Data.diamonds);
     }
 
     [Fact]

@@ -32,7 +32,6 @@ namespace UnityEngine
         public static void Quit()
         {
             QuitRequested = true;
-            PlayerPrefs.Save();
             Debug.Log("Application.Quit");
         }
 

@@ -102,6 +102,20 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The player closes the program: OnApplicationQuit to every live script, then every object is destroyed with its messages and the preferences are written.</summary>
+        public static void Quit()
+        {
+            foreach (MonoBehaviour b in behaviours.ToArray())
+            {
+                if (b.isActiveAndEnabled && IsLive(b.gameObject)) Send(b, "OnApplicationQuit", null);
+            }
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (go.transform.parent == null && !go.destroyed && IsLive(go)) DestroyNow(go);
+            }
+            PlayerPrefs.Save();
+        }
+
         /// <summary>The live objects of the loaded scenes, parents before children.</summary>
         public static IEnumerable<GameObject> SceneObjects() =>
             objects.Where(go => go.transform.parent == null && IsLive(go)).ToArray().SelectMany(go => Descendants(go, true));
