@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -9,6 +10,11 @@ using UnityEngine.UI;
 /// <summary>The commands the example reads: tap, send, key, wait, show, quit.</summary>
 public static class Host
 {
+    const string Usage = "  (tap NAME | send NAME METHOD [ARG] | key KEY | wait SECONDS | show | quit)";
+
+    /// <summary>What only the store calls, once a purchase is paid: send does not reach it.</summary>
+    const string StoreCallback = "GrantPurchase";
+
     /// <summary>Runs one command line; false for quit.</summary>
     public static bool Run(string line, TextWriter output)
     {
@@ -37,7 +43,7 @@ public static class Host
             case "quit":
                 return false;
             default:
-                output.WriteLine("? " + line.Trim() + "  (tap NAME | send NAME METHOD [ARG] | key KEY | wait SECONDS | show | quit)");
+                output.WriteLine("? " + line.Trim() + Usage);
                 return true;
         }
     }
@@ -45,8 +51,7 @@ public static class Host
     /// <summary>What a finger on the active object's button does.</summary>
     public static bool Tap(string name, TextWriter output)
     {
-        Button button = Engine.SceneObjects().Where(go => Named(go, name) && go.activeInHierarchy)
-            .Select(go => go.GetComponent<Button>()).FirstOrDefault(b => b != null);
+        Button button = Active(name).Select(go => go.GetComponent<Button>()).FirstOrDefault(b => b != null);
         if (button == null || !button.enabled || !button.interactable)
         {
             output.WriteLine("no active button " + name);
@@ -66,25 +71,38 @@ public static class Host
     /// <summary>Calls a method of the active object's scripts, as the scene's event wiring or an animation event would.</summary>
     public static bool Send(string name, string method, string arg, TextWriter output)
     {
-        GameObject go = Engine.SceneObjects().FirstOrDefault(o => Named(o, name) && o.activeInHierarchy);
+        GameObject go = Active(name).FirstOrDefault();
         foreach (MonoBehaviour script in go == null ? new MonoBehaviour[0] : go.GetComponentsInChildren<MonoBehaviour>(true).Where(s => s.gameObject == go).ToArray())
         {
             MethodInfo m = script.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
+                .FirstOrDefault(x => x.Name == method && method != StoreCallback && x.GetParameters().Length == (arg == null ? 0 : 1));
             if (m == null) continue;
-            object[] args = arg == null ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
             try
             {
+                object[] args = arg == null ? null : new[] { Convert(arg, m.GetParameters()[0].ParameterType) };
                 m.Invoke(script, args);
             }
             catch (TargetInvocationException e)
             {
                 Engine.ReportException(e.InnerException);
             }
+            catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException || e is ArgumentException)
+            {
+                output.WriteLine("? send " + name + " " + method + " " + arg + Usage);
+                return false;
+            }
             return true;
         }
         output.WriteLine("no active object " + name + " with " + method);
         return false;
+    }
+
+    /// <summary>The active objects so named, in show's order; NAME#N (also after a path) is the N-th of them alone.</summary>
+    static IEnumerable<GameObject> Active(string name)
+    {
+        string[] parts = name.Split('#');
+        IEnumerable<GameObject> found = Engine.SceneObjects().Where(go => Named(go, parts[0]) && go.activeInHierarchy);
+        return parts.Length == 2 && int.TryParse(parts[1], out int n) ? found.Skip(n - 1).Take(1) : found;
     }
 
     /// <summary>NAME, or a path PARENT/NAME (as many levels as given) for objects that share a name.</summary>
@@ -108,7 +126,7 @@ public static class Host
 
     /// <summary>
     /// The scene's name, each active button as [NAME] (marked when it can't be tapped), each active
-    /// text as NAME: text; what is fully transparent is not on the screen.
+    /// text as NAME: text and slider as NAME: value; what is fully transparent is not on the screen.
     /// </summary>
     public static void Show(TextWriter output)
     {
@@ -121,6 +139,8 @@ public static class Host
                 output.WriteLine("[" + go.name + "]" + (button.interactable ? "" : " (disabled)"));
             Text text = go.GetComponent<Text>();
             if (text != null && text.enabled && text.color.a > 0) output.WriteLine(go.name + ": " + text.text);
+            Slider slider = go.GetComponent<Slider>();
+            if (slider != null) output.WriteLine(go.name + ": " + slider.value.ToString(CultureInfo.InvariantCulture));
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the phone's Java activity handler: ads, billing, leaderboard and achievements, remote configuration; what the scripts asked for is recorded.
+// Stand-in for the phone's Java activity handler: ads, billing, leaderboard and achievements, remote configuration; what the scripts asked for is recorded and logged.
 using System.Collections.Generic;
 
 namespace UnityEngine.Android
@@ -32,7 +32,11 @@ namespace UnityEngine.Android
             RemoteOverrides.Clear();
         };
 
-        static void Record(params object[] call) => Calls.Add(string.Join(" ", call));
+        static void Record(params object[] call)
+        {
+            Calls.Add(string.Join(" ", call));
+            Debug.Log("JavaActivityHandler: " + Calls[Calls.Count - 1]);
+        }
 
         public void activateSDKs() => Record("activateSDKs");
 
