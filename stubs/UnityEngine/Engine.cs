@@ -94,21 +94,12 @@ namespace UnityEngine
         }
 
         /// <summary>Sends OnApplicationPause to every live script, as the player does when the app is left or resumed.</summary>
-        public static void ApplicationPause(bool paused)
-        {
-            foreach (MonoBehaviour b in behaviours.ToArray())
-            {
-                if (b.isActiveAndEnabled && IsLive(b.gameObject)) Send(b, "OnApplicationPause", paused);
-            }
-        }
+        public static void ApplicationPause(bool paused) => SendToLive("OnApplicationPause", paused);
 
         /// <summary>The player closes the program: OnApplicationQuit to every live script, then every object is destroyed with its messages and the preferences are written.</summary>
         public static void Quit()
         {
-            foreach (MonoBehaviour b in behaviours.ToArray())
-            {
-                if (b.isActiveAndEnabled && IsLive(b.gameObject)) Send(b, "OnApplicationQuit", null);
-            }
+            SendToLive("OnApplicationQuit", null);
             foreach (GameObject go in objects.ToArray())
             {
                 if (go.transform.parent == null && !go.destroyed && IsLive(go)) DestroyNow(go);
@@ -151,6 +142,15 @@ namespace UnityEngine
             RunCoroutines(true);
             RunDestroyQueue();
             if (pendingScene != null) LoadPendingScene();
+        }
+
+        /// <summary>The message to every live, active and enabled script, started or not.</summary>
+        static void SendToLive(string message, object arg)
+        {
+            foreach (MonoBehaviour b in behaviours.ToArray())
+            {
+                if (b.isActiveAndEnabled && IsLive(b.gameObject)) Send(b, message, arg);
+            }
         }
 
         static void CallAll(string message)
