@@ -9,7 +9,7 @@ public static class WeaponNames
 
     static WeaponNames()
     {
-        // Order must follow the WeaponTypes values; an enum value of 11 or more throws here.
+        // Order must follow the WeaponTypes values; GetName gives later values their enum name.
         names = new string[] {
             "Shotgun",
             "Pistol",
@@ -27,6 +27,6 @@ public static class WeaponNames
 
     public static string GetName(WeaponTypes type)
     {
-        return names[(int)type];
+        return (int)type < names.Length ? names[(int)type] : type.ToString();
     }
 }

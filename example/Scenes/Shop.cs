@@ -23,8 +23,8 @@ public static partial class Scenes
         GameObject weaponSlider = ShopParts.Slider("Weapon", scrolls, ShopParts.WeaponCard(), false);
         GameObject characterSlider = ShopParts.Slider("Character", scrolls, ShopParts.CharacterCard(skeleton), true);
 
-        // The shop sells the weapons that WeaponNames names (Shotgun to Grenade; the water gun gets
-        // no card); the twelfth, the characters' special weapon, is not for sale.
+        // The shop sells Shotgun to Grenade (the water gun gets no card); the twelfth, the
+        // characters' special weapon, is not for sale.
         GameObject controller = Obj("WeaponController", null, false);
         WeaponController weapons = Add<WeaponController>(controller);
         weapons.WeaponsList = Weapons.Prefabs().Take((int)WeaponTypes.SpecialWeapon).ToArray();
