@@ -37,7 +37,8 @@ public class IntroManager : MonoBehaviour
 
     private void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        // On a first run Back does not skip the intro; its end still moves on.
+        if (Input.GetKeyDown(KeyCode.Escape) && firstRun == 1)
         {
             animationEnded();
         }
@@ -45,11 +46,7 @@ public class IntroManager : MonoBehaviour
 
     public void animationEnded()
     {
-        // On a first run the intro never advances, either on its own or on Back.
-        if(firstRun == 1)
-        {
-            LoadNextLevel();            
-        }
+        LoadNextLevel();            
     }
 
     public void LoadNextLevel()

@@ -37,6 +37,20 @@ public class StartTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt(SaveData.priorToABTesting));
     }
 
+    [Fact]
+    public void OnAFirstStartBackWaitsAndTheIntrosEndMovesOn()
+    {
+        Start();
+        Tap("ButtonAccept");
+        Send("FirstLoadingServicesChangeScene", "GoToIntro");
+        Key(KeyCode.Escape);
+        Wait(0.5f);
+        Assert.Equal("Intro", Scene);
+        Send("IntroManager", "animationEnded");
+        Wait(0.5f);
+        Assert.Equal("MainMenu", Scene);
+    }
+
     [Theory]
     [InlineData("1", "Story")]
     [InlineData("2", null)]
