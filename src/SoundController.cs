@@ -201,6 +201,7 @@ public class SoundController : MonoBehaviour {
 			}
 			
 			audioSources [i].volume = SfxVolume;
+			audioSources [i].enabled = true;
 			
 			if (value == 0) {
 				audioSources [i].mute = true;
@@ -208,7 +209,7 @@ public class SoundController : MonoBehaviour {
 				audioSources [i].mute = false;
 			}
 		}
-		// Any volume change re-enables playback even after Pause or Stop.
+		// Any volume change re-enables playback and the effect sources even after Pause or Stop.
 		soundEnabled = true;
 	}
 
@@ -324,7 +325,8 @@ public class SoundController : MonoBehaviour {
 	{
 		if(Music != null)
 		{
-			// Music is played again even if it was not playing before Pause.
+			// Music is played again even if it was not playing before Pause, and after Stop.
+			Music.enabled = true;
 			Music.Play ();
 		}
 		ResumeSources ();
@@ -356,8 +358,8 @@ public class SoundController : MonoBehaviour {
 				audioSources[i].Stop ();
 			}
 
-			// Sources are left disabled and cleared; only Resume or ResumeSources enables them
-			// again.
+			// Sources are left disabled and cleared; Resume enables them again, and AdjustSound the
+			// effect sources.
 			audioSources[i].clip = null;
 			audioSourceStatus[i] = false;
 			audioSources[i].enabled = false;
