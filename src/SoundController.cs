@@ -270,7 +270,8 @@ public class SoundController : MonoBehaviour {
 				current.pitch = speed;
 				current.loop = loop;
 				current.volume = SfxVolume;
-				current.PlayOneShot(clip);
+				current.clip = clip;
+				current.Play();
 				return current;
 			}
 		}
