@@ -301,12 +301,12 @@ public class SoundController : MonoBehaviour {
 	{
 		if(audioSources == null) return;
 		for (int i = 1; i < audioSources.Length; i++) {
-			audioSources [i].enabled = false;
 			if (audioSources [i].isPlaying) {
 				// Flags record which sources were playing, so ResumeSources restarts only those.
 				audioSourceStatus [i] = true;
 				audioSources [i].Pause ();
 			}
+			audioSources [i].enabled = false;
 		}
 	}
 	
