@@ -435,7 +435,7 @@ public class SoundController : MonoBehaviour {
 	{
 		StopAllCoroutines ();
 		if (LastSigh != null){
-			audioSources[PlayerSource].volume = 1;
+			audioSources[PlayerSource].volume = SfxVolume;
 			audioSources[PlayerSource].clip = LastSigh;
 			audioSources[PlayerSource].PlayOneShot(LastSigh);
 		}
