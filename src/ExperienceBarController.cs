@@ -93,10 +93,12 @@ public class ExperienceBarController : MonoBehaviour
         else if (n < 100000000000000L)
             return 14;
         else if (n < 1000000000000000L)
-            return 16;
+            return 15;
         else if (n < 10000000000000000L)
-            return 17;
+            return 16;
         else if (n < 100000000000000000L)
+            return 17;
+        else if (n < 1000000000000000000L)
             return 18;
         return 19;
     }
