@@ -37,7 +37,7 @@ public class WeaponLevel : MonoBehaviour {
 	{
 		for(int i = 0 ; i < weaponList.Count; i++)
 		{
-			if (weaponList[i] == wep) {
+			if (weaponList[i].type == wep.type) {
 				weaponList[i] = wep;
 			}
 		}
