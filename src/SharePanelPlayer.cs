@@ -17,8 +17,7 @@ public class SharePanelPlayer: MonoBehaviour
 
 	public void Show()
 	{
-		// Any failure in skin, blink or attachment setup is swallowed, leaving the preview partly
-		// set up.
+		// A failure in skin, blink or attachment setup is logged, leaving the preview partly set up.
 		try{
 			skeleton.skeleton.SetSkin(SkinManager.Instance.GetCharacterSkin());
 			skeleton.skeleton.SetToSetupPose();
@@ -26,7 +25,7 @@ public class SharePanelPlayer: MonoBehaviour
 			gameObject.SetActive(true);
 			skeleton.gameObject.GetComponent<EyeBlink>().Set();
 			setupAttachments();
-		}catch(System.Exception){}
+		}catch(System.Exception e){ Debug.LogError(e); }
 
 
 	}
