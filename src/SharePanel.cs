@@ -31,14 +31,15 @@ public class SharePanel : Quasadex.Framework.Popups.SimplePopup {
     }
 
     /// <summary>
-    /// Callback after the screenshot is taken; shares the last saved screenshot with empty text
-    /// fields.
+    /// Callback after the screenshot is taken; shares the saved screenshot with empty text fields
+    /// only when it was taken.
     /// </summary>
     private void showUI(bool taked)
     {
         btnBack.SetActive(true);
         btnShare.SetActive(true);
-        Dorvodor.SimpleShareDataImageNative(ScreenShootManager.Instance.GetLastScreenshotPath(), string.Empty, string.Empty);
+        if (taked)
+            Dorvodor.SimpleShareDataImageNative(ScreenShootManager.Instance.GetLastScreenshotPath(), string.Empty, string.Empty);
     }
 
     public void btnShare_click()
