@@ -166,6 +166,7 @@ public class BuyUpgradeButton : MonoBehaviour
         AttributeRangeNextLvl.fillAmount = tempWeaponStat.range / tempWeaponStat.rangeMax;
         AttributeSpeedNextLvl.fillAmount = tempWeaponStat.rateOfFireMax / tempWeaponStat.rateOfFire;
         AttributeAmmoNextLvl.fillAmount = tempWeaponStat.ammo / tempWeaponStat.ammoMax;
+        Destroy(tempWeaponStat.gameObject);
     }
 
     public void setImg(Sprite sp)
@@ -187,16 +188,16 @@ public class BuyUpgradeButton : MonoBehaviour
 
         // Shrinks the container when it is wider than the panel. Example: 550 against 500 gives
         // 50/500 = 0.1, plus 0.08 = 0.18, so a scale of 1 becomes 0.82.
-        if (rt22.rect.width > panelRectt.rect.width)
+        if (rt22.rect.width * imageContainer.transform.localScale.x > panelRectt.rect.width)
         {
-            float diff = rt22.rect.width - panelRectt.rect.width;
+            float diff = rt22.rect.width * imageContainer.transform.localScale.x - panelRectt.rect.width;
             float percentageOverMax;
 
             percentageOverMax = diff / panelRectt.rect.width;
             percentageOverMax += 0.08f;
 
-            // rect.width ignores localScale, so every call that still finds the container wider
-            // scales it down again from its current scale.
+            // rect.width ignores localScale, so the width is taken at the current scale and a
+            // container already shrunk to fit is left as it is.
             tempVec3 = imageContainer.transform.localScale;
 
             tempVec3.x -= tempVec3.x * percentageOverMax;
