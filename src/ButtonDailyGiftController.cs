@@ -44,6 +44,10 @@ public class ButtonDailyGiftController : MonoBehaviour
         {
             _animatorController.SetTrigger("Active");
         }
+        else
+        {
+            _countDownText.StartCountDown(DailyGiftController.TimeLeftForNext());
+        }
     }
 
     public void button_click()

@@ -42,6 +42,10 @@ public class ButtonRoulettetController : MonoBehaviour
         {
             _animatorController.SetTrigger("Active");
         }
+        else
+        {
+            _countDownText.StartCountDown(RoulleteController.TimeLeftForNext());
+        }
     }
 
     public void button_click()
