@@ -79,6 +79,7 @@ public class GameObjectUtilty : MonoBehaviour
 	//-----------------
 	public void ChangeSize(int amount)
 	{
+		sizeSaved = GameObjectTOResize.transform.localScale;
 		tempVector = Vector3.zero;
 		tempVector.x = amount;
 		tempVector.y = amount;
