@@ -23,9 +23,9 @@ namespace GameScripts.Utilities {
         public void SetValue(float value, float target) {
             this.currentValue = value;
             this.target = target;
-            // The step is (value - target) / duration. For example, going from 0 to 1 over 2
-            // seconds gives -0.5.
-            this.step = (currentValue - target) / duration;
+            // The step is (target - value) / duration. For example, going from 0 to 1 over 2
+            // seconds gives 0.5.
+            this.step = (target - currentValue) / duration;
         }
 
         public override void Update(float dt) {
@@ -36,7 +36,7 @@ namespace GameScripts.Utilities {
                 timePassed += Time.deltaTime;
             }
 
-            if (timePassed >= duration && currentValue >= target - 0.01f || currentValue <= target + 0.01f) {
+            if (timePassed >= duration && (currentValue >= target - 0.01f || currentValue <= target + 0.01f)) {
                 finished = true;
             }
         }
@@ -63,11 +63,11 @@ namespace GameScripts.Utilities {
         }
 
         /// <summary>
-        /// Reset leaves duration and timePassed as they are, so a pooled instance keeps them from
-        /// its previous use.
+        /// Reset leaves duration as it is, so a pooled instance keeps it from its previous use.
         /// </summary>
         public override void Reset() {
             finished = false;
+            timePassed = 0f;
             running = false;
             step = 0f;
             currentValue = 0f;
