@@ -106,7 +106,7 @@ namespace GameScripts.Utilities {
         /// skeleton.SetColor is given the tempColor field with its alpha set.
         /// </summary>
         public void SetAlpha(Skeleton skeleton, float alpha) {
-            CopyColor(skeleton.GetColor(), tempColor);
+            tempColor = CopyColor(skeleton.GetColor(), tempColor);
             tempColor.a = alpha;
             skeleton.SetColor(tempColor);
         }
