@@ -166,7 +166,7 @@ namespace GameScripts.Utilities {
         }
 
         public override void Resume() {
-            Start();
+            this.fadeStarted = true;
         }
 
         public override void Stop() {

@@ -192,8 +192,9 @@ namespace GameScripts.Utilities
 
 		//Resume
 		public override void Resume(){
-			// Resuming re-reads the current alpha as the new start while keeping elapsed time.
-			Start();
+			// Resuming keeps the starting alpha and the elapsed time, so the fade goes on where it
+			// paused.
+			fadeStarted = true;
 		}
 
 		public override void Stop(){
