@@ -3,7 +3,7 @@ using UnityEngine;
 
 /// <summary>
 /// Static wrapper over Java helper classes reached through Unity's Android bridge; every call
-/// except the desktop branch of GetFolderToWrite needs an Android runtime.
+/// except the non-Android branch of GetFolderToWrite needs an Android runtime.
 /// </summary>
 public class Dorvodor
 {
@@ -16,10 +16,9 @@ public class Dorvodor
 
 	public static string GetFolderToWrite ()
 	{
-		// Only non-mobile platforms get the persistent data path; an iPhone build also takes the
-		// Java branch.
-		if (Application.platform != RuntimePlatform.Android &&
-		    Application.platform != RuntimePlatform.IPhonePlayer) {
+		// Every platform but Android gets the persistent data path; only Android takes the Java
+		// branch.
+		if (Application.platform != RuntimePlatform.Android) {
 			return Application.persistentDataPath;
 		} else {
 			AndroidJavaClass utils = new AndroidJavaClass (utilsClassName);
