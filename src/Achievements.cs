@@ -80,8 +80,7 @@ public class Achievements : MonoBehaviour
             TotalKills
         };
 
-        actualKeys = iosKeys;
-        actualKeys = androidKeys;
+        actualKeys = Application.platform == RuntimePlatform.IPhonePlayer ? iosKeys : androidKeys;
 
 
         achievementsKeys = new string[][]{
