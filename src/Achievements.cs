@@ -399,7 +399,7 @@ public class Achievements : MonoBehaviour
 
         if(value > 0.99f)
         {
-            value = 1.0f;
+            value = 0.99f;
         }
 
         return value * 100.0f;

@@ -51,7 +51,7 @@ public class AchievementsTests : GameTest
     [Theory]
     [InlineData(99, "")] // 99% of the first
     [InlineData(100, Killer100)] // at its limit
-    [InlineData(996, Killer100 + " " + Killer500 + " " + Killer1000)] // over two limits, and above 99% of the third counts as done
+    [InlineData(996, Killer100 + " " + Killer500)] // over two limits, and above 99% of the third is not yet done
     public void ASetUnlocksEachAchievementWhoseLimitTheValueReaches(int kills, string unlocked)
     {
         StartServices();
