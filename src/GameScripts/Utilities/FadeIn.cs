@@ -179,11 +179,13 @@ namespace GameScripts.Utilities {
         }
 
         /// <summary>
-        /// The targets, duration and target value are kept, so a reused instance needs the setters
-        /// called again.
+        /// Clears progress and the object faded, so a pooled instance can fade another one; the
+        /// duration and target value are kept, so a reused instance needs the setters called again.
         /// </summary>
         public override void Reset() {
             fadeStarted = false;
+            renderer = null;
+            image = null;
             timeSinceStart = 0;
             finished = false;
         }
