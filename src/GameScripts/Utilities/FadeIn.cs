@@ -106,7 +106,7 @@ namespace GameScripts.Utilities {
         /// skeleton.SetColor is given the tempColor field with its alpha set.
         /// </summary>
         public void SetAlpha(Skeleton skeleton, float alpha) {
-            CopyColor(skeleton.GetColor(), tempColor);
+            tempColor = CopyColor(skeleton.GetColor(), tempColor);
             tempColor.a = alpha;
             skeleton.SetColor(tempColor);
         }
@@ -166,7 +166,7 @@ namespace GameScripts.Utilities {
         }
 
         public override void Resume() {
-            Start();
+            this.fadeStarted = true;
         }
 
         public override void Stop() {
@@ -179,11 +179,13 @@ namespace GameScripts.Utilities {
         }
 
         /// <summary>
-        /// The targets, duration and target value are kept, so a reused instance needs the setters
-        /// called again.
+        /// Clears progress and the object faded, so a pooled instance can fade another one; the
+        /// duration and target value are kept, so a reused instance needs the setters called again.
         /// </summary>
         public override void Reset() {
             fadeStarted = false;
+            renderer = null;
+            image = null;
             timeSinceStart = 0;
             finished = false;
         }
