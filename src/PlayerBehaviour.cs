@@ -550,7 +550,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
             spineAnimationState.ClearTrack(3);
         // This runs on any track's completion. The name check in setAnimation stops repeated
         // completions from restarting the drop on track 6.
-        if (this.Weapon.ammo == 0)
+        if (weapon != null && this.Weapon.ammo == 0)
             setAnimation(6, PlayerAnimations.DropWeapon, false);
     }
 
@@ -1018,6 +1018,9 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
                 onContinuePopupCanceled();
             }
             );
+        else
+            // Without the ads service no video can be shown, so the run ends as when it fails.
+            onContinuePopupCanceled();
     }
 
     //an event could be used
