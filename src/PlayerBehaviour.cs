@@ -163,7 +163,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
             //Events events events
         }
         //We need an aditional feature for one event, for now is the easiest way without breaking the game
-        InvokeRepeating("LowRateChecks", 0.5f, 0);
+        InvokeRepeating("LowRateChecks", 0.5f, 0.5f);
 
     }
 
@@ -608,7 +608,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
 			if (OnPickupButtonStateChange != null)
 				OnPickupButtonStateChange(this, new PickupButtonChangeEventArgs(true));
 		}
-		else if (coll.gameObject.CompareTag(Tags.HealthPickup.ToString()) && health < 100)
+		else if (coll.gameObject.CompareTag(Tags.HealthPickup.ToString()) && health < MaxHealth)
 		{
 			// Health pickups overlapped on Stay are consumed without the pickup sound.
 			HealthCase healthCase = coll.gameObject.GetComponent<HealthCase>();
@@ -830,15 +830,15 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
 
         GameController.Get().UpdateLifeBar();
 
-        // When clamped, the event carries the part above MaxHealth. Otherwise it carries the
-        // percentage passed in.
+        // The event carries the health actually restored: when clamped, without the part above
+        // MaxHealth.
         if (health > MaxHealth)
 		{
-			amount = health - MaxHealth;
+			realAmount -= health - MaxHealth;
 			health = MaxHealth;
 		}
 		if(OnHealed != null)
-			OnHealed (this, new HealthEventArgs (amount, health));
+			OnHealed (this, new HealthEventArgs (realAmount, health));
 	}
 	#endregion
 
