@@ -252,6 +252,7 @@ public class DraculaSpecialProjectile : MonoBehaviour
                             if (batManager.Targets.Contains(col.gameObject.gameObject))
                             {
                                 targetPos = col.gameObject.transform;
+                                enemyTarget = col.GetComponentInParent<EnemyAI>();
                                 AttackingState();
                             }
 

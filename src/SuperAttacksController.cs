@@ -688,7 +688,7 @@ public class SuperAttacksController : MonoBehaviour {
                         player.setAnimation(3, "ataque guadaña", false);
                         col.gameObject.GetComponentInParent<EnemyAI>().TakeDamage(this.transform.position, 666f, WeaponTypes.SkeletonTransformed);
                         col.gameObject.GetComponentInParent<EnemyAI>().skeleton.skeleton.g = 100;
-                    }  else if (SaveData.Instance.Data.skin == 3) {
+                    }  else if (SaveData.Instance.Data.skin == 3 && actualTimeDamageProvoked >= lastTimeDamageProvoked + RepeatDamageTime) {
                         lastTimeDamageProvoked = actualTimeDamageProvoked;
                         player.setAnimation(3, "ataque", false);
                         col.gameObject.GetComponentInParent<EnemyAI>().TakeDamage(this.transform.position, transformedDraculaDamage, WeaponTypes.VampireTransformed);

@@ -104,6 +104,33 @@ public class PowersTests : GameTest
     }
 
     [Fact]
+    public void BatsThatTakeAnEnemyComingInAmongThemFlyBackOnceItIsDead()
+    {
+        PlayerBehaviour player = Power(3);
+        DraculaSpecialProjectile[] bats = SuperAttacksController.Get().VampireHelper.Select(b => b.GetComponent<DraculaSpecialProjectile>()).ToArray();
+        EnemyAI enemy = Enemy(player.transform.position.x); // where the player stands, among the waiting bats
+        Engine.Step();
+        Assert.All(bats, b => Assert.True(b.attacking));
+        enemy.Kill();
+        Until(() => bats.All(b => b.orbitPlayer), 3);
+        Assert.All(bats, b => Assert.True(b.orbitPlayer));
+    }
+
+    [Fact]
+    public void TheVampireBitesAnEnemyItTouchesOnceEveryTwoSeconds()
+    {
+        PlayerBehaviour player = Power(3);
+        player.health = 10000;
+        EnemyAI enemy = Enemy(player.transform.position.x - 0.8f, 1, 1000); // on the side the player faces
+        Until(() => enemy.health < 1000, 1);
+        Assert.Equal(960, enemy.health);
+        Wait(1.9f);
+        Assert.Equal(960, enemy.health);
+        Wait(0.15f);
+        Assert.Equal(920, enemy.health);
+    }
+
+    [Fact]
     public void TheWerewolfRunsTwiceAsFastAndHitsEveryAttackSpeedSecondsThenAllIsRestored()
     {
         float speed = 0, timeScale = 0;
