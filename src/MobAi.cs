@@ -100,6 +100,7 @@ public class MobAi : MonoBehaviour
             serching = true;
             if (currentAnimation == "ataque")
             {
+                Attacking = false;
                 SetAnimation(0, "quieto", true);
                 serching = true;
             }
@@ -148,6 +149,7 @@ public class MobAi : MonoBehaviour
                 lastTimeDamageProvoked = time; 
                 
                 SetAnimation(3, "ataque", false);
+                Attacking = true;
                 // The mob stops while it strikes. Update also holds velocity at zero while
                 // currentAnimation is "ataque".
                 GetComponent<Rigidbody2D>().velocity = Vector2.zero;
@@ -373,6 +375,7 @@ public class MobAi : MonoBehaviour
         skeleton.gameObject.GetComponent<MeshRenderer>().sortingOrder = layer;
         life = savedLife;
         serching = true; 
+        Attacking = false;
         skeleton.skeleton.SetToSetupPose();
 
         skeleton.skeleton.SetAttachment("ojo", "ojo enojado");

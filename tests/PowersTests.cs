@@ -52,6 +52,12 @@ public class PowersTests : GameTest
         Assert.Equal(2, minions.Count(m => m.lookingLeft)); // two walk each way
 
         EnemyAI enemy = Enemy(x + 3);
+        float health = enemy.health;
+        Until(() => enemy.health < health, 5);
+        MobAi striker = minions.OrderBy(m => Math.Abs(m.transform.position.x - enemy.transform.position.x)).First();
+        float at = striker.transform.position.x;
+        Engine.Step();
+        Assert.Equal(at, striker.transform.position.x); // it stands while it strikes
         Until(() => enemy.dead, 5);
         Assert.True(enemy.dead);
         Assert.Equal(1, GameController.Get().Zombieskilled);
