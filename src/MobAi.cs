@@ -382,6 +382,7 @@ public class MobAi : MonoBehaviour
         skeleton.skeleton.SetAttachment("ojo atras", "ojo enojado");
         skeleton.skeleton.SetAttachment("socaloManoIzquierda", "manoAbierta");
         skeleton.skeleton.SetAttachment("socaloManoDerecha", "manoAbierta");
+        skeleton.skeleton.SetAttachment("dedo", null);
         skeleton.skeleton.SetAttachment("socaloArmaDerecha", null);
     }
 }
