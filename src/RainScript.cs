@@ -82,6 +82,7 @@ public class RainScript : MonoBehaviour {
 	}
 
 	private void reset (){
+		collider.enabled = true;
 		for (int i = 0; i < rainEmitters.Length; i++) {
 			if (!rainEmitters [i].isPlaying) {
 				rainEmitters [i].Play ();
@@ -108,6 +109,12 @@ public class RainScript : MonoBehaviour {
 		{
 			endingAction.Stop();
 			endingAction = null;
+		}
+		// A rain renewed while the last one fades out keeps its object and flags.
+		if(disableGameObjectAction != null)
+		{
+			disableGameObjectAction.Stop();
+			disableGameObjectAction = null;
 		}
 		endingAction = Actions.Sequence(
 			Actions.Delay(duration),
@@ -172,6 +179,8 @@ public class RainScript : MonoBehaviour {
 	private void Deactivate()
 	{
 		if(!IsActive)return;
+		// This timer has run out and goes back to the actions' pool, so a renewal must not stop it.
+		endingAction = null;
 		enemies.Clear ();
 		if(rainSound != null)
 		{
@@ -183,9 +192,12 @@ public class RainScript : MonoBehaviour {
 				rainEmitters[i].Stop();
 			}
 		}
+		// The rain hurts no one while it fades out; reset turns the area back on.
+		collider.enabled = false;
 		disableGameObjectAction = Actions.Sequence (Actions.Delay(2),Actions.Run((param) => {
 			gameObject.SetActive(false);
 			endingAction = null;
+			disableGameObjectAction = null;
 			IsActive = false;
 			SuperAttacksController.Get().raining = false;
 		}, null));

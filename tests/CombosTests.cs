@@ -158,4 +158,21 @@ public class CombosTests : GameTest
         Wait(3);
         Assert.False(Rain.activeSelf);
     }
+
+    [Fact]
+    public void AnAirstrikeWhileTheLastRainFadesOutRainsItsFullTime()
+    {
+        Run();
+        Kill(5);
+        Tap("AirstrikeButton");
+        Wait(super.RainDuration + 0.5f); // the rain is over and fading out
+        super.AirStrikeToContinue();
+        Wait(2.5f); // past the end of the last rain's fade-out, between two hits
+        Assert.True(Rain.activeSelf && super.raining);
+        EnemyAI big = Spawn(2, 7);
+        Engine.Step();
+        float health = big.health;
+        Wait(1.1f);
+        Assert.Equal(health - super.AirstrikeDamage[2], big.health, 3);
+    }
 }
