@@ -25,9 +25,9 @@ public class MrBoterino : MonoBehaviour
 		// GetTargets runs every frame but only appends enemies not already listed, so each enemy
 		// is queued once until it is chosen.
 		GetTargets();
-		if (ActualTarget == null) {
-			// A new target is picked only after the current one is gone; a destroyed object
-			// compares equal to null in Unity.
+		if (ActualTarget == null || !ActualTarget.activeSelf) {
+			// A new target is picked only after the current one is gone: destroyed (it compares
+			// equal to null in Unity) or back in the spawner's pool, inactive.
 			ActualTarget = SerchTheNearestFromPlayer();
 		}
 		
@@ -46,6 +46,10 @@ public class MrBoterino : MonoBehaviour
 				player.Fire(this, new ButtonEventArgs(true));
 			}  else if (ActualTarget.transform.position.x < player.gameObject.transform.position.x && !player.lookingLeft){
 				player.MoveLeft(this, new ButtonEventArgs(true));
+			}  else if (ActualTarget.transform.position.x > player.gameObject.transform.position.x && !player.lookingLeft) {
+				player.Fire(this, new ButtonEventArgs(true));
+			}  else if (ActualTarget.transform.position.x > player.gameObject.transform.position.x && player.lookingLeft){
+				player.MoveRight(this, new ButtonEventArgs(true));
 			}
 				
 		}else {
@@ -86,16 +90,20 @@ public class MrBoterino : MonoBehaviour
 		}
 
 		GameObject aux = EnemyTargets[0];
-		// Only horizontal distance counts, measured from this helper's position. Example: enemies
-		// at x=3 and x=-1 seen from x=0 picks the one at -1.
+		// Only horizontal distance counts, measured from this helper's position, and only enemies
+		// in play (the spawner's free ones wait inactive). Example: enemies at x=3 and x=-1 seen
+		// from x=0 picks the one at -1.
 		float distance = Mathf.Abs(aux.transform.position.x - transform.position.x);
 
 		for (int i = 1; i < EnemyTargets.Count; i++) {
 			float tempdis = Mathf.Abs(EnemyTargets[i].transform.position.x - transform.position.x);
-			if (tempdis < distance) {
+			if (EnemyTargets[i].activeSelf && (tempdis < distance || !aux.activeSelf)) {
 				distance = tempdis;
 				aux = EnemyTargets[i];
 			}
+		}
+		if (!aux.activeSelf) {
+			return null;
 		}
 		
 		// The chosen enemy leaves the list, so GetTargets adds it back on a later frame while its

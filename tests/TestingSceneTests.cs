@@ -88,7 +88,7 @@ public class TestingSceneTests : GameTest
         OpenPanels();
         Tap("ButtonWeapons");
         Tap("WeaponSniper");
-        Tap("ButtonBotOn"); // the bot lists the spawner's free enemies and targets the first: the next test enemy
+        Tap("ButtonBotOn"); // the bot lists the spawner's free enemies and targets the first of them to come into play: the next test enemy
         Tap("ButtonSpawnEnemy");
         EnemyAI enemy = Walking().Single();
         PlayerBehaviour player = GameController.Get().Player;
@@ -96,12 +96,37 @@ public class TestingSceneTests : GameTest
         Assert.True(enemy.dead);
         Assert.Equal(0, player.transform.position.x); // within range it fires, facing the enemy, and does not walk
 
+        for (int i = 0; i < 20 && enemy.gameObject.activeSelf; i++) Wait(0.25f); // back in the spawner's pool
         MrBoterino bot = Find<MrBoterino>("MrBoterino");
-        GameObject[] listed = EnemySpawn.Get().EnemyPool.SelectMany(p => p).ToArray();
-        foreach (GameObject e in listed) e.transform.position = new Vector3(10, 0, 0);
-        listed[3].transform.position = new Vector3(3, 0, 0);
-        listed[7].transform.position = new Vector3(-1, 50, 0); // height does not count
-        Assert.Same(listed[7], bot.SerchTheNearestFromPlayer());
-        Assert.Same(listed[3], bot.SerchTheNearestFromPlayer()); // the one taken left the list
+        List<GameObject> free = EnemySpawn.Get().EnemyPool[0];
+        GameObject[] spawned = { free[0], free[1], free[2] };
+        foreach (GameObject e in spawned) EnemySpawn.Get().SpawnEnemy(0);
+        spawned[0].transform.position = new Vector3(10, 0, 0);
+        spawned[1].transform.position = new Vector3(3, 0, 0);
+        spawned[2].transform.position = new Vector3(-1, 50, 0); // height does not count; the free ones wait at -1 too, out of play
+        Assert.Same(spawned[2], bot.SerchTheNearestFromPlayer());
+        Assert.Same(spawned[1], bot.SerchTheNearestFromPlayer()); // the one taken left the list
+    }
+
+    [Fact]
+    public void OnceItsTargetIsBackInThePoolTheBotTurnsToTheNextEnemyOnItsRightAndShootsIt()
+    {
+        StartAt("TestingScene");
+        EnemySpawn.Get().SpawnDelay = 1000; // only the test enemies walk in
+        OpenPanels();
+        Tap("ButtonWeapons");
+        Tap("WeaponSniper");
+        Tap("ButtonGodMode"); // the sniper's ammo lasts
+        Tap("ButtonBotOn");
+        Tap("ButtonSpawnEnemy");
+        EnemyAI first = Walking().Single();
+        for (int i = 0; i < 60 && first.gameObject.activeSelf; i++) Wait(0.25f); // shot, then back in the spawner's pool
+        Assert.False(first.gameObject.activeSelf);
+
+        Find("TestSpawnLocation").transform.position = new Vector3(8, 0, 0);
+        Tap("ButtonSpawnEnemy");
+        EnemyAI next = Walking().Single();
+        for (int i = 0; i < 40 && !next.dead; i++) Wait(0.25f);
+        Assert.True(next.dead);
     }
 }
