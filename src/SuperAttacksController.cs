@@ -174,10 +174,9 @@ public class SuperAttacksController : MonoBehaviour {
             minion.savedLife = HP;
             minion.rexpawned = true;
 
-            // The -= and += change minion.speed while the range is being worked out. For example,
-            // 10 gives a range of 8 to 9.6, and speed ends up at 9.6 before the random result is
-            // assigned.
-            minion.speed = UnityEngine.Random.Range((minion.speed -= minion.speed * 20 / 100), (minion.speed += minion.speed * 20 / 100));
+            // The configured speed, 20% either way: 10 gives a speed from 8 to 12, the same at
+            // every use.
+            minion.speed = UnityEngine.Random.Range(speed - speed * 20 / 100, speed + speed * 20 / 100);
             // This replaces the Size set above with a random value from minionScale up to 0.10
             // larger.
             minion.Size = UnityEngine.Random.Range(minionScale, minionScale + 0.10f);
