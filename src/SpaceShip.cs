@@ -140,10 +140,10 @@ public class SpaceShip : MonoBehaviour {
 					actualTarget = null;
 				}
 				if (actualTarget != null) {
-					UseThunderbolt (actualTarget);
 					if (enemy.health <= damageOfRay) {
 						ElectrocutedColor (enemy);	
 					}
+					UseThunderbolt (actualTarget);
 				}
 			}
 		}
@@ -183,15 +183,6 @@ public class SpaceShip : MonoBehaviour {
 
 	void UseThunderbolt(GameObject target)
 	{
-		var dx = Thunder.transform.position.x - target.transform.position.x;
-		var dy = Thunder.transform.position.y - target.transform.position.y;
-		var angleRad = Mathf.Atan2 (dy, dx);
-		// Rotates so the sprite's local down axis points at the target: Atan2 gives the angle of
-		// the ship-to-target vector, minus 90 degrees.
-		var angle = angleRad * 180 / Mathf.PI - 90;
-		Thunder.transform.rotation = Quaternion.Euler (0, 0, angle);
-
-
 		var spriteRenderer = Thunder.GetComponent<SpriteRenderer>();
 		spriteRenderer.sprite = thunderSprites [UnityEngine.Random.Range(0, thunderSprites.Length)];
 
@@ -205,6 +196,14 @@ public class SpaceShip : MonoBehaviour {
 		// cloud's edge.
 		tempVec3.x = UnityEngine.Random.Range (a.min.x + 0.4f, b.max.x);
 		Thunder.transform.position = tempVec3;
+
+		var dx = Thunder.transform.position.x - target.transform.position.x;
+		var dy = Thunder.transform.position.y - target.transform.position.y;
+		var angleRad = Mathf.Atan2 (dy, dx);
+		// Rotates so the sprite's local down axis points at the target: Atan2 gives the angle of
+		// the bolt-to-target vector, minus 90 degrees.
+		var angle = angleRad * 180 / Mathf.PI - 90;
+		Thunder.transform.rotation = Quaternion.Euler (0, 0, angle);
 
 		GameController.Get().SoundController.PlayRandomClip(1,ThunderSounds);
 
