@@ -65,7 +65,7 @@ public class SprayCOl : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D col)
     {
-        if (GameController.Get().Player.Weapon.WeaponStats.type != WeaponTypes.Spray)
+        if (GameController.Get().Player.Weapon == null || GameController.Get().Player.Weapon.WeaponStats.type != WeaponTypes.Spray)
             return;
 
         // The touched list blocks repeat hits on one collider within a burst.
