@@ -163,7 +163,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
             //Events events events
         }
         //We need an aditional feature for one event, for now is the easiest way without breaking the game
-        InvokeRepeating("LowRateChecks", 0.5f, 0);
+        InvokeRepeating("LowRateChecks", 0.5f, 0.5f);
 
     }
 
@@ -550,7 +550,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
             spineAnimationState.ClearTrack(3);
         // This runs on any track's completion. The name check in setAnimation stops repeated
         // completions from restarting the drop on track 6.
-        if (this.Weapon.ammo == 0)
+        if (weapon != null && this.Weapon.ammo == 0)
             setAnimation(6, PlayerAnimations.DropWeapon, false);
     }
 
@@ -608,7 +608,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
 			if (OnPickupButtonStateChange != null)
 				OnPickupButtonStateChange(this, new PickupButtonChangeEventArgs(true));
 		}
-		else if (coll.gameObject.CompareTag(Tags.HealthPickup.ToString()) && health < 100)
+		else if (coll.gameObject.CompareTag(Tags.HealthPickup.ToString()) && health < MaxHealth)
 		{
 			// Health pickups overlapped on Stay are consumed without the pickup sound.
 			HealthCase healthCase = coll.gameObject.GetComponent<HealthCase>();
@@ -830,15 +830,15 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
 
         GameController.Get().UpdateLifeBar();
 
-        // When clamped, the event carries the part above MaxHealth. Otherwise it carries the
-        // percentage passed in.
+        // The event carries the health actually restored: when clamped, without the part above
+        // MaxHealth.
         if (health > MaxHealth)
 		{
-			amount = health - MaxHealth;
+			realAmount -= health - MaxHealth;
 			health = MaxHealth;
 		}
 		if(OnHealed != null)
-			OnHealed (this, new HealthEventArgs (amount, health));
+			OnHealed (this, new HealthEventArgs (realAmount, health));
 	}
 	#endregion
 
@@ -1018,6 +1018,9 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
                 onContinuePopupCanceled();
             }
             );
+        else
+            // Without the ads service no video can be shown, so the run ends as when it fails.
+            onContinuePopupCanceled();
     }
 
     //an event could be used

@@ -52,6 +52,12 @@ public class PowersTests : GameTest
         Assert.Equal(2, minions.Count(m => m.lookingLeft)); // two walk each way
 
         EnemyAI enemy = Enemy(x + 3);
+        float health = enemy.health;
+        Until(() => enemy.health < health, 5);
+        MobAi striker = minions.OrderBy(m => Math.Abs(m.transform.position.x - enemy.transform.position.x)).First();
+        float at = striker.transform.position.x;
+        Engine.Step();
+        Assert.Equal(at, striker.transform.position.x); // it stands while it strikes
         Until(() => enemy.dead, 5);
         Assert.True(enemy.dead);
         Assert.Equal(1, GameController.Get().Zombieskilled);
@@ -101,6 +107,33 @@ public class PowersTests : GameTest
         Until(() => bat.orbitPlayer, 3);
         Engine.Step();
         Assert.Equal(bat.rotatingRadius, (bat.transform.position - player.transform.position).magnitude, 3); // circling the player again
+    }
+
+    [Fact]
+    public void BatsThatTakeAnEnemyComingInAmongThemFlyBackOnceItIsDead()
+    {
+        PlayerBehaviour player = Power(3);
+        DraculaSpecialProjectile[] bats = SuperAttacksController.Get().VampireHelper.Select(b => b.GetComponent<DraculaSpecialProjectile>()).ToArray();
+        EnemyAI enemy = Enemy(player.transform.position.x); // where the player stands, among the waiting bats
+        Engine.Step();
+        Assert.All(bats, b => Assert.True(b.attacking));
+        enemy.Kill();
+        Until(() => bats.All(b => b.orbitPlayer), 3);
+        Assert.All(bats, b => Assert.True(b.orbitPlayer));
+    }
+
+    [Fact]
+    public void TheVampireBitesAnEnemyItTouchesOnceEveryTwoSeconds()
+    {
+        PlayerBehaviour player = Power(3);
+        player.health = 10000;
+        EnemyAI enemy = Enemy(player.transform.position.x - 0.8f, 1, 1000); // on the side the player faces
+        Until(() => enemy.health < 1000, 1);
+        Assert.Equal(960, enemy.health);
+        Wait(1.9f);
+        Assert.Equal(960, enemy.health);
+        Wait(0.15f);
+        Assert.Equal(920, enemy.health);
     }
 
     [Fact]
