@@ -657,10 +657,10 @@ public class EnemyAI : MonoBehaviour, IEntity, IHealthEvents
             brainDropPlace.y = -2.241f;
         }
         Bone focus = skeletonRenderer.skeleton.FindBone("cerebro");
-        // The brain bone and attachment are hidden so the body no longer shows the brain being
-        // dropped.
-        focus.data.scaleX = 0.0f;
-        focus.data.scaleY = 0.0f;
+        // This zombie's brain bone and attachment are hidden so the body no longer shows the brain
+        // being dropped; the setup pose shows it again when the zombie is reused.
+        focus.scaleX = 0.0f;
+        focus.scaleY = 0.0f;
         skeleton.skeleton.SetAttachment("cerebro", null);
         Vector2 brainSpawnPosition = Vector2.zero;
         brainSpawnPosition.y = brainDropPlace.y;

@@ -181,6 +181,18 @@ public class EndlessRunTests : GameTest
     }
 
     [Fact]
+    public void AZombieThatDropsItsBrainHidesOnlyItsOwn()
+    {
+        StartRun();
+        EnemyAI dying = Spawn(0, 1)[0];
+        dying.Kill();
+        Wait(1.3f); // its death animation ends and drops the brain
+        Assert.Equal(0, dying.skeleton.skeleton.FindBone("cerebro").scaleX);
+        EnemyAI next = Spawn(0, 1)[0];
+        Assert.Equal((1f, 1f), (next.skeleton.skeleton.FindBone("cerebro").scaleX, next.skeleton.skeleton.FindBone("cerebro").scaleY));
+    }
+
+    [Fact]
     public void EnemiesTakeTheCharacterAttackBonusFromWeaponsAndTheUltraKeepsHalfItsHealthAgainstAcidRain()
     {
         StartRun();

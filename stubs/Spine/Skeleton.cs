@@ -43,11 +43,21 @@ namespace Spine
         public readonly BoneData data;
         readonly Skeleton skeleton;
         public float rotation;
+        public float scaleX, scaleY;
 
         internal Bone(BoneData data, Skeleton skeleton)
         {
             this.data = data;
             this.skeleton = skeleton;
+            SetToSetupPose();
+        }
+
+        /// <summary>Rotation 0 and the data's scale.</summary>
+        public void SetToSetupPose()
+        {
+            rotation = 0;
+            scaleX = data.scaleX;
+            scaleY = data.scaleY;
         }
 
         public float WorldX => skeleton.FlipX ? -data.x : data.x;
@@ -92,7 +102,7 @@ namespace Spine
 
         public void SetBonesToSetupPose()
         {
-            foreach (Bone bone in bones) bone.rotation = 0;
+            foreach (Bone bone in bones) bone.SetToSetupPose();
         }
 
         public void SetSlotsToSetupPose()
