@@ -179,11 +179,14 @@ public class UsableAnimation : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Pooled objects only; without a pool this does nothing. Calling it twice adds the object to
+	/// Pooled objects only; without a pool nothing is added. Calling it twice adds the object to
 	/// the pool twice.
 	/// </summary>
 	public void OnComplete()
     {
+        // A pending fallback release is dropped, so it can neither add the object again nor cut
+        // off its reuse.
+        CancelInvoke("ForceFree");
         if (this.pool != null)
         {
             this.GetComponent<Renderer>().enabled = false;

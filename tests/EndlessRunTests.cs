@@ -193,6 +193,19 @@ public class EndlessRunTests : GameTest
     }
 
     [Fact]
+    public void ABloodSplatReusedWithinASecondOfItsLastUsePlaysToItsEnd()
+    {
+        StartRun();
+        EnemyAI enemy = Spawn(0, 1)[0];
+        UsableAnimation[] splats = GameController.Get().BloodRenderer.GetComponentsInChildren<UsableAnimation>();
+        foreach (UsableAnimation splat in splats) enemy.TakeDamage(enemy.transform.position, 1, WeaponTypes.Pistol); // a splat a hit
+        Wait(0.95f); // each played out and went back
+        enemy.TakeDamage(enemy.transform.position, 1, WeaponTypes.Pistol); // the first splat again
+        Wait(0.1f); // a second after its first use, within its 0.15 s play
+        Assert.Contains(splats, s => s.playing);
+    }
+
+    [Fact]
     public void EnemiesTakeTheCharacterAttackBonusFromWeaponsAndTheUltraKeepsHalfItsHealthAgainstAcidRain()
     {
         StartRun();
