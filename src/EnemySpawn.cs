@@ -172,6 +172,7 @@ public class EnemySpawn : MonoBehaviour {
             GameController.Get().SoundController.RoundStart();
             resumeSpawn();
             countDown = 3;
+            inHorde = false;
         }
         if (Spawning) {
             spawnEnemy();

@@ -178,6 +178,7 @@ public class EndlessRunTests : GameTest
         Assert.Equal(0.36f, spawn.SpawnDelay, 3); // the next round spawns 10% faster
         Wait(2);
         Assert.True(spawn.Spawning);
+        Assert.False(spawn.inHorde); // at the normal delay and chances again
     }
 
     [Fact]
