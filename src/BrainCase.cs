@@ -12,10 +12,16 @@ public class BrainCase : Pickup
     {
     }
 
-    void Start()
+    protected override void OnEnable()
     {
-        // The timer starts only at Start, which runs once, so reused objects do not restart it.
+        base.OnEnable();
+        // The timer starts at each spawn from the pool and is dropped when the pickup goes back.
         Invoke("ReturnToPool", timeToReturn);
+    }
+
+    void OnDisable()
+    {
+        CancelInvoke("ReturnToPool");
     }
 
     void ReturnToPool()

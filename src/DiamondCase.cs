@@ -13,10 +13,16 @@ public class DiamondCase : Pickup
     {
     }
 
-    void Start()
+    protected override void OnEnable()
     {
-        // Runs once at Start; pooled reuse does not restart the timer.
+        base.OnEnable();
+        // The timer starts at each spawn from the pool and is dropped when the pickup goes back.
         Invoke("ReturnToPool", timeToReturn);
+    }
+
+    void OnDisable()
+    {
+        CancelInvoke("ReturnToPool");
     }
 
     void ReturnToPool()

@@ -56,7 +56,7 @@ public abstract class Pickup : MonoBehaviour, IPooleable
         Actions.AddAction(act);
     }
 
-    private void OnEnable()
+    protected virtual void OnEnable()
     {
         GetComponent<SpriteRenderer>().color = Color.white;
     }

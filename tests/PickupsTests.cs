@@ -128,4 +128,23 @@ public class PickupsTests : GameTest
         Assert.Equal(diamonds + 10, save.diamonds);
         Assert.Empty(Lying<Pickup>());
     }
+
+    [Fact]
+    public void ABrainBackInItsPoolIsNotTakenBackAgainByTheTimerOfItsLastUse()
+    {
+        GameController gc = StartRun(setup: g =>
+        {
+            PoolOfPickups.Get().sizeOfBrainPool = 1;
+            EnemySpawn.Get().normalTimeDuration = 100; // no zombie comes meanwhile
+            EnemySpawn.Get().SpawnDelay = 100;
+        });
+        Vector3 at = gc.Player.transform.position + new Vector3(5, 0, 0); // away from the player
+        PoolOfPickups.Get().SpawnBrain(at, 0.2f, 1);
+        Wait(20);
+        Assert.Empty(Lying<BrainCase>()); // it landed, lay its 12 s, faded and went back
+        Wait(45); // past the 60 s it was given
+        PoolOfPickups.Get().SpawnBrain(at, 0.2f, 1);
+        PoolOfPickups.Get().SpawnBrain(at - new Vector3(10, 0, 0), 0.2f, 1);
+        Assert.Equal(2, Lying<BrainCase>().Length); // the pool's one, and a new one for the other
+    }
 }
