@@ -476,6 +476,7 @@ public class GameController : MonoBehaviour, IGameEvents, IPickupEvents, IUIEven
         SaveData.Instance.Data.bigZombieKills = bigZombieKills;
         SaveData.Instance.Data.sprayKills = sprayKills;
         SaveData.Instance.Data.boxPickups = boxPickups;
+        SaveData.Instance.Data.nearDeathKills = nearDeathKills;
         SaveData.Instance.Data.oneRunKillRecord = SaveData.Instance.Data.oneRunKillRecord;
 
         SaveData.Instance.Save();

@@ -82,6 +82,16 @@ public class AchievementsTests : GameTest
     }
 
     [Fact]
+    public void KillsMadeNearDeathAreSavedAtTheEndOfTheRunAndCountOnInTheNext()
+    {
+        StartRun(d => d.nearDeathKills = 3, gc => gc.Player.health = 20); // below near death's 25
+        KillUntil(2);
+        GameController.Get().InitGameOver(false);
+        Wait(3.5f); // the results panel comes and the run is saved
+        Assert.Equal(5, SaveData.Instance.Data.nearDeathKills);
+    }
+
+    [Fact]
     public void UnknownCodesAreLoggedAndIgnored()
     {
         StartServices();
