@@ -368,10 +368,13 @@ public class EnemySpawn : MonoBehaviour {
     }
 
     /// <summary>
-    /// Does not check for an empty pool and skips the scaling, Y placement and revive done by
-    /// SpawnEnemy.
+    /// Grows an empty pool as SpawnEnemy does, but skips its scaling, Y placement and revive.
     /// </summary>
     public void SpawnBasicEnemyTest() {
+        if (enemyPool[0].Count == 0) {
+            growPool(enemyPool[0], EnemyPrefab[0], poolSize[0]);
+            poolSize[0] *= 2;
+        }
         GameObject Enemy = enemyPool[0][0];
         enemyPool[0].RemoveAt(0);
         Enemy.transform.position = SpawnPositionA.position;

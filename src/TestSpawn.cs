@@ -22,14 +22,13 @@ public class TestSpawn : MonoBehaviour
     void Update()
     {
 
-        // lastSpawnTime holds the next spawn time; adding it to itself makes the gap grow, e.g. 1
-        // then 2.x then later.
+        // lastSpawnTime holds the next spawn time, one second after each spawn.
         if (autoSpawn)
         {
             if (Time.time > lastSpawnTime)
             {
                 SpawnTesting();
-                lastSpawnTime = Time.time + lastSpawnTime;
+                lastSpawnTime = Time.time + 1f;
             }
         }
 

@@ -60,25 +60,24 @@ public class TestingSceneTests : GameTest
     }
 
     [Fact]
-    public void AutoSpawnSpawnsAtGrowingIntervalsUntilItsCheckBoxIsClearedAgain()
+    public void AutoSpawnSpawnsEverySecondUntilItsCheckBoxIsClearedAgain()
     {
         StartAt("TestingScene");
         Tap("ButtonAutoSpawn");
         Assert.Contains("AutoSpawnCheck: ✓", Show());
-        List<GameObject> pool = EnemySpawn.Get().EnemyPool[0];
         var times = new List<float>();
-        for (int left = pool.Count; Time.time < 8.5f; Engine.Step())
+        for (int walking = 0; Time.time < 7.5f; Engine.Step())
         {
-            if (pool.Count < left) times.Add(Time.time);
-            left = pool.Count;
+            if (Walking().Length > walking) times.Add(Time.time);
+            walking = Walking().Length;
         }
-        Assert.Equal(new[] { 1f, 2, 4, 8 }, times.Select(t => MathF.Round(t))); // each next time is the last one doubled
+        Assert.Equal(new[] { 1f, 2, 3, 4, 5, 6, 7 }, times.Select(t => MathF.Round(t))); // the sixth one past the pool's five grows it
 
         Tap("ButtonAutoSpawn");
         Assert.DoesNotContain("AutoSpawnCheck", Show());
-        int free = pool.Count;
+        int spawned = Walking().Length;
         Wait(9);
-        Assert.Equal(free, pool.Count);
+        Assert.Equal(spawned, Walking().Length);
     }
 
     [Fact]
