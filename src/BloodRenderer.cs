@@ -59,7 +59,7 @@ public class BloodRenderer : MonoBehaviour
         }
         else
         {
-            // With size 6 this adds objects for indices 6 to 11, then the size counter becomes 18.
+            // With size 6 this adds objects for indices 6 to 11, then the size counter becomes 12.
             growAnimatorPool(animatorPoolSize * 2);
         }
     }
@@ -96,13 +96,12 @@ public class BloodRenderer : MonoBehaviour
 
     void growAnimatorPool(int grow)
     {
-        // Creates objects from the current size up to grow, but the counter below adds grow in
-        // full.
+        // Creates objects from the current size up to grow, which becomes the size.
         for (int i = animatorPoolSize; i < grow; i++)
         {
             animatorPool.Add(createAnimator(animatorPool));
         }
-        animatorPoolSize += grow;
+        animatorPoolSize = grow;
     }
 
     GameObject createAnimator(List<GameObject> pool)

@@ -40,7 +40,7 @@ public class CasingPool : MonoBehaviour {
     }
     
     void growPool(int grow){
-        // Adds objects from the current size up to grow, while the counter adds grow in full.
+        // Adds objects from the current size up to grow, which becomes the size.
         for (int i = sizeOfPool; i < grow; i++) {
             GameObject go = Instantiate (Prefab, InvalidPosition, Quaternion.identity) as GameObject;
             go.transform.parent = transform;
@@ -48,7 +48,7 @@ public class CasingPool : MonoBehaviour {
             go.SetActive (false);
                 casings.Add(go);
         }
-        sizeOfPool += grow;
+        sizeOfPool = grow;
     }
     
     public void Free(GameObject casing){

@@ -207,6 +207,25 @@ public class EndlessRunTests : GameTest
     }
 
     [Fact]
+    public void CasingsOutnumberingTheirPoolDoubleItEachTime()
+    {
+        PlayerBehaviour player = StartRun().Player;
+        player.SetWeapon(WeaponController.Get().GetWeapon(WeaponTypes.Uzi).GetComponent<Weapon>());
+        player.transform.position += new Vector3(0, 50, 0); // its casings fall long before they fade and come back
+        Transform pool = CasingPool.Get().transform;
+        var sizes = new List<int> { pool.childCount };
+        Wait(1);
+        Send("UIButtonEvents", "FireButtonPressed");
+        for (int i = 0; i < 180; i++) // 3 s: some 25 shots
+        {
+            Engine.Step();
+            if (pool.childCount != sizes.Last()) sizes.Add(pool.childCount);
+        }
+        Send("UIButtonEvents", "FireButtonUnPressed");
+        Assert.Equal(new[] { 10, 20, 40 }, sizes);
+    }
+
+    [Fact]
     public void EnemiesTakeTheCharacterAttackBonusFromWeaponsAndTheUltraKeepsHalfItsHealthAgainstAcidRain()
     {
         StartRun();
