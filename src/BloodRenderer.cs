@@ -59,8 +59,9 @@ public class BloodRenderer : MonoBehaviour
         }
         else
         {
-            // With size 6 this adds objects for indices 6 to 11, then the size counter becomes 12.
-            growAnimatorPool(animatorPoolSize * 2);
+            // With size 6 this adds objects for indices 6 to 11, then the size counter becomes 12;
+            // a pool never built (enabled after Start) gets its first MinPoolSize objects.
+            growAnimatorPool(Mathf.Max(animatorPoolSize * 2, MinPoolSize));
         }
     }
 
@@ -90,7 +91,7 @@ public class BloodRenderer : MonoBehaviour
         }
         else
         {
-            growAnimatorPool(animatorPoolSize * 2);
+            growAnimatorPool(Mathf.Max(animatorPoolSize * 2, MinPoolSize));
         }
     }
 
