@@ -305,9 +305,10 @@ public class PoolOfPickups : MonoBehaviour {
             }
         }
         poolWeaponsCase.RemoveAt (weaponIndex);
+        bullet.SetActive (true); // turn on the existing projectile from pool
+        // The collider bounds are read after SetActive so they hold real values.
         bullet.transform.position = VecRandom (bullet.GetComponent<BoxCollider2D> ().bounds);
         bullet.GetComponent<WeaponCase> ().changeSpirte ();
-        bullet.SetActive (true); // turn on the existing projectile from pool
         currentDrops.Add (bullet); // add the case to the pool of current active cases the player can get
 
         weaponSpawnClock.SetTargetTime (timeBetweenWeaponCreates + Random.Range (0f, timeBetweenRandomVlaue));
