@@ -290,9 +290,9 @@ public class GameController : MonoBehaviour, IGameEvents, IPickupEvents, IUIEven
             playerDataValuesUpdated = true;
         }
 
-        // Actions is driven by deltaTime times timeScale, so delays stop while paused and run
-        // slower during slow motion.
-        Actions.Update(Time.deltaTime * Time.timeScale);
+        // Actions is driven by deltaTime, already scaled by timeScale, so delays stop while paused
+        // and run slower during slow motion.
+        Actions.Update(Time.deltaTime);
         updateCombo();
 
     }

@@ -219,7 +219,7 @@ public class PoolOfPickups : MonoBehaviour {
 
     private void Update () {
         // Only the clocks go through Pause and Resume; crates and projectiles are untouched.
-        updateClocks (Time.deltaTime * Time.timeScale);
+        updateClocks (Time.deltaTime);
     }
 
     public void Pause () {
