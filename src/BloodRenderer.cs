@@ -59,8 +59,9 @@ public class BloodRenderer : MonoBehaviour
         }
         else
         {
-            // With size 6 this adds objects for indices 6 to 11, then the size counter becomes 18.
-            growAnimatorPool(animatorPoolSize * 2);
+            // With size 6 this adds objects for indices 6 to 11, then the size counter becomes 12;
+            // a pool never built (enabled after Start) gets its first MinPoolSize objects.
+            growAnimatorPool(Mathf.Max(animatorPoolSize * 2, MinPoolSize));
         }
     }
 
@@ -90,19 +91,18 @@ public class BloodRenderer : MonoBehaviour
         }
         else
         {
-            growAnimatorPool(animatorPoolSize * 2);
+            growAnimatorPool(Mathf.Max(animatorPoolSize * 2, MinPoolSize));
         }
     }
 
     void growAnimatorPool(int grow)
     {
-        // Creates objects from the current size up to grow, but the counter below adds grow in
-        // full.
+        // Creates objects from the current size up to grow, which becomes the size.
         for (int i = animatorPoolSize; i < grow; i++)
         {
             animatorPool.Add(createAnimator(animatorPool));
         }
-        animatorPoolSize += grow;
+        animatorPoolSize = grow;
     }
 
     GameObject createAnimator(List<GameObject> pool)

@@ -178,6 +178,51 @@ public class EndlessRunTests : GameTest
         Assert.Equal(0.36f, spawn.SpawnDelay, 3); // the next round spawns 10% faster
         Wait(2);
         Assert.True(spawn.Spawning);
+        Assert.False(spawn.inHorde); // at the normal delay and chances again
+    }
+
+    [Fact]
+    public void AZombieThatDropsItsBrainHidesOnlyItsOwn()
+    {
+        StartRun();
+        EnemyAI dying = Spawn(0, 1)[0];
+        dying.Kill();
+        Wait(1.3f); // its death animation ends and drops the brain
+        Assert.Equal(0, dying.skeleton.skeleton.FindBone("cerebro").scaleX);
+        EnemyAI next = Spawn(0, 1)[0];
+        Assert.Equal((1f, 1f), (next.skeleton.skeleton.FindBone("cerebro").scaleX, next.skeleton.skeleton.FindBone("cerebro").scaleY));
+    }
+
+    [Fact]
+    public void ABloodSplatReusedWithinASecondOfItsLastUsePlaysToItsEnd()
+    {
+        StartRun();
+        EnemyAI enemy = Spawn(0, 1)[0];
+        UsableAnimation[] splats = GameController.Get().BloodRenderer.GetComponentsInChildren<UsableAnimation>();
+        foreach (UsableAnimation splat in splats) enemy.TakeDamage(enemy.transform.position, 1, WeaponTypes.Pistol); // a splat a hit
+        Wait(0.95f); // each played out and went back
+        enemy.TakeDamage(enemy.transform.position, 1, WeaponTypes.Pistol); // the first splat again
+        Wait(0.1f); // a second after its first use, within its 0.15 s play
+        Assert.Contains(splats, s => s.playing);
+    }
+
+    [Fact]
+    public void CasingsOutnumberingTheirPoolDoubleItEachTime()
+    {
+        PlayerBehaviour player = StartRun().Player;
+        player.SetWeapon(WeaponController.Get().GetWeapon(WeaponTypes.Uzi).GetComponent<Weapon>());
+        player.transform.position += new Vector3(0, 50, 0); // its casings fall long before they fade and come back
+        Transform pool = CasingPool.Get().transform;
+        var sizes = new List<int> { pool.childCount };
+        Wait(1);
+        Send("UIButtonEvents", "FireButtonPressed");
+        for (int i = 0; i < 180; i++) // 3 s: some 25 shots
+        {
+            Engine.Step();
+            if (pool.childCount != sizes.Last()) sizes.Add(pool.childCount);
+        }
+        Send("UIButtonEvents", "FireButtonUnPressed");
+        Assert.Equal(new[] { 10, 20, 40 }, sizes);
     }
 
     [Fact]
