@@ -95,12 +95,14 @@ public abstract class Pickup : MonoBehaviour, IPooleable
     }
 
     /// <summary>
-    /// Stops only the countdown sequence. A sequence started by FadeFree is not tracked here.
+    /// Stops only the countdown sequence and lets it go, as it goes back to the actions' pool. A
+    /// sequence started by FadeFree is not tracked here.
     /// </summary>
     public void CancelActions()
     {
         if (act != null)
             act.Stop();
+        act = null;
     }
 
     protected void freePickup(object param)

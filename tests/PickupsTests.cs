@@ -147,4 +147,26 @@ public class PickupsTests : GameTest
         PoolOfPickups.Get().SpawnBrain(at - new Vector3(10, 0, 0), 0.2f, 1);
         Assert.Equal(2, Lying<BrainCase>().Length); // the pool's one, and a new one for the other
     }
+
+    [Fact]
+    public void ACrateTakenLetsGoOfItsCountdownSoAPowerLaterStopsNoOtherCratesCountdown()
+    {
+        PlayerBehaviour player = StartRun(d => d.skin = 5, g =>
+        {
+            PoolOfPickups.Get().timeToStartSpawnWeapons = 60; // its clock drops none meanwhile
+            EnemySpawn.Get().normalTimeDuration = 100; // no zombie comes meanwhile
+            EnemySpawn.Get().SpawnDelay = 100;
+        }).Player;
+        Vector3 at = player.transform.position;
+        WeaponCase taken = Drop<WeaponCase>("SpawnWeapon");
+        player.transform.position = new Vector3(taken.transform.position.x, at.y, 0);
+        Wait(0.1f);
+        Tap("PickButton");
+        Assert.False(taken.gameObject.activeSelf);
+        player.transform.position = at + new Vector3(0, 10, 0); // out of the way while the next drops
+        HealthCase lying = Drop<HealthCase>("SpawnHealth"); // its countdown reuses the one let go
+        Tap("SpecialAttackButton"); // the taken crate, still listening, cancels its countdown
+        Wait(14);
+        Assert.False(lying.gameObject.activeSelf); // faded and back in its pool on time
+    }
 }
