@@ -22,9 +22,9 @@ namespace GameScripts.Utilities {
             for (int i = 0; i < actionsPending.Count; i++) {
                 Action action = actionsPending[i];
                 if (action.IsFinished()) {
-                    // Removing at i shifts the next action into slot i and the loop still moves
-                    // on, so that action waits until the next call.
-                    actionsPending.RemoveAt(i);
+                    // Removing at i shifts the next action into slot i, so i steps back to update
+                    // it this call.
+                    actionsPending.RemoveAt(i--);
                     free(action);
                 } else {
                     action.Update(dt);
