@@ -183,14 +183,14 @@ public class BuyUpgradeButton : MonoBehaviour
         img.sprite = sp;
         img.SetNativeSize();
         
-        RectTransform rt22 = imageContainer.GetComponent<RectTransform>();
+        RectTransform containerRect = imageContainer.GetComponent<RectTransform>();
         RectTransform panelRectt = View.GetComponent<RectTransform>();
 
         // Shrinks the container when it is wider than the panel. Example: 550 against 500 gives
         // 50/500 = 0.1, plus 0.08 = 0.18, so a scale of 1 becomes 0.82.
-        if (rt22.rect.width * imageContainer.transform.localScale.x > panelRectt.rect.width)
+        if (containerRect.rect.width * imageContainer.transform.localScale.x > panelRectt.rect.width)
         {
-            float diff = rt22.rect.width * imageContainer.transform.localScale.x - panelRectt.rect.width;
+            float diff = containerRect.rect.width * imageContainer.transform.localScale.x - panelRectt.rect.width;
             float percentageOverMax;
 
             percentageOverMax = diff / panelRectt.rect.width;
