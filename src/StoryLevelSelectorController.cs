@@ -41,10 +41,10 @@ public class StoryLevelSelectorController : MonoBehaviour
                 // Levels past the end of the saved star list show zero stars.
                 int cantStars = actualLevel < SaveData.Instance.Data.lstStarstInLevels.Count ? SaveData.Instance.Data.lstStarstInLevels[actualLevel] : 0;
                 // For example, level 5 of 20 gives progress 0.25.
-                bool levelWithParallax = item.SetLevel(actualLevel, actualArea, _maxLevelReached, LevelIndicator_Click, cantStars, (float)actualLevel / _maxLevel);
+                bool isLastUnlocked = item.SetLevel(actualLevel, actualArea, _maxLevelReached, LevelIndicator_Click, cantStars, (float)actualLevel / _maxLevel);
 
                 // Records the area of the current level; if no level matches, area 0 stays.
-                if(levelWithParallax)
+                if(isLastUnlocked)
                 {
                     AreaWithActualLevel = actualArea;
                 }
