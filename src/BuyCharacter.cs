@@ -40,9 +40,9 @@ public class BuyCharacter : MonoBehaviour {
 		// overrides must come after, because setup pose resets attachments.
 		skeleton.skeleton.SetSkin (skin);
 		SpineSkeleton.GetComponent<SkeletonAnimation>().skeleton.SetToSetupPose();
-		// Both slots use entry 6 of the weapon attachment tables, the same on every card.
-		SpineSkeleton.GetComponent<SkeletonAnimation> ().skeleton.SetAttachment ("dedo", WeaponAnimations.FingerAttachments[6]);
-		SpineSkeleton.GetComponent<SkeletonAnimation> ().skeleton.SetAttachment ("socaloManoDerecha", WeaponAnimations.RightHandAttachments[6]);
+		// Both slots use the Spray entry of the weapon attachment tables, the same on every card.
+		SpineSkeleton.GetComponent<SkeletonAnimation> ().skeleton.SetAttachment ("dedo", WeaponAnimations.FingerAttachments[(int)WeaponTypes.Spray]);
+		SpineSkeleton.GetComponent<SkeletonAnimation> ().skeleton.SetAttachment ("socaloManoDerecha", WeaponAnimations.RightHandAttachments[(int)WeaponTypes.Spray]);
 	
 		SerialPanel = GameObject.Find ("CodePanelPopUp");
 	}

@@ -35,7 +35,7 @@ public class ShopCharacterAnimation : MonoBehaviour
 	/// </summary>
 	void CurrentAnimationStart (TrackEntry trackEntry)
     {
-        skeleton.skeleton.SetAttachment("dedo", WeaponAnimations.FingerAttachments[6]);
+        skeleton.skeleton.SetAttachment("dedo", WeaponAnimations.FingerAttachments[(int)WeaponTypes.Spray]);
         skeleton.skeleton.SetAttachment("socaloManoDerecha", "manoSpray");
 	}
 
