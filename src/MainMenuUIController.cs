@@ -47,7 +47,7 @@ public class MainMenuUIController : MonoBehaviour
     {
         // shopOption picks the shop tab, 0 for weapons, and it is set before leaving the scene.
         GoToWeapons();
-        SceneManagerCodedByTheWorstProgrammerInTheWorld.GoNextScene(3);
+        SceneManagerCodedByTheWorstProgrammerInTheWorld.GoNextScene((int)SceneNames.Shop);
         Application.LoadLevel(SceneNames.Loading.ToString());
     }
 
@@ -55,7 +55,7 @@ public class MainMenuUIController : MonoBehaviour
     {
         // 1 opens the characters tab.
         GoToCharacters();
-        SceneManagerCodedByTheWorstProgrammerInTheWorld.GoNextScene(3);
+        SceneManagerCodedByTheWorstProgrammerInTheWorld.GoNextScene((int)SceneNames.Shop);
         Application.LoadLevel(SceneNames.Loading.ToString());
     }
 	
