@@ -88,15 +88,15 @@ public class DailyGiftController : MonoBehaviour
                 // Which character is unlocked depends on the day index, not on the item.
                 if (_actualDay == 2)
                 {
-                    SaveData.Instance.Data.unlockedCharacters[1] = true;
+                    SaveData.Instance.Data.unlockedCharacters[(int)CharacterType.Zombie] = true;
                 }
                 if (_actualDay == 13)
                 {
-                    SaveData.Instance.Data.unlockedCharacters[3] = true;
+                    SaveData.Instance.Data.unlockedCharacters[(int)CharacterType.Vampire] = true;
                 }
                 break;
             case ItemDailyGiftType.Weapon:
-                SaveData.Instance.Data.unLockedWeapons[5] = true;
+                SaveData.Instance.Data.unLockedWeapons[(int)WeaponTypes.Desintegrator] = true;
                 break;
         }
         SaveData.Instance.Save();
