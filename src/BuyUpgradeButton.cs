@@ -68,8 +68,7 @@ public class BuyUpgradeButton : MonoBehaviour
 
     public void buttonSetter()
     {
-        string name = WeaponNames.GetName(theStatsOfThisWeapon.type);
-        title.text = name;
+        title.text = WeaponNames.GetName(theStatsOfThisWeapon.type);
 
         // Reapplies the stored level so the stat fields match it before the bars are drawn.
         theStatsOfThisWeapon.lvlUP(theStatsOfThisWeapon.level);

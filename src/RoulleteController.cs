@@ -72,8 +72,7 @@ public class RoulleteController : MonoBehaviour
                     itemIndex = UnityEngine.Random.Range(0, ItemsAvaliable.Length);
                 } while (itemIndex == lastCreated);
                 lastCreated = itemIndex;
-                var act = Instantiate(ItemsAvaliable[itemIndex], itemsContainer.transform);
-                lstItemsCreated.Add(act);
+                lstItemsCreated.Add(Instantiate(ItemsAvaliable[itemIndex], itemsContainer.transform));
             }
         }
         _from = itemsContainer.GetComponent<RectTransform>().localPosition.x;
