@@ -15,11 +15,11 @@ public class SceneManagerCodedByTheWorstProgrammerInTheWorld : MonoBehaviour {
 	/// Stores the current scene as the return point and the target index; the loading scene reads
 	/// both back.
 	/// </summary>
-	public static void GoNextScene(int i)
+	public static void GoNextScene(int sceneIndex)
 	{
 		string sceneName = GetCurrentScene();
 		PlayerPrefs.SetString(LastSceneKey, sceneName);
-		PlayerPrefs.SetInt(LoadTargetScene, i);
+		PlayerPrefs.SetInt(LoadTargetScene, sceneIndex);
 	}
 	
 	public static string ObtainNextScene()
