@@ -212,22 +212,22 @@ public class SpaceShip : MonoBehaviour {
 		target.gameObject.GetComponentInParent<EnemyAI>().TakeDamage(Vector3.zero,damageOfRay,WeaponTypes.SpaceShip);
 	}
 	
-	void ElectrocutedColor(EnemyAI col)
+	void ElectrocutedColor(EnemyAI enemy)
 	{
 		// Colour is set only when this bolt kills, judged by health not above damageOfRay before
 		// the hit.
-		col.skeleton.skeleton.b = 300;
-		col.skeleton.skeleton.r = 0;	
-		col.skeleton.skeleton.g = 80;
+		enemy.skeleton.skeleton.b = 300;
+		enemy.skeleton.skeleton.r = 0;	
+		enemy.skeleton.skeleton.g = 80;
 	}
 
 
-	void FlagA(object param)
+	void StopAttacking(object param)
 	{
 		canAttack = false;
 	}
 
-	void FlagB(object param)
+	void ResumeAttacking(object param)
 	{
 		canAttack = true;
 		if (actualTarget != null) {
@@ -245,12 +245,12 @@ public class SpaceShip : MonoBehaviour {
 
 	void FadeOutBody(SpriteRenderer rend , GameObject ai)
 	{
-		System.Action<object> FA = new System.Action<object>(FlagA);
-		System.Action<object> FB = new System.Action<object>(FlagB);
+		System.Action<object> stopAttacking = new System.Action<object>(StopAttacking);
+		System.Action<object> resumeAttacking = new System.Action<object>(ResumeAttacking);
 		
 		// canAttack is false while the body flashes twice, then true again.
-		action = Actions.Sequence(Actions.Run(FA,null), Actions.FadeIn(rend,0.1f),Actions.FadeOut(rend,0.05f),
-		                  Actions.FadeIn(rend,0.1f) ,Actions.FadeOut(rend,0.05f), Actions.Run(FB,null)
+		action = Actions.Sequence(Actions.Run(stopAttacking,null), Actions.FadeIn(rend,0.1f),Actions.FadeOut(rend,0.05f),
+		                  Actions.FadeIn(rend,0.1f) ,Actions.FadeOut(rend,0.05f), Actions.Run(resumeAttacking,null)
 		                  );
 		
 		Actions.AddAction(action);
