@@ -157,9 +157,9 @@ public class WeaponController : MonoBehaviour, IPool
     {
         for (int i = 0; i < ExplosionPoolSize; i++)
         {
-            GameObject gameObject = explosionPrefab;
+            GameObject prefab = explosionPrefab;
 
-            GameObject go = Instantiate(gameObject, Vector3.zero, gameObject.transform.rotation) as GameObject;
+            GameObject go = Instantiate(prefab, Vector3.zero, prefab.transform.rotation) as GameObject;
             go.GetComponent<Pooleable>().Source = this;
             go.transform.parent = transform;
             explosionPool.Add(go);
