@@ -198,7 +198,7 @@ public class DraculaSpecialProjectile : MonoBehaviour
         }
     }
 
-    void isTargetDead()
+    void RemoveDyingTargets()
     {
         for (int i = 0; i < batManager.Targets.Count; i++)
         {
