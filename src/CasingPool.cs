@@ -42,7 +42,7 @@ public class CasingPool : MonoBehaviour {
     void growPool(int grow){
         // Adds objects from the current size up to grow, which becomes the size.
         for (int i = sizeOfPool; i < grow; i++) {
-            GameObject go = Instantiate (Prefab, InvalidPosition, Quaternion.identity) as GameObject;
+            GameObject go = Instantiate (Prefab, InvalidPosition, Quaternion.identity);
             go.transform.parent = transform;
             go.GetComponent<Casing> ().source = this;
             go.SetActive (false);

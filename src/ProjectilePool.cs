@@ -43,7 +43,7 @@ public class ProjectilePool : MonoBehaviour {
             }
 
             for (int j = 0; j < MaxProjectilePerType; ++j) {
-                GameObject bullet = GameObject.Instantiate (projectiles[i], InvalidPosition, Quaternion.identity) as GameObject;
+                GameObject bullet = GameObject.Instantiate (projectiles[i], InvalidPosition, Quaternion.identity);
                 bullet.SetActive (false);
                 bullet.transform.position = InvalidPosition;
                 bullet.transform.parent = PoolTransform.transform;

@@ -263,7 +263,7 @@ public class SuperAttacksController : MonoBehaviour {
 
         SetBats();
 
-        rain = Instantiate(rain) as GameObject;
+        rain = Instantiate(rain);
         rain.transform.parent = transform;
         rain.SetActive(false);
 
@@ -272,7 +272,7 @@ public class SuperAttacksController : MonoBehaviour {
         for (int i = 0; i < ZombiesJr.Length; i++) {
             // Every slot is cloned from slot 0. After the first pass slot 0 is itself a clone, so
             // later slots copy the instance that was made.
-            ZombiesJr[i] = Instantiate(ZombiesJr[0]) as GameObject;
+            ZombiesJr[i] = Instantiate(ZombiesJr[0]);
             ZombiesJr[i].SetActive(false);
         }
 

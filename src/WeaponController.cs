@@ -47,7 +47,7 @@ public class WeaponController : MonoBehaviour, IPool
 		AntiUniShit();
 		// We duplicate all the weapons, so that each set of weapons is unique to each player
 		for (int i = 0; i < WeaponsList.Length; i++) {		
-			WeaponsList[i] = Instantiate(WeaponsList[i], transform.position, Quaternion.identity) as GameObject;
+			WeaponsList[i] = Instantiate(WeaponsList[i], transform.position, Quaternion.identity);
 			WeaponsList[i].transform.SetParent(transform);
 			WeaponStats ws = WeaponsList[i].GetComponent<WeaponStats>();
 			int lvl = 0;
@@ -159,7 +159,7 @@ public class WeaponController : MonoBehaviour, IPool
         {
             GameObject prefab = explosionPrefab;
 
-            GameObject go = Instantiate(prefab, Vector3.zero, prefab.transform.rotation) as GameObject;
+            GameObject go = Instantiate(prefab, Vector3.zero, prefab.transform.rotation);
             go.GetComponent<Pooleable>().Source = this;
             go.transform.parent = transform;
             explosionPool.Add(go);

@@ -43,7 +43,7 @@ public class WeaponStats : MonoBehaviour
 	{		
 		// Copies the fields by hand onto the Instantiate result, then parents the copy under the
 		// weapon controller and leaves it inactive.
-		WeaponStats newW = (WeaponStats)Instantiate (other, other.transform.position, Quaternion.identity);
+		WeaponStats newW = Instantiate (other, other.transform.position, Quaternion.identity);
 		newW.name = other.name;
 
 		newW.type = other.type;
