@@ -60,8 +60,7 @@ public class Casing : MonoBehaviour {
         float secondForce = Random.Range (140, 170);
         
         tempVec2.Set (firstForce, secondForce);
-        Vector2 finalForce = tempVec2;
-        body.AddForce(finalForce);
+        body.AddForce(tempVec2);
         launched = true;
     }
     

@@ -23,7 +23,6 @@ public class PlayerStats
     /// </summary>
     public PlayerStats Clone()
     {
-        PlayerStats Stat = new PlayerStats() ;
-        return Stat;
+        return new PlayerStats();
     }
 }

@@ -21,8 +21,7 @@ public class TouchInput : MonoBehaviour {
 	/// fingerCount adds up every touch on every frame since start. It is never reset.
 	/// </summary>
 	void Update () {
-		 Touch[] touch = Input.touches;
-        foreach (Touch finger in touch) {
+        foreach (Touch finger in Input.touches) {
                 fingerCount++;
                 print ( fingerCount);
 		}

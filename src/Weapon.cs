@@ -313,8 +313,7 @@ public class Weapon : MonoBehaviour
 
                 if (!enemy.IsDying())
                 {
-                    float damage = weaponStats.damage;
-                    enemy.TakeDamage(hit.point, damage, weaponStats.type);
+                    enemy.TakeDamage(hit.point, weaponStats.damage, weaponStats.type);
                     penetratedCount++;
                 }
             }

@@ -148,9 +148,7 @@ public class WeaponController : MonoBehaviour, IPool
 			Initialize();
 		}
 		// Index refers to the unlock-level order in the shop, list order elsewhere.
-		GameObject weaponGO = weaponsByLevel[index];
-
-		return weaponGO;
+		return weaponsByLevel[index];
 	}
 
     private void growExplosionPool()
