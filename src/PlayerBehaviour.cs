@@ -214,10 +214,6 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
             {
 
 
-                WeaponController weaponController = WeaponController.Get();
-
-                Weapon f = weaponController.GetWeapon(DefaultWeapon).GetComponent<Weapon>();
-
                 SetWeapon(WeaponController.Get().GetWeapon(DefaultWeapon).GetComponent<Weapon>());
 
                 // Skin 0 cannot hold the special weapon, so the player falls back to Spray.

@@ -90,8 +90,6 @@ public class ProjectilePool : MonoBehaviour {
     /// </summary>
     public void Free (Projectile projectile) {
 
-        int index = projectile.Type == ProjectileType.Special ? (int)projectile.proyectilePoolIndex : (int)projectile.Type;
-
         projectile.Reset ();
         pools[projectile.projIndex].Add (projectile.gameObject);
         spawned[projectile.projIndex]--;

@@ -186,8 +186,6 @@ public class SpaceShip : MonoBehaviour {
 		var spriteRenderer = Thunder.GetComponent<SpriteRenderer>();
 		spriteRenderer.sprite = thunderSprites [UnityEngine.Random.Range(0, thunderSprites.Length)];
 
-		var actualSpeed = speed;
-
 		var a = cloundL.GetComponent<SpriteRenderer>().bounds;
 		var b = cloudR.GetComponent<SpriteRenderer>().bounds;
 		tempVec3 = Vector3.zero;

@@ -398,8 +398,6 @@ public class SuperAttacksController : MonoBehaviour {
     /// </summary>
     private void launchAirstrike(float airstrikeRange, float airstrikeDamage) {
 
-        Vector2 direction = Vector2.right;
-
         showFlash ();
 
         rain.SetActive (true);
