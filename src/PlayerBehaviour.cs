@@ -218,7 +218,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
 
                 // Skin 0 cannot hold the special weapon, so the player falls back to Spray.
                 // SwitchToDefaultWeapon uses Spray, not DefaultWeapon.
-                if (SaveData.Instance.Data.skin == 0 && DefaultWeapon == WeaponTypes.SpecialWeapon)
+                if (SaveData.Instance.Data.skin == (int)CharacterType.SEASON1_SLP && DefaultWeapon == WeaponTypes.SpecialWeapon)
                     SwitchToDefaultWeapon();
 
                 firstFrameFlag = false;
@@ -241,7 +241,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
             spineAnimationState.ClearTrack(2);
             if (transformed)
             {
-                if (SaveData.Instance.Data.skin == 3)
+                if (SaveData.Instance.Data.skin == (int)CharacterType.Vampire)
                 {
                     setAnimation(5, PlayerAnimations.Fly, true);
                 }
@@ -261,7 +261,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
             skeleton.skeleton.SetBonesToSetupPose();
             if (transformed)
             {
-                if (SaveData.Instance.Data.skin == 3)
+                if (SaveData.Instance.Data.skin == (int)CharacterType.Vampire)
                 {
                     setAnimation(5, PlayerAnimations.Fly, true);
                 }
@@ -715,7 +715,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
         GameController.Get().OnBoxPickup();
 
         //Bug with the spray only when the slp skin is selected
-        if (coll.gameObject.GetComponent<WeaponCase>().WeaponInside.WeaponStats.type == WeaponTypes.SpecialWeapon && SaveData.Instance.Data.skin == 0)
+        if (coll.gameObject.GetComponent<WeaponCase>().WeaponInside.WeaponStats.type == WeaponTypes.SpecialWeapon && SaveData.Instance.Data.skin == (int)CharacterType.SEASON1_SLP)
         {
             // Skin 0 gets the Spray instead of the special weapon from the box.
             SetWeapon(WeaponController.Get().GetWeapon(WeaponTypes.Spray).gameObject.GetComponent<Weapon>());
@@ -776,7 +776,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
     public void TakeDamage(Vector2 location, float damage, WeaponTypes lastDamageCausedBy)
 	{
         // Hits are ignored while untouchable, while dead, or while transformed on skin 4 or 5.
-        if (untouchable || dead || ((transformed) && SaveData.Instance.Data.skin == 4 || (transformed) && SaveData.Instance.Data.skin == 5))
+        if (untouchable || dead || ((transformed) && SaveData.Instance.Data.skin == (int)CharacterType.Werewolve || (transformed) && SaveData.Instance.Data.skin == (int)CharacterType.Skeleton))
             return;
         //CHARACTER ATTACK RESISTANCE ROUTINE
         damage -= damage * CharacterController.Instance.GetStatsOfSelectedCharacter().resistance / 10;

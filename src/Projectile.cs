@@ -115,7 +115,7 @@ public class Projectile : MonoBehaviour {
         }
 
         if (Type == ProjectileType.Special) {
-            if (SaveData.Instance.Data.skin != 3) {
+            if (SaveData.Instance.Data.skin != (int)CharacterType.Vampire) {
                 Rigidbody2D rb = this.GetComponent<Rigidbody2D> ();
 
                 tempVec3.Set(0, 0, Random.Range (0, 360));

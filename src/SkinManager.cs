@@ -52,7 +52,7 @@ public class SkinManager : MonoBehaviour {
         skeleton.skeleton.SetToSetupPose();
 
         // The special skin for index 3 hides the "dedo" attachment.
-        if (SaveData.Instance.Data.skin == 3) {
+        if (SaveData.Instance.Data.skin == (int)CharacterType.Vampire) {
             skeleton.skeleton.SetAttachment("dedo", null);
         }
     }
@@ -64,12 +64,12 @@ public class SkinManager : MonoBehaviour {
 
 
     public void OnSkinChanged() {
-        if (SaveData.Instance.Data.skin == 0) { //personaje inicial
+        if (SaveData.Instance.Data.skin == (int)CharacterType.SEASON1_SLP) { //personaje inicial
             skeleton.GetComponent<EyeBlink>().Blinking = false;
         } else {
             // Every non-initial costume gets the same finger and spray hand, then slots return to
             // setup pose before blinking restarts.
-            skeleton.skeleton.SetAttachment("dedo", WeaponAnimations.FingerAttachments[6]);
+            skeleton.skeleton.SetAttachment("dedo", WeaponAnimations.FingerAttachments[(int)WeaponTypes.Spray]);
             skeleton.skeleton.SetAttachment("socaloManoDerecha", "manoSpray");
             skeleton.skeleton.SetSlotsToSetupPose();
             skeleton.GetComponent<EyeBlink>().Reset();
@@ -126,7 +126,7 @@ public class SkinManager : MonoBehaviour {
 
     public bool switchLeft() {
         // Clears "vendas" before leaving skin 2 so it does not carry over to the next costume.
-        if (SaveData.Instance.Data.skin == 2) {
+        if (SaveData.Instance.Data.skin == (int)CharacterType.Mummy) {
             skeleton.skeleton.SetAttachment("vendas", null);
         }
         SaveData.Instance.Data.skin = prevCharacterEvenLocked();
@@ -138,7 +138,7 @@ public class SkinManager : MonoBehaviour {
     }
 
     public bool switchRight() {
-        if (SaveData.Instance.Data.skin == 2) {
+        if (SaveData.Instance.Data.skin == (int)CharacterType.Mummy) {
             skeleton.skeleton.SetAttachment("vendas", null);
         }
         SaveData.Instance.Data.skin = nextCharacterEvenLocked();

@@ -588,8 +588,8 @@ public class SuperAttacksController : MonoBehaviour {
     #endregion
 
     /// <summary>
-    /// Ends every power. The per-character cleanup is chosen by raw skin indices (1 to 6), which
-    /// must match the CharacterType order used when the power was activated.
+    /// Ends every power. The per-character cleanup is chosen by the skin index read as a
+    /// CharacterType, as when the power was activated.
     /// </summary>
     void disTransform() {
 
@@ -600,23 +600,23 @@ public class SuperAttacksController : MonoBehaviour {
         FireButton.SetActive(true);
 
         //Zombie
-        if (SaveData.Instance.Data.skin == 1) {
+        if (SaveData.Instance.Data.skin == (int)CharacterType.Zombie) {
             for (int i = 0; i < ZombiesJr.Length; i++) {
                 ZombiesJr[i].GetComponent<MobAi>().OnDeath();
             }
         }
         //Mummy
-        if (SaveData.Instance.Data.skin == 2) {
+        if (SaveData.Instance.Data.skin == (int)CharacterType.Mummy) {
             SandStorm.SetActive(false);
         }
 
         //frankenstein
-        if (SaveData.Instance.Data.skin == 6) {
+        if (SaveData.Instance.Data.skin == (int)CharacterType.Frankenstein) {
             cloud.SetActive(false);
         }
 
         //Wolve
-        if (SaveData.Instance.Data.skin == 4) {
+        if (SaveData.Instance.Data.skin == (int)CharacterType.Werewolve) {
             // Brings back the speed and animation time scale saved when the werewolf power
             // started.
             player.Speed = horizontalSpeedSave;
@@ -633,13 +633,13 @@ public class SuperAttacksController : MonoBehaviour {
             player.SwitchToDefaultWeapon();
         }
         //Skeleton
-        if (SaveData.Instance.Data.skin == 5) {
+        if (SaveData.Instance.Data.skin == (int)CharacterType.Skeleton) {
             FireButton.SetActive(true);
             player.SwitchToDefaultWeapon();
         }
 
         //vampiro
-        if (SaveData.Instance.Data.skin == 3) {
+        if (SaveData.Instance.Data.skin == (int)CharacterType.Vampire) {
             FireButton.SetActive(true);
             for (int i = 0; i < VampireHelper.Length; i++) {
                 VampireHelper[i].SetActive(false);
@@ -664,7 +664,7 @@ public class SuperAttacksController : MonoBehaviour {
            || (col.gameObject.transform.position.x > GameController.Get().Player.gameObject.transform.position.x && GameController.Get().Player.lookingLeft == false)) {
 
             //wolve
-            if (actualTimeDamageProvoked >= lastTimeDamageProvoked + attackSpeed && SaveData.Instance.Data.skin == 4) {
+            if (actualTimeDamageProvoked >= lastTimeDamageProvoked + attackSpeed && SaveData.Instance.Data.skin == (int)CharacterType.Werewolve) {
                 GameController.Get().SoundController.PlayRandomClip(1f, wereWolveMeleeSounds);
                 lastTimeDamageProvoked = actualTimeDamageProvoked;
                 player.setAnimation(3, "ataque", false);
@@ -673,19 +673,19 @@ public class SuperAttacksController : MonoBehaviour {
                 col.gameObject.GetComponentInParent<EnemyAI>().TakeDamage(this.transform.position, transformedDamage, WeaponTypes.WerewolveTransformed);
             } else {
                 //vampiro
-                if (actualTimeDamageProvoked >= lastTimeDamageProvoked + RepeatDamageTime && savedSkin == 3) {
+                if (actualTimeDamageProvoked >= lastTimeDamageProvoked + RepeatDamageTime && savedSkin == (int)CharacterType.Vampire) {
                     lastTimeDamageProvoked = actualTimeDamageProvoked;
                     player.skeleton.state.SetAnimation(0, "ataque", false);
 
                     col.gameObject.GetComponentInParent<EnemyAI>().TakeDamage(this.transform.position, transformedDamage, WeaponTypes.VampireTransformed);
                 } else {
                     //Skeleton
-                    if (SaveData.Instance.Data.skin == 5) {
+                    if (SaveData.Instance.Data.skin == (int)CharacterType.Skeleton) {
                         lastTimeDamageProvoked = actualTimeDamageProvoked;
                         player.setAnimation(3, "ataque guadaña", false);
                         col.gameObject.GetComponentInParent<EnemyAI>().TakeDamage(this.transform.position, 666f, WeaponTypes.SkeletonTransformed);
                         col.gameObject.GetComponentInParent<EnemyAI>().skeleton.skeleton.g = 100;
-                    }  else if (SaveData.Instance.Data.skin == 3 && actualTimeDamageProvoked >= lastTimeDamageProvoked + RepeatDamageTime) {
+                    }  else if (SaveData.Instance.Data.skin == (int)CharacterType.Vampire && actualTimeDamageProvoked >= lastTimeDamageProvoked + RepeatDamageTime) {
                         lastTimeDamageProvoked = actualTimeDamageProvoked;
                         player.setAnimation(3, "ataque", false);
                         col.gameObject.GetComponentInParent<EnemyAI>().TakeDamage(this.transform.position, transformedDraculaDamage, WeaponTypes.VampireTransformed);
