@@ -552,7 +552,7 @@ public class SuperAttacksController : MonoBehaviour {
         player.Transform();
 
         OclusionPanel.SetActive(true);
-        Image i = OclusionPanel.GetComponent<Image>();
+        Image image = OclusionPanel.GetComponent<Image>();
 
         // Only x and y are set. z keeps whatever an earlier use of tempVec3 left in it.
         tempVec3.x = 4f;
@@ -560,9 +560,9 @@ public class SuperAttacksController : MonoBehaviour {
 
         Moon.transform.localScale = tempVec3;
 
-        Color c = i.color;
+        Color c = image.color;
         c.a = 0.1f;
-        i.color = c;
+        image.color = c;
 
         GameController.Get().SoundController.PlayOneShot(wereWolveTransformationSound);
 
