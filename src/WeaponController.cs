@@ -47,7 +47,7 @@ public class WeaponController : MonoBehaviour, IPool
 		AntiUniShit();
 		// We duplicate all the weapons, so that each set of weapons is unique to each player
 		for (int i = 0; i < WeaponsList.Length; i++) {		
-			WeaponsList[i] = Instantiate(WeaponsList[i], transform.position, Quaternion.identity) as GameObject;
+			WeaponsList[i] = Instantiate(WeaponsList[i], transform.position, Quaternion.identity);
 			WeaponsList[i].transform.SetParent(transform);
 			WeaponStats ws = WeaponsList[i].GetComponent<WeaponStats>();
 			int lvl = 0;
@@ -148,18 +148,16 @@ public class WeaponController : MonoBehaviour, IPool
 			Initialize();
 		}
 		// Index refers to the unlock-level order in the shop, list order elsewhere.
-		GameObject weaponGO = weaponsByLevel[index];
-
-		return weaponGO;
+		return weaponsByLevel[index];
 	}
 
     private void growExplosionPool()
     {
         for (int i = 0; i < ExplosionPoolSize; i++)
         {
-            GameObject gameObject = explosionPrefab;
+            GameObject prefab = explosionPrefab;
 
-            GameObject go = Instantiate(gameObject, Vector3.zero, gameObject.transform.rotation) as GameObject;
+            GameObject go = Instantiate(prefab, Vector3.zero, prefab.transform.rotation);
             go.GetComponent<Pooleable>().Source = this;
             go.transform.parent = transform;
             explosionPool.Add(go);
