@@ -61,7 +61,7 @@ public class EnemySpawn : MonoBehaviour {
 	public float SpawnDelayInHorde;
 
 	/// <summary>
-	/// Not read by the shown code.
+	/// Not read anywhere.
 	/// </summary>
 	private float chanceToBeUltra = .4f;
 

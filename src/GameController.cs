@@ -98,7 +98,7 @@ public class GameController : MonoBehaviour, IGameEvents, IPickupEvents, IUIEven
 
 
     /// <summary>
-    /// Never read or written in the shown code.
+    /// Never read or written.
     /// </summary>
     int experiencebarlvl;//Potser no s'utilitza. El xp es un valor calculat per nivell
     int playerLevel = 1;
