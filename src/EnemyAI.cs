@@ -262,7 +262,7 @@ public class EnemyAI : MonoBehaviour, IEntity, IHealthEvents
         updateRotation();
     }
 
-    void RandomShout()
+    void PlayRandomFootstep()
     {
         footstepAudioSource = GameController.Get().SoundController.PlayRandomClip(skeleton.state.TimeScale, new AudioClip[] { Walking, Walking2 });
     }
@@ -502,7 +502,7 @@ public class EnemyAI : MonoBehaviour, IEntity, IHealthEvents
     /// Attacks are limited to one per RepeatDamageTime seconds, shared by the player and mob
     /// targets. Ultra zombies also wait until their current attack ends.
     /// </summary>
-    void Attack(GameObject player)
+    void Attack(GameObject target)
     {
         if (inAttackState && EnemyType == EnemyTypes.Ultra)
             return;
@@ -516,32 +516,32 @@ public class EnemyAI : MonoBehaviour, IEntity, IHealthEvents
         {
             setAnimation(AttackAnimation, false);
             body.velocity = Vector2.zero;
-            if (player.gameObject.CompareTag(Tags.Player.ToString()))
+            if (target.gameObject.CompareTag(Tags.Player.ToString()))
             {
                 // Ultra damage to the player comes from AnimationEvent instead, so it is not dealt
                 // here.
                 if (EnemyType != EnemyTypes.Ultra)
                 {
                     //Enemies attack the player
-                    player.GetComponent<PlayerBehaviour>().TakeDamage(player.transform.position, DamageProvoked, WeaponTypes.ZombieAttack);
+                    target.GetComponent<PlayerBehaviour>().TakeDamage(target.transform.position, DamageProvoked, WeaponTypes.ZombieAttack);
                 }
 
                 GameController.Get().SoundController.PlayRandomClip(skeleton.state.TimeScale, new AudioClip[] { Attacking, Attacking2 });
             }
-            if (player.gameObject.tag == "Mob")
+            if (target.gameObject.tag == "Mob")
             {
                 //Enemies attack mobs
                 if (EnemyType != EnemyTypes.Ultra)
                 {
-                    player.GetComponent<MobAi>().TakeDamage((int)DamageProvoked);
+                    target.GetComponent<MobAi>().TakeDamage((int)DamageProvoked);
                 }
                 else {
                     // Ultra attacks kill a mob outright instead of damaging it.
-                    player.GetComponent<MobAi>().OnDeath();
+                    target.GetComponent<MobAi>().OnDeath();
                 }
                 // touchingPlayer is also used for mob contact; clearing it when the mob dies lets
                 // the zombie walk on.
-                if (player.GetComponent<MobAi>().Life <= 0)
+                if (target.GetComponent<MobAi>().Life <= 0)
                 {
                     touchingPlayer = false;
                 }
@@ -656,11 +656,11 @@ public class EnemyAI : MonoBehaviour, IEntity, IHealthEvents
             brainDropPlace.x = 3.5f;
             brainDropPlace.y = -2.241f;
         }
-        Bone focus = skeletonRenderer.skeleton.FindBone("cerebro");
+        Bone brainBone = skeletonRenderer.skeleton.FindBone("cerebro");
         // This zombie's brain bone and attachment are hidden so the body no longer shows the brain
         // being dropped; the setup pose shows it again when the zombie is reused.
-        focus.scaleX = 0.0f;
-        focus.scaleY = 0.0f;
+        brainBone.scaleX = 0.0f;
+        brainBone.scaleY = 0.0f;
         skeleton.skeleton.SetAttachment("cerebro", null);
         Vector2 brainSpawnPosition = Vector2.zero;
         brainSpawnPosition.y = brainDropPlace.y;
@@ -695,7 +695,7 @@ public class EnemyAI : MonoBehaviour, IEntity, IHealthEvents
             {
                 // The clock is created only once and restarted on each enable. Every 0.4 s of
                 // movement it plays a footstep.
-                ultraFootStepClock = new Clock(0.4f, RandomShout);
+                ultraFootStepClock = new Clock(0.4f, PlayRandomFootstep);
             }
             ultraFootStepClock.Start();
             EnemyBossHpBar = UIController.Get().EnemyBossHealthBar;
