@@ -566,7 +566,7 @@ public class EnemyAI : MonoBehaviour, IEntity, IHealthEvents
             return;
         LastDamageCausedBy = weapon;
         //Amplify the damage according to character upgrades
-        if ((int)weapon <= 11)
+        if (weapon <= WeaponTypes.SpecialWeapon)
         {
             damage += damage * CharacterController.Instance.GetStatsOfSelectedCharacter().attack / 10f;
         }

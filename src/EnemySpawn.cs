@@ -221,7 +221,7 @@ public class EnemySpawn : MonoBehaviour {
         // the next round can spawn again.
         if (currentStateTime == 0 && checkAliveZombies() == 0 && !bossFight) {
             GameController.Get().SoundController.RoundEndHorde();
-            SpawnEnemy(3);
+            SpawnEnemy((int)EnemyTypes.Ultra);
             bossFight = true;
         }
     }
@@ -312,18 +312,18 @@ public class EnemySpawn : MonoBehaviour {
 			float actualChance2 = inHorde ? chanceHorde[1] : chance[1];
 			float actualChance3 = inHorde ? chanceHorde[2] : chance[2];
 			if (roll <= actualChance) {
-				SpawnEnemy(0);
+				SpawnEnemy((int)EnemyTypes.Basic);
 			} else if (roll > actualChance && roll <= actualChance + actualChance2) {
-				SpawnEnemy(1);
+				SpawnEnemy((int)EnemyTypes.Fast);
 
             } else if (roll > actualChance + actualChance2 && roll <= actualChance + actualChance2 + actualChance3) {
                 // Type 2 is held back until enough hordes have begun; until then its roll spawns
                 // type 0 instead.
                 if (hordeNumber >= SpawnFatSinceLevel) {
-                    SpawnEnemy(2);
+                    SpawnEnemy((int)EnemyTypes.Big);
                 }
                 else {
-                    SpawnEnemy(0);
+                    SpawnEnemy((int)EnemyTypes.Basic);
                 }
             }
 			timeSinceLastSpawn = ct;
