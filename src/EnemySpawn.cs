@@ -46,7 +46,7 @@ public class EnemySpawn : MonoBehaviour {
 
 	private float time;
 	public bool inHorde;
-	private float lastTimePausePressed;
+	private float lastCountDownTime;
 	public float normalTimeDuration;
 	public float hordeTimeDuration;
 	private float[] stateDuration;
@@ -78,7 +78,7 @@ public class EnemySpawn : MonoBehaviour {
 	private bool spawningDisabled;
 	private bool bossFight;
 
-	private float timeSinceLastSpawn;
+	private float lastSpawnTime;
 	private float gameTime;
 	private float lastHordeTime;
 
@@ -264,8 +264,8 @@ public class EnemySpawn : MonoBehaviour {
 		currentStateTime += Time.deltaTime;
 
 		// After 3.4 s of quiet, countDown drops once every updateText seconds.
-		if (stateIndex == QuietState && currentStateTime > 3.4 && (Time.timeSinceLevelLoad - lastTimePausePressed) > updateText) {
-            lastTimePausePressed = Time.timeSinceLevelLoad;
+		if (stateIndex == QuietState && currentStateTime > 3.4 && (Time.timeSinceLevelLoad - lastCountDownTime) > updateText) {
+            lastCountDownTime = Time.timeSinceLevelLoad;
 			countDown--;
 		}
 
@@ -306,7 +306,7 @@ public class EnemySpawn : MonoBehaviour {
 		float ct = Time.timeSinceLevelLoad;
 		// Delay is measured from the last roll, so a roll that falls past the third band still
 		// restarts the wait without spawning.
-		if (ct - timeSinceLastSpawn > (inHorde ? SpawnDelayInHorde : SpawnDelay)) {
+		if (ct - lastSpawnTime > (inHorde ? SpawnDelayInHorde : SpawnDelay)) {
 			float roll = UnityEngine.Random.Range(0f, 1f);
 			float actualChance = inHorde ? chanceHorde[0] : chance[0];
 			float actualChance2 = inHorde ? chanceHorde[1] : chance[1];
@@ -326,7 +326,7 @@ public class EnemySpawn : MonoBehaviour {
                     SpawnEnemy((int)EnemyTypes.Basic);
                 }
             }
-			timeSinceLastSpawn = ct;
+			lastSpawnTime = ct;
 		}
 	}
 
