@@ -364,7 +364,7 @@ public class GameController : MonoBehaviour, IGameEvents, IPickupEvents, IUIEven
         SaveData.Instance.Data.totalKills += Zombieskilled;
 
         // Game over music, then 0.7 seconds later time scale returns to 1 and OnGameEnd fires.
-        Action<object> dm = value =>
+        Action<object> endGame = value =>
         {
             SoundController.Stop();
 
@@ -400,14 +400,14 @@ public class GameController : MonoBehaviour, IGameEvents, IPickupEvents, IUIEven
 
         if (continueGame)
         {
-            dm(null);
+            endGame(null);
         }
         else
         {
             Actions.AddAction(
             Actions.Sequence(
                 Actions.Delay(0.8f),
-                Actions.Run(dm)
+                Actions.Run(endGame)
             ));
         }
         // Runs at once, before the delayed music and OnGameEnd, and also counts one more death.
