@@ -8,9 +8,9 @@ public class PickupButtonChangeEventArgs : EventArgs
 {
     public bool activated;
 
-    public PickupButtonChangeEventArgs(bool changed)
+    public PickupButtonChangeEventArgs(bool activated)
     {
-        this.activated = changed;
+        this.activated = activated;
     }
 }
 
