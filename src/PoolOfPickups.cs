@@ -276,12 +276,12 @@ public class PoolOfPickups : MonoBehaviour {
         }
         // Health crates come off the front of the list in order; when none is left the spawn is
         // skipped and the clock is not rescheduled.
-        GameObject bullet = poolHelathCase[0];
+        GameObject crate = poolHelathCase[0];
         poolHelathCase.RemoveAt (0);
-        bullet.SetActive (true); // turn on the existing projectile from pool
+        crate.SetActive (true); // turn on the existing crate from pool
         // The collider bounds are read after SetActive so they hold real values.
-        bullet.transform.position = VecRandom (bullet.GetComponent<BoxCollider2D> ().bounds); // move the the current position
-        currentDrops.Add (bullet); //add the case to the pool of current active cases the player can get
+        crate.transform.position = VecRandom (crate.GetComponent<BoxCollider2D> ().bounds); // move the the current position
+        currentDrops.Add (crate); //add the case to the pool of current active cases the player can get
 
         // Next interval is base plus a random extra, e.g. 15 + Range(0, 5) gives 15 to 20 seconds.
         healthSpawnClock.SetTargetTime (timeBetweenHealthCrates + Random.Range (0f, timeBetweenRandomVlaue));
@@ -296,20 +296,20 @@ public class PoolOfPickups : MonoBehaviour {
         }
         // Any pooled weapon may be picked; the chosen crate leaves the pool until Free returns it.
         var weaponIndex = Random.Range (0, poolWeaponsCase.Count);
-        GameObject bullet = poolWeaponsCase[weaponIndex];
-        if (bullet.GetComponent<WeaponCase> ().WeaponInside.WeaponType == WeaponTypes.SpecialWeapon) {
+        GameObject crate = poolWeaponsCase[weaponIndex];
+        if (crate.GetComponent<WeaponCase> ().WeaponInside.WeaponType == WeaponTypes.SpecialWeapon) {
             // With skin 0 a SpecialWeapon crate is given the first entry of WeaponsList in its
             // place.
             if (SaveData.Instance.Data.skin == 0) {
-                bullet.GetComponent<WeaponCase> ().WeaponInside = WeaponController.Get ().WeaponsList[0].GetComponent<Weapon> ();
+                crate.GetComponent<WeaponCase> ().WeaponInside = WeaponController.Get ().WeaponsList[0].GetComponent<Weapon> ();
             }
         }
         poolWeaponsCase.RemoveAt (weaponIndex);
-        bullet.SetActive (true); // turn on the existing projectile from pool
+        crate.SetActive (true); // turn on the existing crate from pool
         // The collider bounds are read after SetActive so they hold real values.
-        bullet.transform.position = VecRandom (bullet.GetComponent<BoxCollider2D> ().bounds);
-        bullet.GetComponent<WeaponCase> ().changeSpirte ();
-        currentDrops.Add (bullet); // add the case to the pool of current active cases the player can get
+        crate.transform.position = VecRandom (crate.GetComponent<BoxCollider2D> ().bounds);
+        crate.GetComponent<WeaponCase> ().changeSpirte ();
+        currentDrops.Add (crate); // add the case to the pool of current active cases the player can get
 
         weaponSpawnClock.SetTargetTime (timeBetweenWeaponCreates + Random.Range (0f, timeBetweenRandomVlaue));
     }
@@ -360,14 +360,14 @@ public class PoolOfPickups : MonoBehaviour {
             FillPoolBrains ();
         } else { }
         // Alpha is restored first in case the crate faded out the last time it was used.
-        GameObject info = poolBrainCase[0];
+        GameObject crate = poolBrainCase[0];
         poolBrainCase.RemoveAt (0);
-        RestoreAlpha (info);
-        info.transform.position = pos;
+        RestoreAlpha (crate);
+        crate.transform.position = pos;
         tempVec3.Set (size, size, size);
-        info.transform.localScale = tempVec3;
-        info.GetComponent<BrainCase> ().Brain = amount;
-        info.SetActive (true);
+        crate.transform.localScale = tempVec3;
+        crate.GetComponent<BrainCase> ().Brain = amount;
+        crate.SetActive (true);
     }
 
     public void SpawnDiamond (Vector3 pos, float size, int amount) {
@@ -375,14 +375,14 @@ public class PoolOfPickups : MonoBehaviour {
         if (poolDiamondCase.Count < 1) {
             return;
         }
-        GameObject info = poolDiamondCase[0];
+        GameObject crate = poolDiamondCase[0];
         poolDiamondCase.RemoveAt (0);
-        RestoreAlpha (info);
-        info.transform.position = pos;
+        RestoreAlpha (crate);
+        crate.transform.position = pos;
         tempVec3.Set (size, size, size);
-        info.transform.localScale = tempVec3;
-        info.GetComponent<DiamondCase> ().Diamond = amount;
-        info.SetActive (true);
+        crate.transform.localScale = tempVec3;
+        crate.GetComponent<DiamondCase> ().Diamond = amount;
+        crate.SetActive (true);
     }
 
     /// <summary>
@@ -457,8 +457,8 @@ public class PoolOfPickups : MonoBehaviour {
         pool.Add (pickup);
     }
 
-    public void RestoreAlpha (GameObject a) {
-        SpriteRenderer sr = a.GetComponent<SpriteRenderer> ();
+    public void RestoreAlpha (GameObject pickup) {
+        SpriteRenderer sr = pickup.GetComponent<SpriteRenderer> ();
 
         tempColor = FadeOut.CopyColor (sr.material.color, tempColor);
         tempColor.a = 1f;
@@ -468,9 +468,9 @@ public class PoolOfPickups : MonoBehaviour {
     /// <summary>
     /// Parks the crate at (100, 100) with no velocity until it is reused.
     /// </summary>
-    public void RestoreSpeed (GameObject a) {
-        a.transform.position = originPosition;
-        a.GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
+    public void RestoreSpeed (GameObject pickup) {
+        pickup.transform.position = originPosition;
+        pickup.GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
     }
     public void Reset (GameObject pickup) {
         Pickup p_pickup = pickup.GetComponent<Pickup> ();
