@@ -126,7 +126,7 @@ public class ExperienceBarController : MonoBehaviour
         int counter = 0;
         // One slot per separator: 6 digits give 2 slots, but only one dot is written, and the
         // spare slot stays '\0' at the front.
-        var numberOfDecimals = (int)(decimalsInNumber(n) / 3);
+        var numberOfDecimals = decimalsInNumber(n) / 3;
 
         char[] formatedResult = new char[numberOfDecimals + result.Length];
 

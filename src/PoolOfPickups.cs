@@ -132,7 +132,7 @@ public class PoolOfPickups : MonoBehaviour {
                 if (weaponTypes[i] == WeaponTypes.Water) {
                     continue;
                 }
-                GameObject weaponCase = Instantiate (prefabWeaponCase, _startPos, Quaternion.identity) as GameObject;
+                GameObject weaponCase = Instantiate (prefabWeaponCase, _startPos, Quaternion.identity);
                 WeaponCase _weaponCase = weaponCase.GetComponent<WeaponCase> ();
                 GameController.Get ().OnSpecialCharacterAbilityActivated += _weaponCase.OnSpecialCharacterAbilityActivated;
 
@@ -156,7 +156,7 @@ public class PoolOfPickups : MonoBehaviour {
 
         // Diamonds
         for (int i = 0; i < sizeOfDiamondPool; i++) {
-            GameObject DiamondCase = Instantiate (prefabDiamondCase, _startPos, Quaternion.identity) as GameObject;
+            GameObject DiamondCase = Instantiate (prefabDiamondCase, _startPos, Quaternion.identity);
             DiamondCase.transform.parent = transform;
             poolDiamondCase.Add (DiamondCase);
             poolDiamondCase[i].SetActive (false);
@@ -166,7 +166,7 @@ public class PoolOfPickups : MonoBehaviour {
         for (int i = 0; i < Enum.GetValues (typeof (CharacterType)).Length; i++) {
             // Index 0 always gets a crate, whether unlocked or not.
             if (SaveData.Instance.Data.unlockedCharacters[i] || i == 0) {
-                GameObject Character = Instantiate (prefabCharacterCase, _startPos, Quaternion.identity) as GameObject;
+                GameObject Character = Instantiate (prefabCharacterCase, _startPos, Quaternion.identity);
                 Character.transform.parent = transform;
                 Character.GetComponent<CharacterCase> ().characterInside = i;
                 Character.name = Enum.GetValues (typeof (CharacterType)).GetValue (i).ToString () + "Case";
@@ -211,7 +211,7 @@ public class PoolOfPickups : MonoBehaviour {
     /// </summary>
     private void FillPoolBrains () {
         for (int i = 0; i < sizeOfBrainPool; i++) {
-            GameObject BrainCase = Instantiate (prefabBrainCase, _startPos, Quaternion.identity, gameObject.transform) as GameObject;
+            GameObject BrainCase = Instantiate (prefabBrainCase, _startPos, Quaternion.identity, gameObject.transform);
             poolBrainCase.Add (BrainCase);
             poolBrainCase[i].SetActive (false);
         }
