@@ -370,8 +370,7 @@ public class GameController : MonoBehaviour, IGameEvents, IPickupEvents, IUIEven
 
             if (GameOverMusic != null)
             {
-                AudioSource aSource = SoundController.GetFreeAudioSource();
-                aSource.PlayOneShot(GameOverMusic);
+                SoundController.GetFreeAudioSource().PlayOneShot(GameOverMusic);
             }
 
             Actions.AddAction(
@@ -436,8 +435,7 @@ public class GameController : MonoBehaviour, IGameEvents, IPickupEvents, IUIEven
     public void UpdateLifeBar()
     {
         // Gives a value from 0 to 1, for example 30 health of 100 fills 0.3 of the bar.
-        float fillAmount = Player.health / Player.MaxHealth;
-        healthBar.fillAmount = fillAmount;
+        healthBar.fillAmount = Player.health / Player.MaxHealth;
     }
 
     private void UpdatePlayerDataValues()

@@ -47,8 +47,7 @@ public class GameOverPanelController : SimplePopup
 
         // This cast only works when the story prefab was instantiated, that is, outside endless
         // mode.
-        ResultContainerControllerStory resultContainer = ((ResultContainerControllerStory)_resultContainer);
-        resultContainer.SetValues(win, cantStars);
+        ((ResultContainerControllerStory)_resultContainer).SetValues(win, cantStars);
     }
 
     public void SetLevelEndEndlessMode(int zombiesKilled)

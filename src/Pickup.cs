@@ -45,13 +45,10 @@ public abstract class Pickup : MonoBehaviour, IPooleable
     /// </summary>
     private void initCountdown()
     {
-        Action<object> a = freePickup;
-        var b = GetComponent<SpriteRenderer>();
-
         act = Actions.Sequence(
             Actions.Delay(12),
-            Actions.FadeOut(b, 1.5f),
-            Actions.Run(a));
+            Actions.FadeOut(GetComponent<SpriteRenderer>(), 1.5f),
+            Actions.Run(freePickup));
 
         Actions.AddAction(act);
     }
@@ -134,12 +131,9 @@ public abstract class Pickup : MonoBehaviour, IPooleable
     public void FadeFree()
     {
         PickupEnabled = false;
-        Action<object> a = freePickup;
-        var b = GetComponent<SpriteRenderer>();
-
         Actions.AddAction(Actions.Sequence(
-            Actions.FadeOut(b, 1.5f),
-            Actions.Run(a))
+            Actions.FadeOut(GetComponent<SpriteRenderer>(), 1.5f),
+            Actions.Run(freePickup))
         );
     }
 }

@@ -143,8 +143,7 @@ public class PoolOfPickups : MonoBehaviour {
                     wTypeInside = WeaponTypes.Pistol;
                 }
 
-                GameObject weaponStats = WeaponController.Get ().GetWeapon (wTypeInside);
-                _weaponCase.WeaponInside = weaponStats.GetComponent<Weapon> ();
+                _weaponCase.WeaponInside = WeaponController.Get ().GetWeapon (wTypeInside).GetComponent<Weapon> ();
                 weaponCase.transform.parent = transform;
                 poolWeaponsCase.Add (weaponCase);
                 poolWeaponsCase[poolWeaponsCase.Count - 1].SetActive (false);
@@ -331,9 +330,7 @@ public class PoolOfPickups : MonoBehaviour {
     }
 
     private int RandomIndex () {
-        int index = 0;
-        index = Random.Range (0, poolCharactersCase.Count);
-        return index;
+        return Random.Range (0, poolCharactersCase.Count);
     }
 
     /// <summary>
@@ -473,8 +470,7 @@ public class PoolOfPickups : MonoBehaviour {
         pickup.GetComponent<Rigidbody2D> ().velocity = Vector2.zero;
     }
     public void Reset (GameObject pickup) {
-        Pickup p_pickup = pickup.GetComponent<Pickup> ();
-        p_pickup.Reset ();
+        pickup.GetComponent<Pickup> ().Reset ();
         pickup.SetActive (false);
         RestoreAlpha (pickup);
         RestoreSpeed (pickup);
