@@ -143,7 +143,7 @@ public class EnemyAI : MonoBehaviour, IEntity, IHealthEvents
     {
         get
         {
-            return skeleton;;
+            return skeleton;
         }
         set
         {
@@ -375,7 +375,7 @@ public class EnemyAI : MonoBehaviour, IEntity, IHealthEvents
         if ((name == null) || (name != null && name != currentAnimation))
         {
             spineAnimationState = skeleton.state;
-            anim = spineAnimationState.Data.SkeletonData.FindAnimation(name); ;
+            anim = spineAnimationState.Data.SkeletonData.FindAnimation(name);
             if (name == DeathAnimation)
             {
                 inAttackState = false;

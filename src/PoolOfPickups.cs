@@ -355,7 +355,7 @@ public class PoolOfPickups : MonoBehaviour {
     public void SpawnBrain (Vector3 pos, float size, int amount) {
         if (poolBrainCase.Count == 0) {
             FillPoolBrains ();
-        } else { }
+        }
         // Alpha is restored first in case the crate faded out the last time it was used.
         GameObject crate = poolBrainCase[0];
         poolBrainCase.RemoveAt (0);
