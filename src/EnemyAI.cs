@@ -442,7 +442,7 @@ public class EnemyAI : MonoBehaviour, IEntity, IHealthEvents
         }
         else
         {
-            CheckPlayerCollision(coll);
+            CheckMobCollision(coll);
         }
     }
 
@@ -458,7 +458,7 @@ public class EnemyAI : MonoBehaviour, IEntity, IHealthEvents
 
     }
 
-    void CheckPlayerCollision(Collider2D coll)
+    void CheckMobCollision(Collider2D coll)
     {
         if (disabled)
         {
@@ -479,7 +479,7 @@ public class EnemyAI : MonoBehaviour, IEntity, IHealthEvents
         }
         else
         {
-            CheckPlayerCollision(coll);
+            CheckMobCollision(coll);
         }
     }
 
