@@ -60,7 +60,7 @@ public class ExperienceBarController : MonoBehaviour
     /// <summary>
     /// Digit count of a positive value; zero and negatives give 0.
     /// </summary>
-    private int decimalsInNumber(long n)
+    private int digitsInNumber(long n)
     {
         if (n <= 0)
             return 0;
@@ -126,9 +126,9 @@ public class ExperienceBarController : MonoBehaviour
         int counter = 0;
         // One slot per separator: 6 digits give 2 slots, but only one dot is written, and the
         // spare slot stays '\0' at the front.
-        var numberOfDecimals = decimalsInNumber(n) / 3;
+        var numberOfSeparators = digitsInNumber(n) / 3;
 
-        char[] formatedResult = new char[numberOfDecimals + result.Length];
+        char[] formatedResult = new char[numberOfSeparators + result.Length];
 
         int formatterIndex = formatedResult.Length - 1;
 
