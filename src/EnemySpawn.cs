@@ -46,7 +46,7 @@ public class EnemySpawn : MonoBehaviour {
 
 	private float time;
 	public bool inHorde;
-	private float lastTimePausePressed;
+	private float lastCountDownTime;
 	public float normalTimeDuration;
 	public float hordeTimeDuration;
 	private float[] stateDuration;
@@ -61,7 +61,7 @@ public class EnemySpawn : MonoBehaviour {
 	public float SpawnDelayInHorde;
 
 	/// <summary>
-	/// Not read by the shown code.
+	/// Not read anywhere.
 	/// </summary>
 	private float chanceToBeUltra = .4f;
 
@@ -78,7 +78,7 @@ public class EnemySpawn : MonoBehaviour {
 	private bool spawningDisabled;
 	private bool bossFight;
 
-	private float timeSinceLastSpawn;
+	private float lastSpawnTime;
 	private float gameTime;
 	private float lastHordeTime;
 
@@ -221,7 +221,7 @@ public class EnemySpawn : MonoBehaviour {
         // the next round can spawn again.
         if (currentStateTime == 0 && checkAliveZombies() == 0 && !bossFight) {
             GameController.Get().SoundController.RoundEndHorde();
-            SpawnEnemy(3);
+            SpawnEnemy((int)EnemyTypes.Ultra);
             bossFight = true;
         }
     }
@@ -264,8 +264,8 @@ public class EnemySpawn : MonoBehaviour {
 		currentStateTime += Time.deltaTime;
 
 		// After 3.4 s of quiet, countDown drops once every updateText seconds.
-		if (stateIndex == QuietState && currentStateTime > 3.4 && (Time.timeSinceLevelLoad - lastTimePausePressed) > updateText) {
-            lastTimePausePressed = Time.timeSinceLevelLoad;
+		if (stateIndex == QuietState && currentStateTime > 3.4 && (Time.timeSinceLevelLoad - lastCountDownTime) > updateText) {
+            lastCountDownTime = Time.timeSinceLevelLoad;
 			countDown--;
 		}
 
@@ -306,27 +306,27 @@ public class EnemySpawn : MonoBehaviour {
 		float ct = Time.timeSinceLevelLoad;
 		// Delay is measured from the last roll, so a roll that falls past the third band still
 		// restarts the wait without spawning.
-		if (ct - timeSinceLastSpawn > (inHorde ? SpawnDelayInHorde : SpawnDelay)) {
+		if (ct - lastSpawnTime > (inHorde ? SpawnDelayInHorde : SpawnDelay)) {
 			float roll = UnityEngine.Random.Range(0f, 1f);
 			float actualChance = inHorde ? chanceHorde[0] : chance[0];
 			float actualChance2 = inHorde ? chanceHorde[1] : chance[1];
 			float actualChance3 = inHorde ? chanceHorde[2] : chance[2];
 			if (roll <= actualChance) {
-				SpawnEnemy(0);
+				SpawnEnemy((int)EnemyTypes.Basic);
 			} else if (roll > actualChance && roll <= actualChance + actualChance2) {
-				SpawnEnemy(1);
+				SpawnEnemy((int)EnemyTypes.Fast);
 
             } else if (roll > actualChance + actualChance2 && roll <= actualChance + actualChance2 + actualChance3) {
                 // Type 2 is held back until enough hordes have begun; until then its roll spawns
                 // type 0 instead.
                 if (hordeNumber >= SpawnFatSinceLevel) {
-                    SpawnEnemy(2);
+                    SpawnEnemy((int)EnemyTypes.Big);
                 }
                 else {
-                    SpawnEnemy(0);
+                    SpawnEnemy((int)EnemyTypes.Basic);
                 }
             }
-			timeSinceLastSpawn = ct;
+			lastSpawnTime = ct;
 		}
 	}
 

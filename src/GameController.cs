@@ -98,7 +98,7 @@ public class GameController : MonoBehaviour, IGameEvents, IPickupEvents, IUIEven
 
 
     /// <summary>
-    /// Never read or written in the shown code.
+    /// Never read or written.
     /// </summary>
     int experiencebarlvl;//Potser no s'utilitza. El xp es un valor calculat per nivell
     int playerLevel = 1;
@@ -364,14 +364,13 @@ public class GameController : MonoBehaviour, IGameEvents, IPickupEvents, IUIEven
         SaveData.Instance.Data.totalKills += Zombieskilled;
 
         // Game over music, then 0.7 seconds later time scale returns to 1 and OnGameEnd fires.
-        Action<object> dm = value =>
+        Action<object> endGame = value =>
         {
             SoundController.Stop();
 
             if (GameOverMusic != null)
             {
-                AudioSource aSource = SoundController.GetFreeAudioSource();
-                aSource.PlayOneShot(GameOverMusic);
+                SoundController.GetFreeAudioSource().PlayOneShot(GameOverMusic);
             }
 
             Actions.AddAction(
@@ -400,14 +399,14 @@ public class GameController : MonoBehaviour, IGameEvents, IPickupEvents, IUIEven
 
         if (continueGame)
         {
-            dm(null);
+            endGame(null);
         }
         else
         {
             Actions.AddAction(
             Actions.Sequence(
                 Actions.Delay(0.8f),
-                Actions.Run(dm)
+                Actions.Run(endGame)
             ));
         }
         // Runs at once, before the delayed music and OnGameEnd, and also counts one more death.
@@ -436,8 +435,7 @@ public class GameController : MonoBehaviour, IGameEvents, IPickupEvents, IUIEven
     public void UpdateLifeBar()
     {
         // Gives a value from 0 to 1, for example 30 health of 100 fills 0.3 of the bar.
-        float fillAmount = Player.health / Player.MaxHealth;
-        healthBar.fillAmount = fillAmount;
+        healthBar.fillAmount = Player.health / Player.MaxHealth;
     }
 
     private void UpdatePlayerDataValues()
