@@ -242,7 +242,7 @@ public class Achievements : MonoBehaviour
         return AchievementCodes.UNKNOWN;
     }
 
-    private int findIndex(string[] arrayKeys, int[] values, string currentKey)
+    private int findLimit(string[] arrayKeys, int[] values, string currentKey)
     {
         Predicate<string> match = (string element) => element.Equals(currentKey);
         int index = Array.FindIndex(arrayKeys, match);
@@ -270,11 +270,11 @@ public class Achievements : MonoBehaviour
 
         for (int i = 0; i < achievementsKeys.Length; i++)
         {
-            int index = findIndex(achievementsKeys[i], achievementsLimits[i], id);
+            int limit = findLimit(achievementsKeys[i], achievementsLimits[i], id);
 
-            if (index != -1)
+            if (limit != -1)
             {
-                return index;
+                return limit;
             }
         }
 
