@@ -87,15 +87,15 @@ public class RemoteConfig : MonoBehaviour
         GetActivityHandler().Call("initRemoteConfig", getJavaHashmap(dicRemoteValues));
     }
 
-    public void OnRemoteValuesFetched(string paramFoo)
+    public void OnRemoteValuesFetched(string message)
     {
         IEnumerable<System.Reflection.FieldInfo> fields = GetType().GetFields().Where(f => f.Name.ToLower().Contains("_remote"));
 
         foreach (var fieldInfo in fields)
         {
-            string variableName = fieldInfo.Name.Replace("_Remote", string.Empty);
+            string key = fieldInfo.Name.Replace("_Remote", string.Empty);
             Type type = fieldInfo.FieldType;
-            string value = GetRemoteValue(variableName);        
+            string value = GetRemoteValue(key);        
 
             // Each fetched string is converted to the field's type, e.g. "2" becomes int 2;
             // non-numeric text throws.
