@@ -94,7 +94,6 @@ public class RemoteConfig : MonoBehaviour
         foreach (var fieldInfo in fields)
         {
             string key = fieldInfo.Name.Replace("_Remote", string.Empty);
-            Type type = fieldInfo.FieldType;
             string value = GetRemoteValue(key);        
 
             // Each fetched string is converted to the field's type, e.g. "2" becomes int 2;
@@ -109,9 +108,9 @@ public class RemoteConfig : MonoBehaviour
     private string GetRemoteValue(string key)
     {        
         // Throws if Init has not added this key.
-        var value = dicRemoteValues[key.ToString()];
+        var value = dicRemoteValues[key];
 
-        value = GetActivityHandler().Call<string>("getRemoteValue", key.ToString());
+        value = GetActivityHandler().Call<string>("getRemoteValue", key);
         return value;
     }
 
@@ -120,7 +119,7 @@ public class RemoteConfig : MonoBehaviour
         AndroidJavaObject map = new AndroidJavaObject("java.util.HashMap");
         foreach (KeyValuePair<string, string> entry in parameters)
         {                
-            string returnValue = map.Call<string>("put",entry.Key,entry.Value);
+            map.Call<string>("put",entry.Key,entry.Value);
         }
         return map;
     }
