@@ -30,8 +30,8 @@ public class Dorvodor
 		
 	public static void SimpleShareDataImageNative (string pathToScreenshot, string tittle, string text)
 	{
-		AndroidJavaClass utils = new AndroidJavaClass (simpleShareClassName);
-		utils.CallStatic ("SimpleShareDataImageNative",pathToScreenshot,tittle,text,GetAndroidActivity());
+		AndroidJavaClass simpleShare = new AndroidJavaClass (simpleShareClassName);
+		simpleShare.CallStatic ("SimpleShareDataImageNative",pathToScreenshot,tittle,text,GetAndroidActivity());
 	}
 
 	/// <summary>
