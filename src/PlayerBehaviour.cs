@@ -784,7 +784,7 @@ public class PlayerBehaviour : MonoBehaviour, IEntity, IHealthEvents
         // becomes 14.
         LastDamageCausedBy_ = lastDamageCausedBy;
 
-        // Nothing shown here sets this back to true after Start.
+        // Nothing sets this back to true after Start.
         if (undamaged && damage > 0)
 		{
 			undamaged = false;
