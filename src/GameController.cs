@@ -259,7 +259,7 @@ public class GameController : MonoBehaviour, IGameEvents, IPickupEvents, IUIEven
         gameStarted = true;
 
         // With skin 0 the super attack button is hidden.
-        if (SaveData.Instance.Data.skin == 0)
+        if (SaveData.Instance.Data.skin == (int)CharacterType.SEASON1_SLP)
         {
             UIController.Get().SuperAttacksButton.SetActive(false);
         }

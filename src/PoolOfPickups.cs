@@ -299,7 +299,7 @@ public class PoolOfPickups : MonoBehaviour {
         if (crate.GetComponent<WeaponCase> ().WeaponInside.WeaponType == WeaponTypes.SpecialWeapon) {
             // With skin 0 a SpecialWeapon crate is given the first entry of WeaponsList in its
             // place.
-            if (SaveData.Instance.Data.skin == 0) {
+            if (SaveData.Instance.Data.skin == (int)CharacterType.SEASON1_SLP) {
                 crate.GetComponent<WeaponCase> ().WeaponInside = WeaponController.Get ().WeaponsList[0].GetComponent<Weapon> ();
             }
         }
